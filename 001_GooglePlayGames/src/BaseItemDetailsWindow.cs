@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class BaseItemDetailsWindow : MonoBehaviour
+{
+	[SerializeField]
+	private ItemAsset itemAsset;
+
+	[SerializeField]
+	private ScanItemBackgroundBlock scanItemBackgroundBlock;
+
+	/// <summary>
+	/// Passes isDisplayOnly false and no appear animation; the close button uses the default
+	/// CloseButton handler.
+	/// </summary>
+	public void Initialize(Item item)
+	{
+		scanItemBackgroundBlock.Initialize(item.BaseItem.Name);
+		itemAsset.Initialize(item, giveAppearAnimation: false, isDisplayOnly: false);
+		string description = item.BaseItem.FlavorText;
+		base.transform.GetComponentInChildren<GenericWindow>().InitializeOkWindow(item.BaseItem.Name, description, "CloseButton", true);
+		SoundManager.Instance.PlayPopupSound();
+	}
+}

@@ -1,0 +1,13 @@
+public enum StampType
+{
+    /// <summary>
+    /// NONE is 0, the value of an unset stamp.
+    /// </summary>
+    NONE,
+    ESTIMATE,
+    FAKE,
+    PAWNED,
+    STOLEN,
+    NEW,
+    REPLICA
+}
