@@ -47,13 +47,3 @@ public class BankOverviewInfoPanel : MonoBehaviour, IBankSectionInfoPanel
                                                                                        GameManager.Instance.Game.GetLoanInstallmentTotalValueAtDaysLeft(daysleft));
     }
 }
-
-
-
-/// <summary>
-/// Common entry point the bank screen uses to show or hide a section.
-/// </summary>
-public interface IBankSectionInfoPanel
-{
-    public void ActivateWindow(bool isActive);
-}
