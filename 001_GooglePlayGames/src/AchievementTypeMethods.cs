@@ -189,12 +189,12 @@ public static class AchievementTypeMethods
   }
 
   /// <summary>
-  /// These four WIN_* achievements are excluded from automatic value checks and must be unlocked
+  /// These five WIN_* achievements are excluded from automatic value checks and must be unlocked
   /// where the event happens.
   /// </summary>
   public static bool CanBeCheckedAutomatically(this AchievementType achievementType)
   {
-    return achievementType != AchievementType.WIN_DAYS && achievementType != AchievementType.WIN_INVESTIGATION && (achievementType != AchievementType.WIN_NO_DAMAGE && achievementType != AchievementType.WIN_THIEVES);
+    return achievementType != AchievementType.WIN_CASH && achievementType != AchievementType.WIN_DAYS && achievementType != AchievementType.WIN_INVESTIGATION && (achievementType != AchievementType.WIN_NO_DAMAGE && achievementType != AchievementType.WIN_THIEVES);
   }
 
   /// <summary>

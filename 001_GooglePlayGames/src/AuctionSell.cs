@@ -28,7 +28,7 @@ public class AuctionSell : Auction
 
         InitializeCommonValues(this.auction.EstimatedPrice, this.auction.InventoryItem.Item.FinalPrice, true, this.auction.InventoryItem.Item.FinalRarity);
 
-        itemAsset.Initialize(this.auction.InventoryItem.Item, isHelperVisible: true, isFlippable: false);
+        itemAsset.Initialize(this.auction.InventoryItem.Item, true, false);
 
         directorText.text = TextService.GetAuctionDirectorStartingSpeech(AuctionType.SELL, this.nextBid, this.auction.InventoryItem.Item.Fake);
 

@@ -40,7 +40,7 @@ public class AuctionStorage : Auction
             // EndAuction's totals.
             if (itemsInStorageList.Count > i)
             {
-                itemsInStorage[i].Initialize(itemsInStorageList[i].InventoryItem.Item, isHelperVisible: true, isFlippable: false);
+                itemsInStorage[i].Initialize(itemsInStorageList[i].InventoryItem.Item, true, false);
                 itemsInStorage[i].GetComponent<Button>().interactable = true;
                 // The summed prices are held in long so that several costly items cannot overflow
                 // an int.

@@ -15,7 +15,7 @@ public class BaseItemDetailsWindow : MonoBehaviour
 	public void Initialize(Item item)
 	{
 		scanItemBackgroundBlock.Initialize(item.BaseItem.Name);
-		itemAsset.Initialize(item, giveAppearAnimation: false, isDisplayOnly: false);
+		itemAsset.Initialize(item, false, false);
 		string description = item.BaseItem.FlavorText;
 		base.transform.GetComponentInChildren<GenericWindow>().InitializeOkWindow(item.BaseItem.Name, description, "CloseButton", true);
 		SoundManager.Instance.PlayPopupSound();

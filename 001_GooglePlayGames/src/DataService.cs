@@ -284,9 +284,9 @@ public class DataService
         allGeneralitySurnamesList = new List<string>();
         foreach (Generality generality in allGeneralityList)
         {
-            // Any gender other than MALE goes to the female list; every row contributes a surname,
+            // Any gender other than M goes to the female list; every row contributes a surname,
             // so surnames can repeat.
-            if (generality.Gender == Gender.MALE)
+            if (generality.Gender == Gender.M)
             {
                 allGeneralityMaleNamesList.Add(generality.Name);
             } 
@@ -395,7 +395,7 @@ public class DataService
     public Generality GetRandomGenerality(Gender? fixedGender = null)
     {
         Generality randomGenerality = new Generality();
-        randomGenerality.Gender = fixedGender != null ? (Gender)fixedGender : Utils.CoinToss() ? Gender.MALE : Gender.FEMALE;
+        randomGenerality.Gender = fixedGender != null ? (Gender)fixedGender : Utils.CoinToss() ? Gender.M : Gender.F;
         string randomName = GetRandomGeneralityNameBySex(randomGenerality.Gender);
         randomGenerality.Name = randomName;
         string randomSurname = GetRandomGeneralitySurname();
@@ -407,7 +407,7 @@ public class DataService
     {
         switch (sex)
         {
-            case Gender.MALE:
+            case Gender.M:
                 // Throws when the list for this gender is empty.
                 return allGeneralityMaleNamesList.ToList().ElementAt(Utils.GetRandomIndexForList(allGeneralityMaleNamesList.Count()));
             default:

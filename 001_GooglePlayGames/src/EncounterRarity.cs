@@ -1,10 +1,18 @@
 using System;
 using UnityEngine;
 
+/// <summary>
+/// The graded rarities start at 1 with COMMON and rise in order, as EncounterGeneratorService draws
+/// and lowers them; PRIORITY and ASAP are the two kinds that are not drawn by rarity.
+/// </summary>
 public enum EncounterRarity
 {
+    PRIORITY,
     COMMON,
-    RARE
+    UNCOMMON,
+    RARE,
+    EPIC,
+    ASAP
 }
 
 public static class EncounterRarityMethods

@@ -1,11 +1,15 @@
 using System;
 using UnityEngine;
 
+/// <summary>
+/// Negative types sit below NEUTRAL and positive types above it; EncounterGeneratorService relies
+/// on this order.
+/// </summary>
 public enum EncounterType 
 { 
-    GOOD, 
     BAD, 
-    NEUTRAL 
+    NEUTRAL, 
+    GOOD 
 }
 
 public static class EncounterTypeMethods

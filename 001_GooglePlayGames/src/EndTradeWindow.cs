@@ -17,7 +17,7 @@ public class EndTradeWindow : MonoBehaviour
 
 	public void EndTradeWindowButton()
 	{
-		mainGameCanvas.ReadyToNextCustomer(isTradeSuccessful: false);
+		mainGameCanvas.ReadyToNextCustomer(goBackInQueue: false);
 		AllWindowsCanvas.Instance.CloseButton();
 	}
 

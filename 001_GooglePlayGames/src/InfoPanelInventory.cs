@@ -217,8 +217,8 @@ public class InfoPanelInventory : ItemInfoPanel
                                                                LocalizationManager.Instance.GetTextByKey("employeeTaskRequested"),
                                                                TextService.RequestedTaskDescription(GameManager.Instance.Game.Shop.GetEmployee(newTask.EmployeeId), newTask), 
                                                                nameof(BeginTaskWindowButton), 
-                                                               showChoice: true, 
-                                                               isChoicePossible: canAffordToPay, 
+                                                               executeSoundOnButtonPressed: true, 
+                                                               okButtonEnabled: canAffordToPay, 
                                                                canAffordToPay ? null : TextService.InsufficientSomething(TextService.Cash()));
     }
 

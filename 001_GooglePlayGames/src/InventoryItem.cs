@@ -23,7 +23,7 @@ public class InventoryItem {
     /// <summary>
     /// The expert flag must be set before Estimate so the first estimate uses the expert formula.
     /// </summary>
-    public InventoryItem(Item item, int playerCompetence, int playerInsight, bool isAuction, bool forceExpertEstimate = false, bool forceFakeIdentified = false)
+    public InventoryItem(Item item, int playerCompetence, int playerInsight, bool isAuction = false, bool forceExpertEstimate = false, bool forceFakeIdentified = false)
     {
         this.item = item;
         id = Guid.NewGuid().ToString("D");
@@ -230,7 +230,7 @@ public class InventoryItem {
     {
         get
         {
-            return item != null && item.ItemCondition != ItemCondition.BROKEN;
+            return item != null && item.ItemCondition != ItemCondition.TERRIBLE;
         }
     }
 

@@ -130,7 +130,7 @@ public static class InventoryItemTaskTypeMethods {
                 {
                     result += 2;
                 }
-                else if (item.ItemCondition == ItemCondition.BROKEN)
+                else if (item.ItemCondition == ItemCondition.TERRIBLE)
                 {
                     result += 3;
                 }

@@ -23,7 +23,7 @@ public abstract class ItemInfoPanel : MonoBehaviour
         currentItem = GameManager.Instance.Game.Shop.GetInventoryItem(inventoryItemID);
 
         itemDescriptionText.text = currentItem.GetDescription(ItemDescriptionType.FULL);
-        stampsContainer.ActivateStamps(currentItem, isActive: true, areButtonsInteractable: false);
+        stampsContainer.ActivateStamps(currentItem, aresButtonsInteractable: false);
         ShowButtons();
     }
 }

@@ -48,7 +48,7 @@ public class MassiveCustomerEstimateTest : MonoBehaviour
    // The item has to be set before the estimate is assigned, because the estimate is computed on
    // the customer's item.
    customer.InventoryItem = inventoryItem;
-   CustomerGeneratorService.AssignEstimatedPriceOnCustomer(customer, difficultyLevel);
+   CustomerGeneratorService.AssignEstimatedPriceOnCustomer(customer, difficultyLevel, 0);
    var estimate = customer.EstimatedPrice;
    if (estimatesOccurrencies.ContainsKey(estimate))
    {

@@ -71,7 +71,7 @@ public class MassiveCustomerQueueTest : MonoBehaviour
    logQueueLength += length + ",";
    for (var queueIndex = 0; queueIndex < length; queueIndex++)
    {
-    var gender = Utils.CoinToss() ? Gender.MALE : Gender.FEMALE;
+    var gender = Utils.CoinToss() ? Gender.M : Gender.F;
     var body = AssetBundleManager.GetRandomCustomerBodyId(gender);
     var dress = AssetBundleManager.GetRandomCustomerDressId(gender, body);
     // The key joins gender, body and dress, so a repeat means the whole look is repeated, not just

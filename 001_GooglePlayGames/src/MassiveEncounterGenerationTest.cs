@@ -87,7 +87,7 @@ public class MassiveEncounterGenerationTest : MonoBehaviour
     var itemType = GetItemCategory();
     // Each bought item takes the next flagged category, and once all flags are spent apparel is
     // used.
-    game.Buy(TestUtils.GetTestInventoryItem(100, Rarity.COMMON, competence, insight, itemCategory:itemType), 100);
+    game.Buy(TestUtils.GetTestInventoryItem(100, Rarity.COMMON, competence, insight, false, category: itemType), 100);
    }
    while (game.Shop.GetItemsForEncounter().Count > itemsOwned)
    {
@@ -115,7 +115,7 @@ public class MassiveEncounterGenerationTest : MonoBehaviour
     foreach (var inventoryItem in game.Shop.GetItemsForEncounter())
     {
      // The count is taken again on every item, so marking stops as soon as enough fakes exist.
-     if (game.Shop.GetItemsForEncounter(isFake:true).Count >= fakeItems) break;
+     if (game.Shop.GetItemsForEncounter(fake: true).Count >= fakeItems) break;
      if (!inventoryItem.IdentifiedAsFake)
      {
       inventoryItem.Item.Fake = true;
@@ -240,7 +240,7 @@ public class MassiveEncounterGenerationTest : MonoBehaviour
      : GenerateEncounter(game);
     generationAttempts++;
 
-    if (encounter.Rarity == Rarity.ASAP)
+    if (encounter.Rarity == EncounterRarity.ASAP)
     {
      encounterAsapOccurred = true;
      if (!encounterAsapList.Exists(x => x == encounter.Id)) encounterAsapList.Add(encounter.Id);

@@ -118,7 +118,7 @@ public class MassiveEncounterTest : MonoBehaviour {
         if (employeeHired > -1 && game.Shop.NumberOfFilledEmployeeSlots < employeeHired) {
             // Only hires up to the target; extra employees already present are never dismissed.
             while (game.Shop.NumberOfFilledEmployeeSlots < employeeHired) {
-                game.HireEmployee(EmployeeGeneratorService.GenerateNewEmployee());
+                game.HireEmployee(EmployeeGeneratorService.GenerateNewEmployee(true, FameLevel.NOVICE));
             }
         }
         // Set fake items.

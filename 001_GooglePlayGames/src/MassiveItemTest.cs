@@ -114,7 +114,7 @@ public class MassiveItemTest : MonoBehaviour
             // always ends with counter == numberOfIterations.
             while (counter < numberOfIterations)
             {
-                Item item = ItemGeneratorService.GenerateNewItem(fameLevel);
+                Item item = ItemGeneratorService.GenerateNewItem(fameLevel, 0);
 
                 if (item == null)
                 {

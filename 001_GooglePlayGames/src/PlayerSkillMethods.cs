@@ -76,7 +76,7 @@ public static class PlayerSkillMethods {
 	/// <summary>
 	/// The gain is 0.04 per point up to 6, then 0.02, for example 9 gives 0.24 + 0.06 = 0.30.
 	/// </summary>
-	public static float GetPriceVariationPercentageModifier(int charisma) {
+	public static float GetPriceVariationPercentageModifier(this int charisma) {
 		if (charisma <= DISCOUNT_CHARISMA_THRESHOLD) {
 			return DISCOUNT_CHARISMA_MODIFIER * charisma;
 		} else {
@@ -87,7 +87,7 @@ public static class PlayerSkillMethods {
 	/// <summary>
 	/// The gain is 0.03 per point up to 6, then 0.015, for example 9 gives 0.18 + 0.045 = 0.225.
 	/// </summary>
-	public static float GetCounterOfferModifier(int charisma) {
+	public static float GetCounterOfferModifier(this int charisma) {
 		if (charisma <= COUNTER_OFFER_CHARISMA_THRESHOLD) {
       return COUNTER_OFFER_CHARISMA_MODIFIER * charisma;
 		} else {
@@ -98,7 +98,7 @@ public static class PlayerSkillMethods {
 	/// <summary>
 	/// The gain is 0.02 per point up to 6, then 0.01, for example 9 gives 0.12 + 0.03 = 0.15.
 	/// </summary>
-	public static float GetLastCallProbabilityModifier(int charisma) {
+	public static float GetLastCallProbabilityModifier(this int charisma) {
 		if (charisma <= LAST_CALL_CHARISMA_THRESHOLD) {
       return LAST_CALL_CHARISMA_MODIFIER * charisma;
 		} else {
@@ -106,7 +106,7 @@ public static class PlayerSkillMethods {
 		}
 	}
 
-	public static float GetFakeDiscoveryProbabilityModifier(int charisma) {
+	public static float GetFakeDiscoveryProbabilityModifier(this int charisma) {
 		return IDENTIFY_FAKE_CHARISMA_COUNTER_MODIFIER * charisma;
 	}
 

@@ -93,7 +93,7 @@ public class ScreenMode : MonoBehaviour
             prevResolutionButton.interactable = false;
             nextResolutionButton.interactable = false;
         }
-        else if (currentGameResolution == GameResolution.HD)
+        else if (currentGameResolution == GameResolution.RES_1024_576)
         {
             prevResolutionButton.interactable = false;
             nextResolutionButton.interactable = true;

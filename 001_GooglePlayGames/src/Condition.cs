@@ -1,0 +1,61 @@
+[System.Serializable]
+public enum Condition
+{
+    /// <summary>
+    /// Stored by number in the EncounterCondition and EncounterChoice tables, and parsed by exact
+    /// name from the CSV files. The employee and player skill members must keep the names of their
+    /// EmployeeType and PlayerSkill, and the ITEM_RARITY_n and ITEM_CATEGORY_n members carry the
+    /// required count in their name.
+    /// </summary>
+    NONE,
+    ENCOUNTER,
+    ENCOUNTER_NOT,
+    CHOICE,
+    CHOICE_NOT,
+    CASH,
+    LEVEL_CASH,
+    ITEM,
+    ITEM_FREE_SLOTS,
+    ITEM_RARITY_1,
+    ITEM_RARITY_2,
+    ITEM_RARITY_3,
+    ITEM_CATEGORY_1,
+    ITEM_CATEGORY_2,
+    ITEM_CATEGORY_3,
+    ITEM_FAKE,
+    ITEM_NO_FAKES,
+    ITEM_REPAIRABLE,
+    ITEM_DAMAGEABLE,
+    ITEM_STOLEN,
+    EMPLOYEE,
+    EMPLOYEE_FREE_SLOTS,
+    ANALYST,
+    CLERK,
+    LUCKY_GUY,
+    PROFILER,
+    ADVERTISER,
+    BOUNCER,
+    EXPERT,
+    RESTORER,
+    BRAINWASHER,
+    FORGER,
+    CHARISMA,
+    COMPETENCE,
+    INSIGHT,
+    LUCK,
+    FAME_LEVEL_MIN,
+    FAME_LEVEL_MAX,
+    REPUTATION_LEVEL_MIN,
+    REPUTATION_LEVEL_MAX,
+    DISTRICT_MIN,
+    DISTRICT_MAX,
+    SHOP_MIN,
+    SHOP_MAX,
+    QUEST,
+    QUEST_NOT,
+    CHARGE_BRAINWASHER,
+    CHARGE_EXPERT,
+    NO_MOD_CUSTOMERS,
+    NO_MOD_ITEM_PRICES,
+    NO_MOD_FAKES
+}
