@@ -7,7 +7,7 @@ public class EndTradeWindow : MonoBehaviour
 	private MainGameCanvas mainGameCanvas;
 
 	/// <summary>
-	/// The trade is always reported to the game canvas as unsuccessful when this window closes.
+	/// When this window closes the game canvas moves on to the next customer; this one leaves the queue.
 	/// </summary>
 	public void Initialize(MainGameCanvas caller, Customer customer, long offer)
 	{

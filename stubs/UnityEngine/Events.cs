@@ -1,0 +1,43 @@
+// Stand-in for Unity's engine: UnityEngine.Events. A UnityEvent keeps the listeners added at run
+// time and calls them in order.
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    public abstract class UnityEventBase
+    {
+        protected readonly List<System.Delegate> listeners = new List<System.Delegate>();
+
+        public void RemoveAllListeners() => listeners.Clear();
+
+        /// <summary>The listeners as they are when the call starts; changes made by a listener count from the next call.</summary>
+        protected System.Delegate[] Snapshot() => listeners.ToArray();
+    }
+
+    public class UnityEvent : UnityEventBase
+    {
+        public void AddListener(UnityAction call) => listeners.Add(call);
+        public void RemoveListener(UnityAction call) => listeners.Remove(call);
+
+        public void Invoke()
+        {
+            foreach (System.Delegate call in Snapshot())
+                ((UnityAction)call)();
+        }
+    }
+
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0> call) => listeners.Add(call);
+        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
+
+        public void Invoke(T0 arg0)
+        {
+            foreach (System.Delegate call in Snapshot())
+                ((UnityAction<T0>)call)(arg0);
+        }
+    }
+}
