@@ -405,7 +405,7 @@ public class Game
                 // cash through EarnFromBank.
                 long investmentResult = InvestmentRiskMethods.GenerateInvestmentResult(investment.Risk, investment.Value);
                 EarnFromBank(investmentResult);
-                if (investment.IsTermEndDay(GameManager.Instance.Game.Day))
+                if (investment.IsTermEndDay(day))
                 {
                     completedInvestmentIds.Add(investment.Id);
                 }
@@ -560,7 +560,7 @@ public class Game
 
         for (int queuePosition = 0; queuePosition < queueLength; queuePosition++)
         {
-            Customer newCustomer = CustomerGeneratorService.GenerateNewCustomer(this.FameLevel, this.difficulty, this.Shop, this.GetActualPlayerSkillValue(PlayerSkill.INSIGHT));
+            Customer newCustomer = CustomerGeneratorService.GenerateNewCustomer(this.FameLevel, this.difficulty, this.Shop, this.GetActualPlayerSkillValue(PlayerSkill.INSIGHT), false);
             customersDayQueue.Add(newCustomer);
         }
 

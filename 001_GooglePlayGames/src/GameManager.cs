@@ -222,6 +222,7 @@ public class GameManager : MonoBehaviour
         {
             lifetimeStats.GameWon();
             AchievementService.UpdateEndGameAchievements(this);
+            LeaderboardService.UpdateWinGameLeaderboards(game.Day, game.TimePlayed, game.InfiniteMode, game.Player.Nickname);
         }
         else if (game.GameEnding == EndGameType.LOSE_CASH)
         {
@@ -229,6 +230,13 @@ public class GameManager : MonoBehaviour
         }
 
         AchievementService.UpdateDailyAchievements(this);
+
+        // Posted as each week ends, so the 4- and 16-week boards get the totals up to day 28 and 112.
+        if (Utils.IsLastDayOfWeek(game.Day))
+        {
+            LeaderboardService.UpdateWeeklyLeaderboards(game.Day, game.InfiniteMode, (int)game.GameStats.GetStats(GameStatType.EARNINGS_ITEM).GameTotal,
+                (int)game.GameStats.GetStats(GameStatType.ITEMS_SOLD_MAX_PRICE).GameTotal, game.Player.Nickname);
+        }
     }
 
     public void StartInfiniteMode()

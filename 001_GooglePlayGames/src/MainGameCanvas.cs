@@ -220,7 +220,7 @@ public class MainGameCanvas : MonoBehaviour
                 // Sellers and pawners keep an item they already have, for example one kept after
                 // going back in the queue, and only get a new one when empty-handed.
                 CustomerGeneratorService.AssignNewItemForSellerAndPawnerCustomer(CurrentCustomer, GameManager.Instance.Game.FameLevel, GameManager.Instance.Game.Difficulty, GameManager.Instance.Game.GetActualPlayerSkillValue(PlayerSkill.COMPETENCE), GameManager.Instance.Game.GetActualPlayerSkillValue(PlayerSkill.INSIGHT),
-                    inventoryFull: false, encounterEffectItemModifier: GameManager.Instance.Game.GetActiveEncounterEffectItemPriceModifier(), encounterEffectFakeItemModifier: GameManager.Instance.Game.GetActiveEncounterEffectFakeItemModifier());
+                    isAuction: false, activeEncounterEffectItemPriceModifier: GameManager.Instance.Game.GetActiveEncounterEffectItemPriceModifier(), activeEncounterEffectFakeModifier: GameManager.Instance.Game.GetActiveEncounterEffectFakeItemModifier());
             }
         }
 
@@ -446,7 +446,7 @@ public class MainGameCanvas : MonoBehaviour
                 // refused before any trade logic runs.
                 if (GameManager.Instance.Game.Cash < counterOfferDisplay.CounterOffer)
                 {
-                    AllWindowsCanvas.Instance.ShowGenericWindow(TextService.ColoredText(TextService.RED_TEXT_COLOR, TextService.Warning()), TextService.InsufficientSomething(TextService.Cash()), showSwitch: false);
+                    AllWindowsCanvas.Instance.ShowGenericWindow(TextService.ColoredText(TextService.RED_TEXT_COLOR, TextService.Warning()), TextService.InsufficientSomething(TextService.Cash()));
                     return;
                 }
                 break;
@@ -456,7 +456,7 @@ public class MainGameCanvas : MonoBehaviour
         // BadOfferConfirmationWindowButton with the check turned off.
         if (performBadOfferCheck && IsBadOffer(counterOfferDisplay.CounterOffer, GetBadOfferCheckValue()))
         {
-            AllWindowsCanvas.Instance.ShowGenericTwoChoicesWindow(this, TextService.ColoredText(TextService.RED_TEXT_COLOR, TextService.Warning()), TextService.BadOfferCheckDescription(counterOfferDisplay.CounterOffer), "BadOfferConfirmationWindowButton", showSwitch: false);
+            AllWindowsCanvas.Instance.ShowGenericTwoChoicesWindow(this, TextService.ColoredText(TextService.RED_TEXT_COLOR, TextService.Warning()), TextService.BadOfferCheckDescription(counterOfferDisplay.CounterOffer), "BadOfferConfirmationWindowButton");
             return;
         }
 

@@ -33,6 +33,29 @@ public class MainGameDirector : MonoBehaviour
     }
 
     /// <summary>
+    /// A new game has no phase yet and starts with its first day; a loaded game resumes at the
+    /// phase it was saved in, through the Load variants.
+    /// </summary>
+    private void Start()
+    {
+        switch (GameManager.Instance.Game.GamePhase)
+        {
+            case GamePhase.StartDay:
+                LoadStartDay();
+                break;
+            case GamePhase.MainGame:
+                LoadMainGame();
+                break;
+            case GamePhase.EndDay:
+                LoadEndDay();
+                break;
+            default:
+                GoToStartDay();
+                break;
+        }
+    }
+
+    /// <summary>
     /// The trigger names must match the Animator controller's parameters; an unknown name only logs
     /// a warning and the state does not change.
     /// </summary>

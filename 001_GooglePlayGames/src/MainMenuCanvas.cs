@@ -69,6 +69,7 @@ public class MainMenuCanvas : MonoBehaviour
             StartCoroutine(UpdateNewsMessage());
             StartCoroutine(ShowCrossPromoWindow());
             ShowMenu(true);
+            ShowGDPRWindow();
         }
     }
 
