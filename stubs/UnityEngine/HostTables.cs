@@ -13,11 +13,16 @@ namespace UnityEngine
 
         /// <summary>
         /// (component type, list or array field name) → the component types of its elements; each
-        /// element is a new child object holding a new component of that type.
+        /// element is a new child object holding a new component of that type. For another field,
+        /// they are children of the new object that field gets; for a null field name, children of
+        /// the component's own object, made ahead of its field children.
         /// </summary>
         public Dictionary<(Type, string), List<Type>> Elements = new Dictionary<(Type, string), List<Type>>();
 
-        /// <summary>(component type, field name) → inspector value, set before Awake.</summary>
+        /// <summary>
+        /// (component type, field name) → inspector value, set before Awake. A name "a.b" sets field
+        /// b of the component that the new child object filling field a holds (one stamp of several).
+        /// </summary>
         public Dictionary<(Type, string), string> Values = new Dictionary<(Type, string), string>();
     }
 
@@ -76,5 +81,13 @@ namespace UnityEngine
         /// references, for the game to Instantiate.
         /// </summary>
         public static Dictionary<(Type, string), Type> Prefabs = new Dictionary<(Type, string), Type>();
+
+        /// <summary>
+        /// (component type, GameObject or component field name) → the components that the new child
+        /// object filling that field holds besides the field's own type, each with its companions
+        /// (for code that calls GetComponent on it). Without an entry a GameObject field gets an
+        /// empty object.
+        /// </summary>
+        public static Dictionary<(Type, string), List<Type>> FieldComponents = new Dictionary<(Type, string), List<Type>>();
     }
 }

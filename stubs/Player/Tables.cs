@@ -1,0 +1,282 @@
+// Stands in for what Unity's scene files, prefabs and animator controllers hold: the root
+// components of each scene, the elements of their lists, the components that share one object,
+// the prefabs, and each controller's triggers, states, behaviours and animation events.
+// Plain engine data, read from the code (field types, GetComponent calls, names of the methods
+// no code calls).
+using System;
+using System.Collections.Generic;
+using Localization;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+static class Tables
+{
+    public static void Fill()
+    {
+        HostTables.FirstScene = LevelManager.SceneNames.AA_MainMenu.ToString();
+        FillScenes();
+        FillObjects();
+        FillAnimators();
+    }
+
+    static void FillScenes()
+    {
+        SceneTable menu = Scene(LevelManager.SceneNames.AA_MainMenu,
+            typeof(DatabaseManager), typeof(GameManager), typeof(ExceptionManager), typeof(LocalizationManager),
+            typeof(AssetBundleManager), typeof(SoundManager), typeof(MusicManager), typeof(LevelManager),
+            typeof(RemoteConfigManager), typeof(GameServicesManager), typeof(FaderCanvas), typeof(AllWindowsCanvas),
+            typeof(MainMenuCanvas), typeof(MainMenuDynamicCanvas), typeof(ForceLetterboxing));
+        Elements(menu, typeof(SaveSlotsCanvas), "_slotsWindows", typeof(SaveSlotWindow), 3);
+        Elements(menu, typeof(AllWindowsCanvas), null, typeof(GDPRWindow), 1);
+
+        SceneTable creation = Scene(LevelManager.SceneNames.AB_CharacterCreation,
+            typeof(CharacterCreationCanvas), typeof(CharCreationDynamicCanvas), typeof(ForceLetterboxing));
+        Elements(creation, typeof(CharacterCreationCanvas), null, typeof(PlayerAttributesInfoButton), typeof(SkillValuesTutorialButtons));
+
+        SceneTable game = Scene(LevelManager.SceneNames.AC_MainGame,
+            typeof(MainGameDirector), typeof(MainGameCanvas), typeof(StartDayCanvas), typeof(EndDayCanvas),
+            typeof(EndGameCanvas), typeof(TabletCanvas), typeof(AuctionCanvas), typeof(SaveAnimationCanvas),
+            typeof(ShopCalendar), typeof(ShopCash), typeof(ForceLetterboxing));
+        Elements(game, typeof(NewspaperAdList), null, typeof(NewspaperAd), NewspaperAdList.TOTAL_NEWSPAPER_SLOTS);
+        Elements(game, typeof(ItemsOnShelves), null, typeof(ItemAsset), 6);
+        // Child 1 is the tablet on the table (TabletCanvas.IsTabletButtonUsable, AuctionCanvas).
+        Elements(game, typeof(TabletCanvas), null, typeof(TabletSectionSelection), typeof(TabletOnTheTable),
+            typeof(TabletPlayerSection), typeof(TabletShopSection), typeof(TabletStatisticsSection),
+            typeof(TabletWorldSection), typeof(TabletBankSection), typeof(TabletMyHomeSection), typeof(ClosableTablet));
+        Elements(game, typeof(TabletItemsSection), "inventoryItemAssetList", typeof(InventoryItemAsset), 8);
+        Elements(game, typeof(TabletMyHomeSection), null, typeof(MyHomeUpgradesUI));
+        Elements(game, typeof(TabletBankSection), null, typeof(BankOverviewInfoPanel), typeof(BankLoansInfoPanel), typeof(BankInvestmentsInfoPanel));
+        Elements(game, typeof(BankLoansInfoPanel), "_scrollviewElements", typeof(BankLoansScrollviewElement), 5);
+        Elements(game, typeof(BankLoansInfoPanel), "_bankOfferButtons", typeof(BankOfferButton), 2);
+        Elements(game, typeof(BankInvestmentsInfoPanel), "_scrollviewElements", typeof(BankInvestmentsScrollviewElement), 5);
+        Elements(game, typeof(BankInvestmentsInfoPanel), "_bankOfferButtons", typeof(BankOfferButton), 2);
+        Elements(game, typeof(BankInvestmentsInfoPanel), "_riskButtonsManager", typeof(BankInvestmentRiskButton), 3);
+        Elements(game, typeof(AuctionBuySelection), "auctionDoorsGroup", typeof(AuctionDoor), 4);
+        Elements(game, typeof(AuctionStorage), "itemsOnAuctionBlock", typeof(ItemAsset), 4);
+        game.Values[(typeof(CounterOfferArrowPointerListener), "isButtonActive")] = "true";
+        game.Values[(typeof(CounterOfferDisplay), "arrowButtonUp.isIncrementButton")] = "true";
+        game.Values[(typeof(BankLoansInfoPanel), "_bankOfferButtons[0]._isRightButton")] = "false";
+        game.Values[(typeof(BankInvestmentsInfoPanel), "_bankOfferButtons[0]._isRightButton")] = "false";
+
+        SceneTable trophyHall = Scene(LevelManager.SceneNames.AD_TrophyHall,
+            typeof(TrophyHallCanvas), typeof(TrophyHallDynamicCanvas), typeof(ForceLetterboxing));
+        Elements(trophyHall, typeof(TrophyHallCanvas), null, typeof(BestItemsWindow), typeof(BestItemsWindow), typeof(PersonalCollectionWindow));
+        Elements(trophyHall, typeof(BestItemsWindow), "_items", typeof(ItemAssetTrophyHall), GlobalConstants.TROPHY_HALL_SLOTS);
+        Elements(trophyHall, typeof(PersonalCollectionWindow), "_itemsAssets", typeof(ItemAssetTrophyHall), GlobalConstants.TROPHY_HALL_PERSONAL_COLLECTION_SLOTS);
+        trophyHall.Values[(typeof(TrophyHallCanvas), "BestItemsWindow[0]._bestItemsTab")] = nameof(TrophyHallBestItemsTab.BEST_SOLD);
+        trophyHall.Values[(typeof(TrophyHallCanvas), "BestItemsWindow[1]._bestItemsTab")] = nameof(TrophyHallBestItemsTab.BEST_PURCHASED);
+
+        SceneTable catalogue = Scene(LevelManager.SceneNames.AE_ItemsCatalogue,
+            typeof(ItemCatalogueCanvas), typeof(ForceLetterboxing));
+        Elements(catalogue, typeof(ItemCatalogueCanvas), "categoryTabs", typeof(ItemCategoryButton), 4);
+        Elements(catalogue, typeof(ItemCatalogueCanvas), "itemsGrid", typeof(ItemAssetCatalogue), 6);
+
+        // A value keyed "a.b" goes to field b of a component on the object that field (or child) a holds.
+        foreach (SceneTable scene in HostTables.Scenes.Values)
+        {
+            scene.Values[(typeof(ForceLetterboxing), "targetWidth")] = "1920";
+            scene.Values[(typeof(ForceLetterboxing), "targetHeight")] = "1080";
+            foreach ((string field, StampType stamp) in new[] { ("_estimatedStamp", StampType.ESTIMATE), ("_fakeStamp", StampType.FAKE),
+                ("_pawnedStamp", StampType.PAWNED), ("_stolenStamp", StampType.STOLEN), ("_newStamp", StampType.NEW), ("_replicaStamp", StampType.REPLICA) })
+                scene.Values[(typeof(StampsContainer), field + "._stampType")] = stamp.ToString();
+        }
+    }
+
+    static void FillObjects()
+    {
+        Companions(typeof(Button), typeof(ItemButton), typeof(SelectableButton), typeof(TabletButton),
+            typeof(BankInvestmentRiskButton), typeof(BankOfferButton), typeof(NewspaperAd), typeof(ItemStamp),
+            typeof(CounterOfferArrowPointerListener), typeof(SingleButtonInfoWindow), typeof(AuctionDoor), typeof(ChoiceButton));
+        Companions(typeof(Image), typeof(TabletOnTheTable), typeof(TradeDetailsAddonForStamp));
+        Companions(typeof(Canvas), typeof(AllWindowsCanvas), typeof(SaveSlotsCanvas));
+        Companions(typeof(ShareManager), typeof(MainMenuDynamicCanvas), typeof(TabletScanItem), typeof(TabletScanCustomer),
+            typeof(MyHomeFullscreenMode), typeof(TrophyHallItemDetailsWindow));
+        // Windows that fill their GenericWindow through GetComponentInChildren.
+        Companions(typeof(GenericWindow), typeof(EndTradeWindow), typeof(ResolveEffectWindow), typeof(StartDayWindow),
+            typeof(AuctionAdWindow), typeof(AuctionSellFakeItemWindow), typeof(EndAuctionWindow), typeof(HireEmployeeAdWindow),
+            typeof(CrossPromoWindow), typeof(GameStatsWindow), typeof(MyHomeFullscreenOptionsWindow), typeof(QuitGameWindow),
+            typeof(BaseItemDetailsWindow), typeof(TrophyHallItemDetailsWindow));
+        Companions(typeof(HorizontalLayoutGroup), typeof(StampsContainer));
+        Companions(typeof(Camera), typeof(ForceLetterboxing));
+        Companions(typeof(DialogueManager), typeof(MainGameCanvas));
+        HostTables.Companions[typeof(ItemAsset)] = new List<Type> { typeof(Button), typeof(ItemAssetButton) };
+        HostTables.Companions[typeof(ItemAssetCatalogue)] = new List<Type> { typeof(ItemAsset), typeof(Button) };
+        HostTables.Companions[typeof(ItemAssetTrophyHall)] = new List<Type> { typeof(ItemAsset), typeof(Button) };
+        HostTables.Companions[typeof(ItemCategoryButton)] = new List<Type> { typeof(TabletButton), typeof(SelectableButton), typeof(Button) };
+
+        HostTables.Prefabs[(typeof(CustomerBaloon), "choiceButtonPrefab")] = typeof(ChoiceButton);
+        HostTables.Prefabs[(typeof(TabletWorldSection), "ongoingEventEntryPrefab")] = typeof(TabletWorldSectionEntry);
+        HostTables.Prefabs[(typeof(WIPIcon), "tooltipPrefab")] = typeof(TextMeshProUGUI);
+
+        On(typeof(MainMenuCanvas), new[] { "startGameButton", "optionsButton", "gameServicesButton", "creditsButton",
+            "trophyHallButton", "itemsCatalogueButton", "extraMenuButton", "crossPromoGameButton", "mainMenuButton" }, typeof(Button));
+        On(typeof(MainMenuCanvas), "newsButton", typeof(Button), typeof(ContinuousScrollingText));
+        On(typeof(MainMenuCanvas), "creditsCanvas", typeof(CreditsCanvas));
+        On(typeof(SaveSlotsCanvas), "_saveSlotsDynamicCanvas", typeof(Button));
+        On(typeof(SaveSlotWindow), new[] { "_backupLoadedWindow", "_corruptedLoadWindow" }, typeof(SingleButtonInfoWindow));
+        On(typeof(GenericWindow), new[] { "button1", "button2" }, typeof(ChoiceButton));
+        On(typeof(OptionsWindow), "currencySelector", typeof(TextMeshProUGUI));
+        On(typeof(GameServicesWindow), "loginLogoutButton", typeof(TextMeshProUGUI));
+        On(typeof(TabletItemsSection), "infoPanelChooseItem", typeof(InfoPanelItemForAuction), typeof(InfoPanelItemForEncounter));
+        On(typeof(TabletEmployeesSection), "runningTaskBlock", typeof(RunningTask));
+        On(typeof(TabletEmployeesSection), "noEmployeesTextBlock", typeof(TextMeshProUGUI));
+        On(typeof(InfoPanelInventory), "sliderBlock", typeof(RunningTask));
+        On(typeof(TabletWorldSection), "specialCharacterBlock", typeof(SpecialCharacterBlock));
+        On(typeof(TabletScanItem), "quickEstimateBlock", typeof(ItemButton), typeof(TextMeshProUGUI));
+        On(typeof(TabletShopSection), new[] { "prevShopButton", "nextShopButton" }, typeof(Button));
+        On(typeof(TabletShopSection), "upgradeShopButton", typeof(TabletButton), typeof(TextMeshProUGUI));
+        On(typeof(TabletOnTheTable), "inventoryStatusBlock", typeof(TextMeshProUGUI));
+        On(typeof(CounterOfferDisplay), new[] { "arrowButtonUp", "arrowButtonDown" }, typeof(CounterOfferArrowPointerListener));
+        On(typeof(AuctionSell), "startAuctionButton", typeof(Button));
+        On(typeof(MyHomeFullscreenMode), "avatar", typeof(Image));
+        On(typeof(EndGameCanvas), new[] { "avatar", "avatarDirt" }, typeof(Image));
+        On(typeof(NewspaperAd), new[] { "circle", "check" }, typeof(Image));
+        On(typeof(CustomerSkillSlider), "unknownValue", typeof(TextMeshProUGUI));
+        On(typeof(CustomerSkillToggle), "unknownValue", typeof(TextMeshProUGUI));
+    }
+
+    static void FillAnimators()
+    {
+        AnimatorTable director = Controller(typeof(MainGameDirector), "Idle");
+        State(director, "StartDay", "StartDay").Behaviours.Add(typeof(MGD_StartDay));
+        State(director, "MainGame", "MainGame").Behaviours.Add(typeof(MGD_MainGame));
+        State(director, "EndDay", "EndDay").Behaviours.Add(typeof(MGD_EndDay));
+
+        AnimatorTable startDay = Controller(typeof(StartDayCanvas), "Hidden");
+        State(startDay, "ShowNewspaper", "ShowNewspaper", null, 0.5f, E(0.5f, "ExecuteStartDay"));
+        State(startDay, "HideNewspaper", "HideNewspaper", "Hidden", 0.5f, E(0.4f, "OpenShop"));
+
+        // DialogueManager shares this Animator and reads Speech, WhatUDo, EndTradeByCustomer, LastCall.
+        AnimatorTable counter = Controller(typeof(MainGameCanvas), "Closed");
+        State(counter, "Open", "Open", null, 0.5f, E(0.5f, "InitializeCustomerQueue"));
+        State(counter, "CustomerTalk", "CustomerTalk", "Speech", 0.5f, E(0.4f, "ActivateFirstCustomer"));
+        State(counter, null, "Speech");
+        State(counter, "ScanItem", "LetsSee", null, 0.5f, E(0f, "LetsSee"));
+        State(counter, "ScanExit", "WhatUDo", null, 0.5f, E(0f, "WannaTrade"));
+        State(counter, "LetsTrade", "Trade", null, 0.5f, E(0f, "InitializeTrade"));
+        State(counter, "LastCall", "LastCall");
+        // The brainwashed customer haggles afresh: a new Trade.
+        State(counter, "Brainwash", "Brainwash", null, 0.5f, E(0.5f, "InitializeTrade"));
+        State(counter, "EndTradeByCustomer", "EndTradeByCustomer", null, 0.5f, E(0f, "EndTradeByCustomer"));
+        State(counter, "EndTrade", "EndTrade", null, 0.5f, E(0f, "EndTrade"));
+        State(counter, "NextPlease", "NextPlease", null, 0.5f, E(0.5f, "NextCustomer"));
+        counter.Triggers["NoMoreCustomers"] = "Closed";
+
+        AnimatorTable endDay = Controller(typeof(EndDayCanvas), "Hidden");
+        State(endDay, "startEndDay", "ShowEndDay", null, 0.5f, E(0.5f, "ShowEndDay"));
+        State(endDay, "finishEndDay", "FinishEndDay", "Hidden", 0.5f, E(0.4f, "GoToNextDay"));
+        State(endDay, "endGame", "EndGame", null, 0.5f, E(0.5f, "EndGame"));
+
+        AnimatorTable fader = Controller(typeof(FaderCanvas), "Idle");
+        State(fader, "Fade", "Fade", "Idle", 1f, E(0.5f, "ActivateReadyToGo"), E(1f, "Deactivate"));
+
+        AnimatorTable windows = Controller(typeof(AllWindowsCanvas), "AllHidden");
+        windows.Triggers["WindowClose"] = "AllHidden";
+        foreach (string window in new[] { "GenericWindow", "GameServicesWindow", "EndTradeWindow", "HireEmployeeAdWindow",
+            "AuctionAdWindow", "AuctionSellFakeItemWindow", "EndAuctionWindow", "StartDayWindow", "QuitWindow", "OptionsWindow",
+            "ResolveEffectWindow", "BaseItemDetailsWindow", "TrophyHallItemDetailsWindow", "MyHomeFullscreenOptionsWindow",
+            "GameStatsWindow", "CrossPromoWindow", "GDPRWindow" })
+            State(windows, window, window);
+
+        AnimatorTable tablet = Controller(typeof(TabletCanvas), "TabletHidden");
+        tablet.Triggers["CloseTablet"] = "TabletHidden";
+        tablet.Triggers["goBack"] = "MainMenu";
+        State(tablet, "OpenTablet", "OpenTablet");
+        foreach (string section in new[] { "MainMenu", "Player", "Employees", "Items", "Shop", "Statistics", "World", "Bank",
+            "MyHome", "MyHomeFullscreen", "MyHomeUpgrades", "ScanItem", "ScanCustomer", "ChooseItemForAuction",
+            "ChooseItemForEncounter", "EndDayStatistics" })
+            State(tablet, "go" + section, section);
+
+        AnimatorTable auctions = Controller(typeof(AuctionCanvas), "Hidden");
+        State(auctions, "auctionBuySelection", "AuctionBuySelection");
+        State(auctions, "startAuctionBuy", "AuctionBuy");
+        auctions.Triggers["endAuctionBuy"] = "AuctionBuySelection";
+        State(auctions, "storageAuction", "StorageAuction");
+        State(auctions, "auctionSell", "AuctionSell");
+        auctions.Triggers["exit"] = "Hidden";
+
+        // Each bid restarts the clip: the computer bidders bid at the checkpoint Auction drew
+        // (1-5) or later; when nobody bids by its end the auction is gone to the last bidder.
+        foreach (Type type in new[] { typeof(AuctionBuy), typeof(AuctionSell), typeof(AuctionStorage) })
+        {
+            AnimatorTable auction = Controller(type, "Idle");
+            State(auction, "bid", "Bid", null, 5f, E(0.05f, "ResetActionAlreadyCalled"),
+                E(0.8f, "CustomerBidCheckpoint", 1), E(1.6f, "CustomerBidCheckpoint", 2), E(2.4f, "CustomerBidCheckpoint", 3),
+                E(3.2f, "CustomerBidCheckpoint", 4), E(4f, "CustomerBidCheckpoint", 5),
+                E(4.5f, "DisableBidButton"), E(5f, "EndAuction"));
+        }
+        State(HostTables.Animators[typeof(AuctionStorage)], "storageOpen", "StorageOpen", "Idle", 0.5f, E(0.5f, "EnableBidButton"));
+
+        AnimatorTable save = Controller(typeof(SaveAnimationCanvas), "Idle");
+        State(save, "executeAnimation", "SaveAnimation", "Idle", 1f);
+
+        AnimatorTable trophyHall = Controller(typeof(TrophyHallCanvas), "Tab");
+        State(trophyHall, "PrevTab", "PrevTab");
+        State(trophyHall, "NextTab", "NextTab");
+    }
+
+    static SceneTable Scene(LevelManager.SceneNames name, params Type[] roots)
+    {
+        SceneTable scene = new SceneTable();
+        scene.Roots.AddRange(roots);
+        HostTables.Scenes[name.ToString()] = scene;
+        return scene;
+    }
+
+    /// <summary>
+    /// A list or array field: its elements. Any other field: children of the object it gets.
+    /// No field (null): children of the component's own object, ahead of its field children.
+    /// </summary>
+    static void Elements(SceneTable scene, Type type, string field, Type element, int count)
+    {
+        Type[] elements = new Type[count];
+        Array.Fill(elements, element);
+        Elements(scene, type, field, elements);
+    }
+
+    static void Elements(SceneTable scene, Type type, string field, params Type[] elements)
+    {
+        scene.Elements[(type, field)] = new List<Type>(elements);
+    }
+
+    static void Companions(Type companion, params Type[] types)
+    {
+        foreach (Type type in types)
+        {
+            if (!HostTables.Companions.TryGetValue(type, out List<Type> list))
+                HostTables.Companions[type] = list = new List<Type>();
+            list.Add(companion);
+        }
+    }
+
+    static void On(Type type, string field, params Type[] components) => HostTables.FieldComponents[(type, field)] = new List<Type>(components);
+
+    static void On(Type type, string[] fields, params Type[] components)
+    {
+        foreach (string field in fields)
+            On(type, field, components);
+    }
+
+    static AnimatorTable Controller(Type type, string defaultState)
+    {
+        AnimatorTable table = new AnimatorTable { DefaultState = defaultState };
+        table.States[defaultState] = new AnimatorStateTable();
+        HostTables.Animators[type] = table;
+        return table;
+    }
+
+    /// <summary>A state, entered by the trigger (if any), with its clip's events in time order.</summary>
+    static AnimatorStateTable State(AnimatorTable table, string trigger, string state, string next = null, float length = 0.5f, params AnimationEventTable[] events)
+    {
+        AnimatorStateTable s = new AnimatorStateTable { Length = length, Next = next };
+        s.Events.AddRange(events);
+        table.States[state] = s;
+        if (trigger != null)
+            table.Triggers[trigger] = state;
+        return s;
+    }
+
+    static AnimationEventTable E(float time, string method, object argument = null) =>
+        new AnimationEventTable { Time = time, Method = method, Argument = argument };
+}

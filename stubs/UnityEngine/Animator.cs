@@ -1,0 +1,137 @@
+// Stand-in for Unity's engine: Animator, AnimatorStateInfo, StateMachineBehaviour. What a
+// controller holds comes from HostTables.Animators; Host ticks each active Animator once a frame.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public struct AnimatorStateInfo
+    {
+        private readonly string stateName;
+
+        internal AnimatorStateInfo(string stateName, float normalizedTime, float length)
+        {
+            this.stateName = stateName;
+            this.normalizedTime = normalizedTime;
+            this.length = length;
+        }
+
+        public float normalizedTime { get; }
+
+        public float length { get; }
+
+        /// <summary>The state's name, or its full path on the base layer.</summary>
+        public bool IsName(string name) => stateName != null && (name == stateName || name == "Base Layer." + stateName);
+    }
+
+    /// <summary>A script on an animator state; the Animator calls it on entering, updating and leaving.</summary>
+    public abstract class StateMachineBehaviour : ScriptableObject
+    {
+        public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+
+        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+
+        public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+    }
+
+    public sealed class Animator : Behaviour
+    {
+        /// <summary>The controller; set when a component with a table is added.</summary>
+        public AnimatorTable Table;
+
+        public float speed { get; set; } = 1f;
+
+        private string state;
+        private float stateTime;
+        private int nextEvent;
+        // Triggers with the frame they were set in; each is taken on a later frame.
+        private readonly List<(string name, int frame)> triggers = new List<(string, int)>();
+        private readonly Dictionary<(string, Type), StateMachineBehaviour> behaviours = new Dictionary<(string, Type), StateMachineBehaviour>();
+
+        /// <summary>Only records the trigger: the transition happens on a later frame.</summary>
+        public void SetTrigger(string name)
+        {
+            if (!triggers.Exists(t => t.name == name))
+                triggers.Add((name, Time.frameCount));
+        }
+
+        public void ResetTrigger(string name) => triggers.RemoveAll(t => t.name == name);
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => Info();
+
+        private AnimatorStateTable StateTable =>
+            state != null && Table != null && Table.States.TryGetValue(state, out AnimatorStateTable s) ? s : null;
+
+        private AnimatorStateInfo Info()
+        {
+            float length = StateTable?.Length ?? 1f;
+            return new AnimatorStateInfo(state, length > 0 ? stateTime / length : 1f, length);
+        }
+
+        /// <summary>Back to the default state, as Unity does when the object is deactivated.</summary>
+        internal void Rebind()
+        {
+            state = null;
+            triggers.Clear();
+        }
+
+        /// <summary>One frame: enter the default state, take one trigger, play the clip's events.</summary>
+        internal void Tick(float deltaTime)
+        {
+            if (Table == null)
+                return;
+            if (state == null)
+                Enter(Table.DefaultState);
+            int i = triggers.FindIndex(t => t.frame < Time.frameCount);
+            if (i >= 0)
+            {
+                string trigger = triggers[i].name;
+                triggers.RemoveAt(i);
+                if (Table.Triggers.TryGetValue(trigger, out string target))
+                    Enter(target);
+                else
+                    Debug.LogWarning($"Animator on '{name}': no transition for trigger '{trigger}'.");
+            }
+            AnimatorStateTable s = StateTable;
+            if (s == null)
+                return;
+            foreach (Type type in s.Behaviours)
+                Host.Safe(() => GetBehaviour(type).OnStateUpdate(this, Info(), 0));
+            stateTime += deltaTime * speed;
+            string playing = state;
+            while (state == playing && nextEvent < s.Events.Count && s.Events[nextEvent].Time <= stateTime)
+            {
+                AnimationEventTable e = s.Events[nextEvent++];
+                Host.SendAnimationEvent(gameObject, e.Method, e.Argument);
+            }
+            if (state == playing && s.Next != null && stateTime >= s.Length)
+                Enter(s.Next);
+        }
+
+        private void Enter(string newState)
+        {
+            AnimatorStateTable old = StateTable;
+            if (old != null)
+                foreach (Type type in old.Behaviours)
+                    Host.Safe(() => GetBehaviour(type).OnStateExit(this, Info(), 0));
+            state = newState;
+            stateTime = 0f;
+            nextEvent = 0;
+            AnimatorStateTable s = StateTable;
+            if (s != null)
+                foreach (Type type in s.Behaviours)
+                    Host.Safe(() => GetBehaviour(type).OnStateEnter(this, Info(), 0));
+        }
+
+        private StateMachineBehaviour GetBehaviour(Type type)
+        {
+            if (!behaviours.TryGetValue((state, type), out StateMachineBehaviour b))
+            {
+                b = (StateMachineBehaviour)Activator.CreateInstance(type, true);
+                b.name = type.Name;
+                behaviours[(state, type)] = b;
+            }
+            return b;
+        }
+    }
+}

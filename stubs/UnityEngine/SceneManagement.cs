@@ -1,0 +1,49 @@
+// Stand-in for Unity's engine: UnityEngine.SceneManagement. A scene is built by Host from its
+// table in HostTables.Scenes; the load happens at the end of the frame, as in Unity.
+using System.Linq;
+using UnityEngine.Events;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode
+    {
+        Single = 0,
+        Additive = 1
+    }
+
+    public struct Scene
+    {
+        internal Scene(string name, int buildIndex)
+        {
+            this.name = name;
+            this.buildIndex = buildIndex;
+        }
+
+        public string name { get; }
+
+        public int buildIndex { get; }
+
+        public bool IsValid() => name != null;
+    }
+
+    public static class SceneManager
+    {
+        /// <summary>Raised after the new scene's Awake and OnEnable, before its Start.</summary>
+        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
+
+        public static Scene GetActiveScene() => new Scene(Host.SceneName, Host.SceneIndex);
+
+        public static void LoadScene(string sceneName) => Host.RequestScene(sceneName);
+
+        /// <summary>The index is the scene's place in HostTables.Scenes (the build list).</summary>
+        public static void LoadScene(int sceneBuildIndex) =>
+            Host.RequestScene(HostTables.Scenes.Keys.ElementAtOrDefault(sceneBuildIndex));
+
+        internal static void RaiseSceneLoaded(Scene scene, LoadSceneMode mode) => Host.Safe(() => sceneLoaded?.Invoke(scene, mode));
+    }
+}

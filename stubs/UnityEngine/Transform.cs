@@ -1,0 +1,95 @@
+// Stand-in for Unity's engine: Transform and RectTransform. They hold the hierarchy and plain
+// position values; nothing is drawn, so rotation and scale do not enter the positions.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Transform : Component, IEnumerable
+    {
+        internal Transform _parent;
+        internal readonly List<Transform> children = new List<Transform>();
+
+        public Vector3 localPosition { get; set; }
+        public Quaternion localRotation { get; set; } = Quaternion.identity;
+        public Quaternion rotation { get; set; } = Quaternion.identity;
+        public Vector3 localScale { get; set; } = Vector3.one;
+
+        /// <summary>The parent's position plus the local one.</summary>
+        public Vector3 position
+        {
+            get => _parent == null ? localPosition : _parent.position + localPosition;
+            set => localPosition = _parent == null ? value : value - _parent.position;
+        }
+
+        public Transform parent
+        {
+            get => _parent;
+            set => SetParent(value, true);
+        }
+
+        public int childCount => children.Count;
+
+        public Transform GetChild(int index) => children[index];
+
+        public void SetParent(Transform parent) => SetParent(parent, true);
+
+        /// <summary>Moves under the new parent; OnEnable/OnDisable run if that changes the active state.</summary>
+        public void SetParent(Transform parent, bool worldPositionStays)
+        {
+            if (parent == _parent)
+                return;
+            bool was = gameObject.activeInHierarchy;
+            Vector3 world = position;
+            _parent?.children.Remove(this);
+            _parent = parent;
+            parent?.children.Add(this);
+            if (worldPositionStays)
+                position = world;
+            if (gameObject.activeInHierarchy != was)
+                Host.ActiveChanged(gameObject, !was);
+        }
+
+        public int GetSiblingIndex() => _parent == null ? 0 : _parent.children.IndexOf(this);
+
+        public void SetSiblingIndex(int index)
+        {
+            if (_parent == null)
+                return;
+            _parent.children.Remove(this);
+            _parent.children.Insert(System.Math.Clamp(index, 0, _parent.children.Count), this);
+        }
+
+        public void SetAsFirstSibling() => SetSiblingIndex(0);
+
+        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
+
+        public void Translate(Vector3 translation) => localPosition += translation;
+
+        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
+
+        /// <summary>The children in order, read live as Unity does.</summary>
+        public IEnumerator GetEnumerator()
+        {
+            for (int i = 0; i < children.Count; i++)
+                yield return children[i];
+        }
+    }
+
+    public class RectTransform : Transform
+    {
+        public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
+        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
+
+        /// <summary>Kept as the local position's x and y.</summary>
+        public Vector2 anchoredPosition
+        {
+            get => localPosition;
+            set => localPosition = new Vector3(value.x, value.y, localPosition.z);
+        }
+
+        public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
+    }
+}
