@@ -48,7 +48,8 @@ public static class EffectMethods
     /// Returns "label: value" with the key "effect" + Capitalize(lowercased name), for example
     /// effectItem_repair. A negative value is a loss and is shown as one; extra (item names, an
     /// employee, a quest name) follows the value, and a life above 0 adds the days left. FLAVOR_TEXT
-    /// returns extra itself.
+    /// returns extra itself; with no value to show, the label stands alone; a hidden quest gives
+    /// "".
     /// </summary>
     public static string GetDescription(Effect effect, long value, int life, string extra = "")
     {
@@ -72,6 +73,9 @@ public static class EffectMethods
             case Effect.QUEST_ADD:
                 valueText = "";
                 extra = QuestTypeMethods.ParseQuestType(extra).GetDescription();
+                // A hidden quest has no description and is added without telling the player.
+                if (string.IsNullOrEmpty(extra))
+                    return "";
                 break;
             default:
                 valueText = value == 0 ? "" : (value > 0 ? "+" : "") + value;
@@ -82,6 +86,9 @@ public static class EffectMethods
             valueText += (valueText == "" ? "" : " ") + extra;
         if (life > 0)
             valueText += " (" + TextService.DaysLeft(life) + ")";
+        // Effects with nothing to count, such as an item put on the counter, show the label alone.
+        if (valueText == "")
+            return label;
 
         return TextService.GetLabelAndValue(label, valueText, negative: value < 0, detailed: false);
     }

@@ -219,7 +219,9 @@ public class GameSimulatorTest : MonoBehaviour
 
             switch (game.GameEnding)
             {
-                // Both cash-win endings are counted as wins; LOSE_CASH is the only loss.
+                // Every win ending is counted as a win; LOSE_CASH is the only loss.
+                case EndGameType.WIN_CASH:
+                case EndGameType.WIN_DAYS:
                 case EndGameType.WIN_CASH_JEWEL:
                 case EndGameType.WIN_CASH_KNOWLEDGE:
                     endingGameDays.Add(game.Day);

@@ -29,11 +29,13 @@ public class SoundManager : MonoBehaviour
     }
 
     /// <summary>
-    /// PlayOneShot lets sounds overlap, so a quick second sound does not cut the first.
+    /// PlayOneShot lets sounds overlap, so a quick second sound does not cut the first; it plays at
+    /// the source's volume.
     /// </summary>
     private void PlaySound(string clipName)
     {
-        audioSource.PlayOneShot(Resources.Load<AudioClip>("Sounds/" + clipName), OptionsService.EffectsVolume);
+        audioSource.volume = OptionsService.EffectsVolume;
+        audioSource.PlayOneShot(Resources.Load<AudioClip>("Sounds/" + clipName), 1f);
     }
 
     #region Auction

@@ -21,8 +21,9 @@ public class TabletOnTheTable : MonoBehaviour
 
     void UpdateItemsNumber()
     {
-        // This shows the filled slots against the total number of slots.
-        inventoryStatusBlock.GetComponentInChildren<TextMeshProUGUI>().text = TextService.GetActualValueOnTotalValue(GameManager.Instance.Game.Shop.NumberOfFilledInventorySlots, GameManager.Instance.Game.Shop.NumberOfTotalInventorySlots);
+        // This shows the filled slots against the total number of slots, also while the block is
+        // hidden during an auction.
+        inventoryStatusBlock.GetComponentInChildren<TextMeshProUGUI>(true).text = TextService.GetActualValueOnTotalValue(GameManager.Instance.Game.Shop.NumberOfFilledInventorySlots, GameManager.Instance.Game.Shop.NumberOfTotalInventorySlots);
     }
 
     public void SetTabletVisibility(bool isVisible)

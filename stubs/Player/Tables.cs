@@ -29,6 +29,8 @@ static class Tables
             typeof(MainMenuCanvas), typeof(MainMenuDynamicCanvas), typeof(ForceLetterboxing));
         Elements(menu, typeof(SaveSlotsCanvas), "_slotsWindows", typeof(SaveSlotWindow), 3);
         Elements(menu, typeof(AllWindowsCanvas), null, typeof(GDPRWindow), 1);
+        // Shown by CreditsButton after the fade.
+        menu.Inactive.Add((typeof(MainMenuCanvas), "creditsCanvas"));
 
         SceneTable creation = Scene(LevelManager.SceneNames.AB_CharacterCreation,
             typeof(CharacterCreationCanvas), typeof(CharCreationDynamicCanvas), typeof(ForceLetterboxing));
@@ -51,13 +53,20 @@ static class Tables
         Elements(game, typeof(BankLoansInfoPanel), "_bankOfferButtons", typeof(BankOfferButton), 2);
         Elements(game, typeof(BankInvestmentsInfoPanel), "_scrollviewElements", typeof(BankInvestmentsScrollviewElement), 5);
         Elements(game, typeof(BankInvestmentsInfoPanel), "_bankOfferButtons", typeof(BankOfferButton), 2);
+        Elements(game, typeof(BankInvestmentsScrollviewElement), null, typeof(Button));
         Elements(game, typeof(BankInvestmentsInfoPanel), "_riskButtonsManager", typeof(BankInvestmentRiskButton), 3);
         Elements(game, typeof(AuctionBuySelection), "auctionDoorsGroup", typeof(AuctionDoor), 4);
         Elements(game, typeof(AuctionStorage), "itemsOnAuctionBlock", typeof(ItemAsset), 4);
+        // Shown by EndDayCanvas at the end of the game.
+        game.Inactive.Add((typeof(EndGameCanvas), null));
+        // Shown by TabletEmployeesSection while the employee has a task.
+        game.Inactive.Add((typeof(TabletEmployeesSection), "runningTaskBlock"));
         game.Values[(typeof(CounterOfferArrowPointerListener), "isButtonActive")] = "true";
         game.Values[(typeof(CounterOfferDisplay), "arrowButtonUp.isIncrementButton")] = "true";
         game.Values[(typeof(BankLoansInfoPanel), "_bankOfferButtons[0]._isRightButton")] = "false";
         game.Values[(typeof(BankInvestmentsInfoPanel), "_bankOfferButtons[0]._isRightButton")] = "false";
+        foreach (InvestmentRisk risk in new[] { InvestmentRisk.LOW, InvestmentRisk.MID, InvestmentRisk.HIGH })
+            game.Values[(typeof(BankInvestmentsInfoPanel), $"_riskButtonsManager._riskButtonsManager[{(int)risk - 1}]._investmentRiskLevel")] = risk.ToString();
 
         SceneTable trophyHall = Scene(LevelManager.SceneNames.AD_TrophyHall,
             typeof(TrophyHallCanvas), typeof(TrophyHallDynamicCanvas), typeof(ForceLetterboxing));
@@ -100,10 +109,45 @@ static class Tables
         Companions(typeof(HorizontalLayoutGroup), typeof(StampsContainer));
         Companions(typeof(Camera), typeof(ForceLetterboxing));
         Companions(typeof(DialogueManager), typeof(MainGameCanvas));
+        Companions(typeof(ScrollRect), typeof(TESTScroller));
         HostTables.Companions[typeof(ItemAsset)] = new List<Type> { typeof(Button), typeof(ItemAssetButton) };
         HostTables.Companions[typeof(ItemAssetCatalogue)] = new List<Type> { typeof(ItemAsset), typeof(Button) };
         HostTables.Companions[typeof(ItemAssetTrophyHall)] = new List<Type> { typeof(ItemAsset), typeof(Button) };
         HostTables.Companions[typeof(ItemCategoryButton)] = new List<Type> { typeof(TabletButton), typeof(SelectableButton), typeof(Button) };
+
+        // Persistent calls set in the inspector where the code relies on the event reaching them.
+        HostTables.Listeners[(typeof(ScreenMode), "fullscreenToggle")] = nameof(ScreenMode.FullscreenToggle);
+        HostTables.Listeners[(typeof(ScreenMode), "prevResolutionButton")] = nameof(ScreenMode.WindowedResolutionButton) + " false";
+        HostTables.Listeners[(typeof(ScreenMode), "nextResolutionButton")] = nameof(ScreenMode.WindowedResolutionButton) + " true";
+        // The tablet's and the auctions' buttons, each calling its handler by name.
+        foreach ((Type type, string field, string call) in new[] {
+            (typeof(InfoPanelInventory), "lockButton", "LockButton"), (typeof(InfoPanelInventory), "estimateButton", "EstimateButton"),
+            (typeof(InfoPanelInventory), "repairButton", "RepairButton"), (typeof(InfoPanelInventory), "forgeButton", "ForgeButton"),
+            (typeof(InfoPanelInventory), "_replicaButton", "OnReplicaButtonPressed"), (typeof(InfoPanelInventory), "trashButton", "TrashButton"),
+            (typeof(InfoPanelInventory), "_addToPersonalCollectionButton", "OnAddToPersonalCollectionButton"),
+            (typeof(TabletItemsSection), "prevPageButton", "ArrowButton false"), (typeof(TabletItemsSection), "nextPageButton", "ArrowButton true"),
+            (typeof(RunningTask), "taskSliderButton", "TaskSliderButton"), (typeof(BankLoansScrollviewElement), "button", "RepayButton"),
+            (typeof(TabletEmployeesSection), "employeeButton", "EmployeeButton"),
+            (typeof(TabletEmployeesSection), "prevEmployeeButton", "ShowOtherEmployee false"), (typeof(TabletEmployeesSection), "nextEmployeeButton", "ShowOtherEmployee true"),
+            (typeof(TabletShopSection), "currentShopButton", "CurrentShopButton true"), (typeof(TabletShopSection), "upgradeShopButton", "UpgradeShopButton"),
+            (typeof(TabletShopSection), "allShopsButton", "AllShopsButton"), (typeof(TabletShopSection), "buyNextShopButton", "BuyNewShop"),
+            (typeof(TabletShopSection), "prevShopButton", "ChangeShop false"), (typeof(TabletShopSection), "nextShopButton", "ChangeShop true"),
+            (typeof(TabletWorldSection), "ongoingEventsButton", "OngoingEventsButton true"), (typeof(TabletWorldSection), "encounterCharactersButton", "EncounterCharactersButton"),
+            (typeof(SpecialCharacterBlock), "prevCharacterButton", "ScrollEncounterCharacter false"), (typeof(SpecialCharacterBlock), "nextCharacterButton", "ScrollEncounterCharacter true"),
+            (typeof(TabletStatisticsSection), "dailyStatsButton", "DailyStatsButton true"), (typeof(TabletStatisticsSection), "weeklyStatsButton", "WeeklyStatsButton true"),
+            (typeof(TabletStatisticsSection), "monthlyStatsButton", "MonthlyStatsButton true"), (typeof(TabletStatisticsSection), "overallStatsButton", "GameStatsButton true"),
+            (typeof(MyHomeUpgradesUI), "backgroundButton", "AssetSlotButton 0"), (typeof(MyHomeUpgradesUI), "houseButton", "AssetSlotButton 1"),
+            (typeof(MyHomeUpgradesUI), "gardenButton", "AssetSlotButton 2"), (typeof(MyHomeUpgradesUI), "vehicleButton", "AssetSlotButton 3"),
+            (typeof(MyHomeUpgradesUI), "prevButton", "ArrowButton false"), (typeof(MyHomeUpgradesUI), "nextButton", "ArrowButton true"),
+            (typeof(MyHomeUpgradesUI), "buySellButton", "BuySellButton"), (typeof(MyHomeUpgradesUI), "chooseButton", "ChooseButton"),
+            (typeof(MyHomeFullscreenOptionsWindow), "showAvatarToggle", "ShowAvatarToggle"), (typeof(MyHomeFullscreenOptionsWindow), "showCashToggle", "ShowCashToggle"),
+            (typeof(Auction), "bidButton", "BidButton"), (typeof(Auction), "leaveAuctionButton", "LeaveAuctionButton"),
+            (typeof(AuctionStorage), "storageDoorButton", "StorageDoorButton"), (typeof(AuctionSell), "startAuctionButton", "BidButton") })
+            HostTables.Listeners[(type, field)] = call;
+
+        // The objects that get CloseByKey from AllWindowsCanvas's close-key watcher while they show.
+        HostTables.Tags[typeof(CreditsCanvas)] = "Closable";
+        HostTables.Tags[typeof(ClosableTablet)] = "Closable";
 
         HostTables.Prefabs[(typeof(CustomerBaloon), "choiceButtonPrefab")] = typeof(ChoiceButton);
         HostTables.Prefabs[(typeof(TabletWorldSection), "ongoingEventEntryPrefab")] = typeof(TabletWorldSectionEntry);
@@ -128,6 +172,7 @@ static class Tables
         On(typeof(TabletShopSection), "upgradeShopButton", typeof(TabletButton), typeof(TextMeshProUGUI));
         On(typeof(TabletOnTheTable), "inventoryStatusBlock", typeof(TextMeshProUGUI));
         On(typeof(CounterOfferDisplay), new[] { "arrowButtonUp", "arrowButtonDown" }, typeof(CounterOfferArrowPointerListener));
+        On(typeof(ShopTable), new[] { "vButton", "xButton", "arrowUpButton", "arrowDownButton" }, typeof(Image), typeof(Button));
         On(typeof(AuctionSell), "startAuctionButton", typeof(Button));
         On(typeof(MyHomeFullscreenMode), "avatar", typeof(Image));
         On(typeof(EndGameCanvas), new[] { "avatar", "avatarDirt" }, typeof(Image));
@@ -178,22 +223,56 @@ static class Tables
             "ResolveEffectWindow", "BaseItemDetailsWindow", "TrophyHallItemDetailsWindow", "MyHomeFullscreenOptionsWindow",
             "GameStatsWindow", "CrossPromoWindow", "GDPRWindow" })
             State(windows, window, window);
+        // Each clip scales its window up (the windows stay active: the code initializes them right
+        // after the trigger); AllHidden scales them all down.
+        foreach ((string state, string window) in new[] { ("GenericWindow", "genericWindow"), ("GameServicesWindow", "gameServicesWindow"),
+            ("EndTradeWindow", "endTradeWindow"), ("HireEmployeeAdWindow", "hireEmployeeAdWindow"), ("AuctionAdWindow", "auctionAdWindow"),
+            ("AuctionSellFakeItemWindow", "auctionSellFakeItemWindow"), ("EndAuctionWindow", "endAuctionWindow"), ("StartDayWindow", "startDayWindow"),
+            ("QuitWindow", "quitGameWindow"), ("OptionsWindow", "optionsWindow"), ("ResolveEffectWindow", "resolveEffectWindow"),
+            ("BaseItemDetailsWindow", "baseItemDetailsWindow"), ("TrophyHallItemDetailsWindow", "trophyHallItemDetailsWindow"),
+            ("MyHomeFullscreenOptionsWindow", "myHomeFullscreenOptionsWindow"), ("GameStatsWindow", "gameStatsWindow"),
+            ("CrossPromoWindow", "crossPromoWindow"), ("GDPRWindow", "GDPRWindow[0]") })
+            windows.States[state].Visible.Add(window);
 
         AnimatorTable tablet = Controller(typeof(TabletCanvas), "TabletHidden");
         tablet.Triggers["CloseTablet"] = "TabletHidden";
         tablet.Triggers["goBack"] = "MainMenu";
         State(tablet, "OpenTablet", "OpenTablet");
-        foreach (string section in new[] { "MainMenu", "Player", "Employees", "Items", "Shop", "Statistics", "World", "Bank",
-            "MyHome", "MyHomeFullscreen", "MyHomeUpgrades", "ScanItem", "ScanCustomer", "ChooseItemForAuction",
-            "ChooseItemForEncounter", "EndDayStatistics" })
-            State(tablet, "go" + section, section);
+        // The sections the code initializes before the trigger (items, employees, scans) stay active and
+        // are scaled up by their state; the others are shown by their state (their OnEnable fills them).
+        // Any open state can be closed by key.
+        State(tablet, null, "TabletHidden");
+        foreach ((string section, string[] shown) in new[] { ("MainMenu", new[] { "TabletSectionSelection[0]" }), ("Player", new[] { "TabletPlayerSection[2]" }),
+            ("Employees", new string[0]), ("Items", new string[0]), ("Shop", new[] { "TabletShopSection[3]" }),
+            ("Statistics", new[] { "TabletStatisticsSection[4]" }), ("World", new[] { "TabletWorldSection[5]" }), ("Bank", new[] { "TabletBankSection[6]" }),
+            ("MyHome", new[] { "TabletMyHomeSection[7]" }), ("MyHomeFullscreen", new[] { "myHomeFullscreen" }),
+            ("MyHomeUpgrades", new[] { "TabletMyHomeSection[7]", "TabletMyHomeSection[7].MyHomeUpgradesUI[0]" }), ("ScanItem", new string[0]),
+            ("ScanCustomer", new string[0]), ("ChooseItemForAuction", new string[0]), ("ChooseItemForEncounter", new string[0]),
+            ("EndDayStatistics", new[] { "TabletStatisticsSection[4]" }) })
+            State(tablet, "go" + section, section).Show.AddRange(shown);
+        foreach ((string section, string shown) in new[] { ("Employees", "employeeSection"), ("Items", "itemsSection"), ("ScanItem", "scanItem"),
+            ("ScanCustomer", "scanCustomer"), ("ChooseItemForAuction", "itemsSection"), ("ChooseItemForEncounter", "itemsSection") })
+            tablet.States[section].Visible.Add(shown);
+        foreach (AnimatorStateTable open in tablet.States.Values)
+            if (open != tablet.States["TabletHidden"])
+                open.Show.Add("ClosableTablet[8]");
+        // The sections kept active are scaled up by their states only, so the screen shows the current one.
+        foreach ((string state, string section) in new[] { ("Items", "itemsSection"), ("ChooseItemForAuction", "itemsSection"),
+            ("ChooseItemForEncounter", "itemsSection"), ("Employees", "employeeSection"), ("ScanItem", "scanItem"), ("ScanCustomer", "scanCustomer") })
+            tablet.States[state].Visible.Add(section);
+        // Back from the home's fullscreen and upgrades views goes to the home section, from an
+        // inventory item's scan to the items.
+        tablet.Triggers["MyHomeFullscreen:goBack"] = "MyHome";
+        tablet.Triggers["MyHomeUpgrades:goBack"] = "MyHome";
+        tablet.Triggers["ScanItem:goBack"] = "Items";
 
+        // Each state shows its screen (their OnEnable starts the key watchers); Hidden shows none.
         AnimatorTable auctions = Controller(typeof(AuctionCanvas), "Hidden");
-        State(auctions, "auctionBuySelection", "AuctionBuySelection");
-        State(auctions, "startAuctionBuy", "AuctionBuy");
+        State(auctions, "auctionBuySelection", "AuctionBuySelection").Show.Add("auctionBuySelection");
+        State(auctions, "startAuctionBuy", "AuctionBuy").Show.Add("auctionBuy");
         auctions.Triggers["endAuctionBuy"] = "AuctionBuySelection";
-        State(auctions, "storageAuction", "StorageAuction");
-        State(auctions, "auctionSell", "AuctionSell");
+        State(auctions, "storageAuction", "StorageAuction").Show.Add("storageAuction");
+        State(auctions, "auctionSell", "AuctionSell").Show.Add("auctionSell");
         auctions.Triggers["exit"] = "Hidden";
 
         // Each bid restarts the clip: the computer bidders bid at the checkpoint Auction drew
@@ -201,6 +280,7 @@ static class Tables
         foreach (Type type in new[] { typeof(AuctionBuy), typeof(AuctionSell), typeof(AuctionStorage) })
         {
             AnimatorTable auction = Controller(type, "Idle");
+            auction.Triggers["Bid:bid"] = "Bid";
             State(auction, "bid", "Bid", null, 5f, E(0.05f, "ResetActionAlreadyCalled"),
                 E(0.8f, "CustomerBidCheckpoint", 1), E(1.6f, "CustomerBidCheckpoint", 2), E(2.4f, "CustomerBidCheckpoint", 3),
                 E(3.2f, "CustomerBidCheckpoint", 4), E(4f, "CustomerBidCheckpoint", 5),
@@ -220,6 +300,7 @@ static class Tables
     {
         SceneTable scene = new SceneTable();
         scene.Roots.AddRange(roots);
+        scene.Roots.Add(typeof(UnityEngine.EventSystems.EventSystem));
         HostTables.Scenes[name.ToString()] = scene;
         return scene;
     }

@@ -95,7 +95,7 @@ namespace Steamworks
 
         /// <summary>
         /// KeepBest keeps the new score only if it beats the kept one in the leaderboard's sort
-        /// order; the answer carries the kept score and the user's rank among all kept scores.
+        /// order; the answer carries the score uploaded and the user's rank among all kept scores.
         /// </summary>
         public static SteamAPICall_t UploadLeaderboardScore(SteamLeaderboard_t hSteamLeaderboard, ELeaderboardUploadScoreMethod eLeaderboardUploadScoreMethod, int nScore, int[] pScoreDetails, int cScoreDetailsCount)
         {
@@ -121,8 +121,7 @@ namespace Steamworks
 
             answer.m_bSuccess = 1;
             answer.m_bScoreChanged = (byte)(keepNew && (!hasScore || nScore != keptScore) ? 1 : 0);
-            answer.m_nScore = leaderboard.Scores[user];
-            answer.m_nGlobalRankNew = GetRank(leaderboard, answer.m_nScore);
+            answer.m_nGlobalRankNew = GetRank(leaderboard, leaderboard.Scores[user]);
             return CallbackDispatcher.Answer(answer);
         }
 

@@ -82,12 +82,14 @@ namespace UnityEngine
                 return;
             if (state == null)
                 Enter(Table.DefaultState);
-            int i = triggers.FindIndex(t => t.frame < Time.frameCount);
+            // The first trigger whose transition fires; one leading to the state it is in stays set
+            // (no transition to self) unless the state names it ("State:trigger").
+            int i = triggers.FindIndex(t => t.frame < Time.frameCount && (Fires(t.name, out _) || !Table.Triggers.ContainsKey(t.name)));
             if (i >= 0)
             {
                 string trigger = triggers[i].name;
                 triggers.RemoveAt(i);
-                if (Table.Triggers.TryGetValue(trigger, out string target))
+                if (Fires(trigger, out string target))
                     Enter(target);
                 else
                     Debug.LogWarning($"Animator on '{name}': no transition for trigger '{trigger}'.");
@@ -108,6 +110,14 @@ namespace UnityEngine
                 Enter(s.Next);
         }
 
+        /// <summary>
+        /// The transition the trigger takes from this state: "State:trigger" first, then the plain
+        /// trigger, which never leads into the state it is in (no transition to self).
+        /// </summary>
+        private bool Fires(string trigger, out string target) =>
+            Table.Triggers.TryGetValue(state + ":" + trigger, out target)
+            || Table.Triggers.TryGetValue(trigger, out target) && target != state;
+
         private void Enter(string newState)
         {
             AnimatorStateTable old = StateTable;
@@ -118,6 +128,7 @@ namespace UnityEngine
             stateTime = 0f;
             nextEvent = 0;
             AnimatorStateTable s = StateTable;
+            Host.ShowStateObjects(this, Table, newState);
             if (s != null)
                 foreach (Type type in s.Behaviours)
                     Host.Safe(() => GetBehaviour(type).OnStateEnter(this, Info(), 0));

@@ -66,6 +66,15 @@ namespace UnityEngine
 
         public static void Quit() => QuitRequested = true;
 
+        /// <summary>The values before the start sets them, no log listeners (Host.Reset).</summary>
+        internal static void Reset()
+        {
+            isEditor = false;
+            platform = RuntimePlatform.WindowsPlayer;
+            QuitRequested = false;
+            logMessageReceived = null;
+        }
+
         internal static void RaiseLogMessage(string condition, string stackTrace, LogType type) =>
             logMessageReceived?.Invoke(condition, stackTrace, type);
     }

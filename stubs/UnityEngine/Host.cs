@@ -47,6 +47,38 @@ namespace UnityEngine
         /// <summary>The active scene's index in HostTables.Scenes.</summary>
         public static int SceneIndex => HostTables.Scenes.Keys.ToList().IndexOf(SceneName);
 
+        /// <summary>
+        /// Back to before the first scene, as leaving play mode and reloading the scripts does: every
+        /// object (DontDestroyOnLoad ones and prefabs too) destroyed, coroutines, pending destroys and
+        /// scene loads, time, input, inspector settings, the tables and the Application values cleared.
+        /// </summary>
+        public static void Reset()
+        {
+            foreach (GameObject root in objects.Where(go => go.transform.parent == null).ToArray())
+                Safe(() => DestroyNow(root));
+            objects.Clear();
+            coroutines.Clear();
+            toDestroy.Clear();
+            created.Clear();
+            toFill.Clear();
+            sceneRoots.Clear();
+            prefabs.Clear();
+            persistent = new Component[0];
+            Settings.Clear();
+            sceneTable = null;
+            pendingScene = null;
+            building = false;
+            SceneName = null;
+            Time.frameCount = 0;
+            Time.time = Time.deltaTime = Time.unscaledTime = Time.unscaledDeltaTime = 0f;
+            Time.timeScale = 1f;
+            Input.Reset();
+            Screen.Reset();
+            Application.Reset();
+            SceneManager.Reset();
+            HostTables.Reset();
+        }
+
         // ---- objects ----
 
         internal static void Register(GameObject go) => objects.Add(go);
@@ -499,6 +531,8 @@ namespace UnityEngine
                     Attach(go, a.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = go;
+            if (Lookup(HostTables.Tags, type, out string tag))
+                go.tag = tag;
             go.components.Add(c);
             created.Add(c);
             toFill.Enqueue(c);
@@ -521,9 +555,19 @@ namespace UnityEngine
 
         private static void FillPending()
         {
-            persistent = Roots().Where(r => r.dontDestroyOnLoad && !r.pendingDestroy).SelectMany(r => r.components).ToArray();
+            // Only the scene roots that survived (a companion such as their Canvas is no scene root).
+            var rootTypes = HostTables.Scenes.Values.SelectMany(s => s.Roots).ToHashSet();
+            persistent = Roots().Where(r => r.dontDestroyOnLoad && !r.pendingDestroy).SelectMany(r => r.components)
+                .Where(k => rootTypes.Contains(k.GetType())).ToArray();
+            var filled = new List<Component>();
             while (toFill.Count > 0)
+            {
+                filled.Add(toFill.Peek());
                 Fill(toFill.Dequeue());
+            }
+            SetPathValues(filled);
+            SetInactive(filled);
+            AddListeners(filled);
         }
 
         /// <summary>Unity serializes public fields and [SerializeField] ones, not static, readonly or [NonSerialized].</summary>
@@ -609,13 +653,133 @@ namespace UnityEngine
             var values = (sceneTable?.Values ?? Enumerable.Empty<KeyValuePair<(Type, string), string>>()).Concat(Settings);
             foreach (KeyValuePair<(Type, string), string> v in values.Where(v => v.Key.Item1.IsInstanceOfType(c) && !v.Key.Item2.Contains('.')).ToArray())
                 Safe(() => SetValue(c, v.Key.Item2, v.Value));
-            if (fieldValues.Remove(c, out List<(string, string)> own))
-                foreach ((string field, string text) in own)
-                    Safe(() => SetValue(c, field, text));
         }
 
-        /// <summary>Values ("a.b") waiting for the component made for field a, set after its own fill.</summary>
-        private static readonly Dictionary<Component, List<(string, string)>> fieldValues = new Dictionary<Component, List<(string, string)>>();
+        /// <summary>
+        /// The values keyed by a path "a.b" (or "a.b.c"), once the components are filled: a is a field
+        /// of the owner or the name of a child of its object, b a field of a component on the object a
+        /// holds.
+        /// </summary>
+        private static void SetPathValues(IEnumerable<Component> filled)
+        {
+            var values = (sceneTable?.Values ?? Enumerable.Empty<KeyValuePair<(Type, string), string>>()).Concat(Settings)
+                .Where(v => v.Key.Item2.Contains('.')).ToArray();
+            foreach (Component c in filled)
+                foreach (KeyValuePair<(Type, string), string> v in values)
+                    if (Alive(c) && v.Key.Item1.IsInstanceOfType(c))
+                        Safe(() => SetPathValue(c, v.Key.Item2.Split('.'), v.Value));
+        }
+
+        private static void SetPathValue(Component owner, string[] path, string text)
+        {
+            GameObject go = ObjectAt(owner, path.Take(path.Length - 1));
+            string field = path[path.Length - 1];
+            Component target = Holder(owner, go, field);
+            SetValue(target ?? throw new ArgumentException($"{owner.GetType().Name}: nothing at '{string.Join(".", path)}'"), field, text);
+        }
+
+        /// <summary>
+        /// The object a path leads to from the component: each step a field (of any component on the
+        /// object reached so far, the owner first) holding an object, or the name of a child.
+        /// </summary>
+        private static GameObject ObjectAt(Component owner, IEnumerable<string> path)
+        {
+            GameObject go = owner.gameObject;
+            foreach (string step in path)
+            {
+                Component holder = Holder(owner, go, step);
+                GameObject next = holder == null ? null
+                    : FindField(holder.GetType(), step).GetValue(holder) switch { GameObject g => g, Component k => k.gameObject, _ => null };
+                go = (Alive(next) ? next : null) ?? go.transform.children.FirstOrDefault(t => t.gameObject.name == step)?.gameObject
+                    ?? throw new ArgumentException($"{owner.GetType().Name}: no field or child '{step}'");
+            }
+            return go;
+        }
+
+        /// <summary>The component on the object that has the field, the owner first.</summary>
+        private static Component Holder(Component owner, GameObject go, string field) =>
+            (go == owner.gameObject ? go.components.Prepend(owner) : go.components).FirstOrDefault(k => FindField(k.GetType(), field) != null);
+
+        /// <summary>The inspector's persistent calls (HostTables.Listeners) of the filled components.</summary>
+        private static void AddListeners(IEnumerable<Component> filled)
+        {
+            foreach (Component c in filled)
+                foreach (KeyValuePair<(Type, string), string> l in HostTables.Listeners)
+                    if (Alive(c) && l.Key.Item1.IsInstanceOfType(c))
+                        Safe(() => Listen(c, ObjectAt(c, l.Key.Item2.Split('.')), l.Value));
+        }
+
+        private static void Listen(Component owner, GameObject go, string call)
+        {
+            string[] words = call.Split(' ', 2);
+            MethodInfo m = owner.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public).FirstOrDefault(x => x.Name == words[0])
+                ?? throw new ArgumentException($"{owner.GetType().Name} has no public method {words[0]}");
+            Type p = m.GetParameters().FirstOrDefault()?.ParameterType;
+            object[] Args(object value) => p == null ? null : new[] { words.Length > 1 ? Parse(words[1], p) : Convert(value, p) };
+            if (go.GetComponent<UI.Button>() is UI.Button button)
+                button.onClick.AddListener(() => Safe(() => m.Invoke(owner, Args(null))));
+            else if (go.GetComponent<UI.Toggle>() is UI.Toggle toggle)
+                toggle.onValueChanged.AddListener(v => Safe(() => m.Invoke(owner, Args(v))));
+            else if (go.GetComponent<UI.Slider>() is UI.Slider slider)
+                slider.onValueChanged.AddListener(v => Safe(() => m.Invoke(owner, Args(v))));
+            else
+                throw new ArgumentException($"{owner.GetType().Name}: no Button, Toggle or Slider at the listener's path");
+        }
+
+        /// <summary>The objects saved inactive in the scene, and those hidden in their animator's default state.</summary>
+        private static void SetInactive(IEnumerable<Component> filled)
+        {
+            foreach (Component c in filled)
+            {
+                if (!Alive(c))
+                    continue;
+                if (sceneTable != null)
+                    foreach ((Type type, string path) in sceneTable.Inactive)
+                        if (type.IsInstanceOfType(c))
+                            Safe(() => ObjectAt(c, path == null ? new string[0] : path.Split('.')).SetActiveQuiet(false));
+                if (Lookup(HostTables.Animators, c.GetType(), out AnimatorTable table))
+                {
+                    foreach (string path in Shown(table, table.DefaultState, false, s => s.Show))
+                        Safe(() => ObjectAt(c, path.Split('.')).SetActiveQuiet(false));
+                    foreach (string path in Shown(table, table.DefaultState, false, s => s.Visible))
+                        Safe(() => ObjectAt(c, path.Split('.')).transform.localScale = Vector3.zero);
+                }
+            }
+        }
+
+        /// <summary>The paths in the state's list (shown), or those in any other state's list and not in its own (hidden).</summary>
+        private static IEnumerable<string> Shown(AnimatorTable table, string state, bool shown, Func<AnimatorStateTable, List<string>> list)
+        {
+            List<string> own = state != null && table.States.TryGetValue(state, out AnimatorStateTable s) ? list(s) : new List<string>();
+            return shown ? own : table.States.Values.SelectMany(list).Distinct().Except(own).ToList();
+        }
+
+        /// <summary>
+        /// Entering a state: the objects its clip shows become active (those other states show,
+        /// inactive), the ones it scales up get full size (those of other states, zero).
+        /// </summary>
+        internal static void ShowStateObjects(Animator animator, AnimatorTable table, string state)
+        {
+            Component owner = animator.gameObject.components.FirstOrDefault(k => Lookup(HostTables.Animators, k.GetType(), out AnimatorTable t) && t == table);
+            if (owner == null)
+                return;
+            foreach (string path in Shown(table, state, false, s => s.Show))
+                Safe(() => ObjectAt(owner, path.Split('.')).SetActive(false));
+            foreach (string path in Shown(table, state, true, s => s.Show))
+                Safe(() => ObjectAt(owner, path.Split('.')).SetActive(true));
+            foreach (string path in Shown(table, state, false, s => s.Visible))
+                Safe(() => ObjectAt(owner, path.Split('.')).transform.localScale = Vector3.zero);
+            foreach (string path in Shown(table, state, true, s => s.Visible))
+                Safe(() => ObjectAt(owner, path.Split('.')).transform.localScale = Vector3.one);
+        }
+
+        private static FieldInfo FindField(Type type, string name)
+        {
+            FieldInfo f = null;
+            for (Type t = type; f == null && t != null; t = t.BaseType)
+                f = t.GetField(name, Declared);
+            return f;
+        }
 
         /// <summary>A reference field: a prefab, a scene object, a component on the way up, or a new child.</summary>
         private static object Reference(Component owner, string field, Type ft)
@@ -628,21 +792,24 @@ namespace UnityEngine
                 Component found = persistent.FirstOrDefault(ft.IsInstanceOfType);
                 if (found == null && !RootOf(go).isPrefab)
                     found = sceneRoots.Values.FirstOrDefault(r => Alive(r) && ft.IsInstanceOfType(r));
-                for (Transform t = go.transform; found == null && t != null; t = t.parent)
+                // The game's own components are looked for on the way up; an engine part (a Canvas,
+                // Button, Image) of the field is its own new object.
+                for (Transform t = go.transform; found == null && t != null && ft.Assembly != typeof(Host).Assembly; t = t.parent)
                     found = t.gameObject.GetComponent(ft);
                 if (found != null)
                     return found;
             }
+            // An abstract text or graphic field holds the UI's own kind.
+            if (ft == typeof(TMPro.TMP_Text))
+                ft = typeof(TMPro.TextMeshProUGUI);
+            else if (ft == typeof(UI.Graphic) || ft == typeof(UI.MaskableGraphic))
+                ft = typeof(UI.Image);
             if (ft.IsAbstract || ft.IsInterface || IsBase(ft) || Depth(go) >= MaxFillDepth)
                 return null;
             GameObject child = NewChild(go, field);
             object part = ft == typeof(GameObject) ? child
                 : typeof(Transform).IsAssignableFrom(ft) ? child.transform
                 : (object)Attach(child, ft);
-            if (part is Component made)
-                fieldValues[made] = (sceneTable?.Values ?? Enumerable.Empty<KeyValuePair<(Type, string), string>>()).Concat(Settings)
-                    .Where(v => v.Key.Item1.IsInstanceOfType(owner) && v.Key.Item2.StartsWith(field + "."))
-                    .Select(v => (v.Key.Item2.Substring(field.Length + 1), v.Value)).ToList();
             if (Lookup(HostTables.FieldComponents, owner.GetType(), field, out List<Type> holds))
                 foreach (Type t in holds)
                     if (child.GetComponent(t) == null)
@@ -747,9 +914,7 @@ namespace UnityEngine
         /// <summary>Sets a field (any visibility, base classes included) from text: bool, number, string or enum.</summary>
         public static void SetValue(object target, string field, string text)
         {
-            FieldInfo f = null;
-            for (Type t = target.GetType(); f == null && t != null; t = t.BaseType)
-                f = t.GetField(field, Declared);
+            FieldInfo f = FindField(target.GetType(), field);
             if (f == null)
                 throw new ArgumentException($"{target.GetType().Name} has no field '{field}'");
             f.SetValue(target, Parse(text, f.FieldType));

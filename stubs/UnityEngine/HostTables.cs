@@ -20,17 +20,28 @@ namespace UnityEngine
         public Dictionary<(Type, string), List<Type>> Elements = new Dictionary<(Type, string), List<Type>>();
 
         /// <summary>
-        /// (component type, field name) → inspector value, set before Awake. A name "a.b" sets field
-        /// b of the component that the new child object filling field a holds (one stamp of several).
+        /// (component type, field name) → inspector value, set before Awake. A path "a.b" sets field b
+        /// of a component on the object that a holds: a is a field of the component or the name of a
+        /// child of its object ("_fakeStamp._stampType", "BestItemsWindow[1]._bestItemsTab").
         /// </summary>
         public Dictionary<(Type, string), string> Values = new Dictionary<(Type, string), string>();
+
+        /// <summary>
+        /// (component type, path as in Values without the last field, or null for the component's own
+        /// object) → that object is saved inactive: it starts hidden and wakes when the code shows it.
+        /// </summary>
+        public HashSet<(Type, string)> Inactive = new HashSet<(Type, string)>();
     }
 
     /// <summary>What an animator controller holds, for the Animator beside a component of one type.</summary>
     public sealed class AnimatorTable
     {
         public string DefaultState;
-        /// <summary>trigger → state entered on a later frame.</summary>
+        /// <summary>
+        /// trigger → state entered on a later frame. A key "State:trigger" is a transition from that
+        /// state only, taken before the one of the plain trigger. A plain trigger never leads into the
+        /// state it is in (it stays set until it can); "State:trigger" → State is a transition to self.
+        /// </summary>
         public Dictionary<string, string> Triggers = new Dictionary<string, string>();
         public Dictionary<string, AnimatorStateTable> States = new Dictionary<string, AnimatorStateTable>();
     }
@@ -45,6 +56,16 @@ namespace UnityEngine
         public float Length = 0.5f;
         /// <summary>The state entered when the clip ends, or null to stay.</summary>
         public string Next;
+        /// <summary>
+        /// Paths (as in SceneTable.Values, from the component the controller belongs to) of the objects
+        /// the clip shows. Every object named by any state of the controller is hidden in the others.
+        /// </summary>
+        public List<string> Show = new List<string>();
+        /// <summary>
+        /// Paths of the objects the clip scales up to full size (they stay active); every object named
+        /// by any state's Visible is scaled to zero in the others, as a popup's clip does.
+        /// </summary>
+        public List<string> Visible = new List<string>();
     }
 
     public sealed class AnimationEventTable
@@ -89,5 +110,28 @@ namespace UnityEngine
         /// empty object.
         /// </summary>
         public static Dictionary<(Type, string), List<Type>> FieldComponents = new Dictionary<(Type, string), List<Type>>();
+
+        /// <summary>
+        /// (component type, path as in SceneTable.Values) → the inspector's persistent call: the public
+        /// method of the component (with an argument after a space, else the event's value if it takes
+        /// one) that the Button's onClick, Toggle's or Slider's onValueChanged on that object calls.
+        /// </summary>
+        public static Dictionary<(Type, string), string> Listeners = new Dictionary<(Type, string), string>();
+
+        /// <summary>Component type → the tag of the object it is added to (its prefab's tag).</summary>
+        public static Dictionary<Type, string> Tags = new Dictionary<Type, string>();
+
+        /// <summary>Empty tables, for the start to fill again (Host.Reset).</summary>
+        public static void Reset()
+        {
+            Scenes.Clear();
+            FirstScene = null;
+            Animators.Clear();
+            Companions.Clear();
+            Prefabs.Clear();
+            FieldComponents.Clear();
+            Tags.Clear();
+            Listeners.Clear();
+        }
     }
 }

@@ -57,6 +57,14 @@ namespace UnityEngine
         /// <summary>The key goes down for the next frame (called by the start).</summary>
         public static void PressKey(KeyCode key) => pressed.Add(key);
 
+        /// <summary>No key pressed (Host.Reset).</summary>
+        internal static void Reset()
+        {
+            pressed.Clear();
+            down.Clear();
+            up.Clear();
+        }
+
         /// <summary>At the start of a frame: pressed keys go down, last frame's keys go up.</summary>
         internal static void BeginFrame()
         {

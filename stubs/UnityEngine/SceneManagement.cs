@@ -44,6 +44,9 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(int sceneBuildIndex) =>
             Host.RequestScene(HostTables.Scenes.Keys.ElementAtOrDefault(sceneBuildIndex));
 
+        /// <summary>No listeners (Host.Reset).</summary>
+        internal static void Reset() => sceneLoaded = null;
+
         internal static void RaiseSceneLoaded(Scene scene, LoadSceneMode mode) => Host.Safe(() => sceneLoaded?.Invoke(scene, mode));
     }
 }

@@ -54,6 +54,13 @@ namespace UnityEngine
             Screen.height = height;
             fullScreenMode = fullscreenMode;
         }
+
+        /// <summary>The starting mode: fullscreen at the native size (Host.Reset).</summary>
+        internal static void Reset()
+        {
+            SetResolution(currentResolution.width, currentResolution.height, FullScreenMode.FullScreenWindow);
+            sleepTimeout = SleepTimeout.SystemSetting;
+        }
     }
 
     public static class ScreenCapture

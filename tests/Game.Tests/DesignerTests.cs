@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using SQLite;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The designer scripts and editor tools (jobs G), run as a designer starts them.</summary>
+public class DesignerTests
+{
+    /// <summary>The messages logged while the commands run.</summary>
+    private static List<string> Logs(GameSession session, string commands)
+    {
+        var logs = new List<string>();
+        Application.LogCallback onLog = (condition, stackTrace, type) => logs.Add(condition);
+        Application.logMessageReceived += onLog;
+        try
+        {
+            session.Do(commands);
+        }
+        finally
+        {
+            Application.logMessageReceived -= onLog;
+        }
+        return logs;
+    }
+
+    /// <summary>G18: the name check passes the shipped rows and reports a broken row of the session's db copy.</summary>
+    [Fact]
+    public void GeneralityDatabaseTestReportsBrokenRows()
+    {
+        using var session = new GameSession(editor: true);
+        string clean = string.Join("\n", Logs(session, "add GeneralityDatabaseTest go=true"));
+        Assert.Contains("Tested all generalities!", clean);
+        Assert.DoesNotContain("trimmed", clean);
+        Assert.DoesNotContain("occurred", clean);
+
+        using (var db = new SQLiteConnection(Path.Combine(session.DataPath, "dealersLife2.db")))
+        {
+            db.Execute("UPDATE Generality SET Surname = ? WHERE Name = ?", "Smith ", "John");
+            db.Execute("INSERT INTO Generality (Name, Surname, Gender) VALUES (?, ?, ?)", "Anna", "Brown", (int)Gender.M);
+        }
+        string broken = string.Join("\n", Logs(session, "add GeneralityDatabaseTest go=true"));
+        Assert.Contains("Surname -Smith - has to be trimmed", broken);
+        Assert.Contains("Surname Brown occurred 2 times.", broken);
+        Assert.Contains("Unisex names: Anna", broken);
+    }
+
+    /// <summary>G3: the simulator plays whole games to their end and tallies wins and losses.</summary>
+    [Fact]
+    public void GameSimulatorPlaysGamesToTheirEnd()
+    {
+        using var session = new GameSession(editor: true);
+        // Sound trading, with no upgrades to drain the cash, lasts the whole game: the days ending is a win.
+        string won = string.Join("\n", Logs(session, "add GameSimulatorTest go=true UPGRADE_SKILL_THRESHOLD=0 UPGRADE_SHOP_THRESHOLD=0"));
+        Assert.Contains("Cycle #1 ended at day 5040 with ending WIN_DAYS", won);
+        Assert.Contains("Won: 1, Average days to win: 5,040 ||| Lost: 0", won);
+
+        // Buying far above value and selling far below it ends in a loss, at a week's end with cash below zero.
+        List<string> lost = Logs(session, "add GameSimulatorTest go=true DEAL_THRESHOLD=-0.9");
+        Match end = lost.Select(l => Regex.Match(l, @"^Game ended at day (\d+) with cash (-?\d+)$")).Single(m => m.Success);
+        int day = int.Parse(end.Groups[1].Value);
+        Assert.True(Utils.IsLastDayOfWeek(day));
+        Assert.True(long.Parse(end.Groups[2].Value) < 0);
+        Assert.Contains($"Cycle #1 ended at day {day} with ending LOSE_CASH", lost);
+        Assert.Contains(lost, l => l.Contains($"Won: 0, Average days to win: 0 ||| Lost: 1, Average days to lose: {day:N0}"));
+        Assert.Empty(session.Errors);
+    }
+
+    /// <summary>G1: the editor's generation job loads every CSV row into the db.</summary>
+    [Fact]
+    public void GenerateDatabaseHoldsTheCsvRows()
+    {
+        using var session = new GameSession(editor: true, settings: "DatabaseManager.generateDatabase=true");
+        Assert.Empty(session.Errors);
+        string folder = Path.Combine("Assets", "Editor Default Resources", "db");
+        using var db = new SQLiteConnection(Path.Combine(session.DataPath, "dealersLife2.db"), SQLiteOpenFlags.ReadOnly);
+        string[] csvFiles = Directory.GetFiles(folder, "*.csv");
+        Assert.Equal(15, csvFiles.Length);
+        foreach (string csv in csvFiles)
+        {
+            int rows = File.ReadAllLines(csv).Skip(1).Count(line => line.Trim().Length > 0);
+            Assert.True(rows > 0, csv);
+            Assert.Equal(rows, db.ExecuteScalar<int>($"SELECT COUNT(*) FROM \"{Path.GetFileNameWithoutExtension(csv)}\""));
+        }
+        Assert.Equal(File.ReadAllLines(Path.Combine(folder, "BaseItem.csv")).Length - 1, DatabaseManager.Instance.DataService.GetAllBaseItem().Count);
+    }
+
+    /// <summary>G2: continuing a saved game with the editor flag writes the save and the lifetime stats out as plain text.</summary>
+    [Fact]
+    public void ConvertSavegameWritesThePlainText()
+    {
+        using var session = new GameSession(editor: true, settings: "MainMenuCanvas.convertSavegame=true");
+        // A new game, saved at its first day's start, then back to the menu.
+        session.Do("click MainMenuCanvas.startGameButton\nclick SaveSlotWindow._newGameButton\n"
+            + "type CharacterCreationCanvas.characterName Converted\nclick CharacterCreationCanvas.StartButton\nwait 2\n"
+            + "click AllWindowsCanvas.ShowOptionsWindow\nclick OptionsWindow.MainMenuButton");
+        string plain = Path.Combine(session.DataPath, "savegame1.txt");
+        Assert.True(File.Exists(Path.Combine(session.DataPath, "savegame1.dat")));
+        Assert.False(File.Exists(plain));
+
+        session.Do("click MainMenuCanvas.startGameButton\nclick SaveSlotWindow._startGameButton");
+        Assert.Equal("Converted", JsonUtility.FromJson<global::Game>(File.ReadAllText(plain)).Player.Nickname);
+        Assert.Equal(1, JsonUtility.FromJson<LifetimeStats>(File.ReadAllText(Path.Combine(session.DataPath, "lifetimeStats.txt"))).NumberOfGamesStarted);
+    }
+}
