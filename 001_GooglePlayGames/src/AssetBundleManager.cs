@@ -4,10 +4,8 @@ using UnityEngine;
 /// Persistent singleton that hands out the game's pictures by name, plus the static rules for the
 /// money tiers and for drawing a customer's looks. Customer part ids start at 1.
 /// </summary>
-public class AssetBundleManager : MonoBehaviour
+public class AssetBundleManager : MonoSingleton<AssetBundleManager>
 {
-    private static AssetBundleManager instance;
-
     /// <summary>
     /// Shown for an item whose own picture is missing, so GetItemSprite never returns null.
     /// </summary>
@@ -29,23 +27,6 @@ public class AssetBundleManager : MonoBehaviour
     /// value, and any price above the last value is tier 18.
     /// </summary>
     private static readonly long[] MONEY_TIER_MAX_PRICES = { 10, 25, 50, 100, 250, 500, 1000, 2500, 5000, 10000, 25000, 50000, 100000, 250000, 500000, 1000000, 10000000 };
-
-    public static AssetBundleManager Instance
-    {
-        get { return instance; }
-    }
-
-    private void Awake()
-    {
-        if (instance != null && instance != this)
-        {
-            Destroy(gameObject);
-            return;
-        }
-
-        instance = this;
-        DontDestroyOnLoad(gameObject);
-    }
 
     #region Rules
 

@@ -5,10 +5,8 @@ using UnityEngine.SceneManagement;
 /// Persistent singleton that opens the game's scenes; every load replaces the current scene, and
 /// only the persistent managers carry over.
 /// </summary>
-public class LevelManager : MonoBehaviour
+public class LevelManager : MonoSingleton<LevelManager>
 {
-    private static LevelManager instance;
-
     /// <summary>
     /// Each member name is the name of its scene, since OptionsWindow compares the active scene's
     /// name with AA_MainMenu.ToString().
@@ -20,23 +18,6 @@ public class LevelManager : MonoBehaviour
         AC_MainGame,
         AD_TrophyHall,
         AE_ItemsCatalogue
-    }
-
-    public static LevelManager Instance
-    {
-        get { return instance; }
-    }
-
-    private void Awake()
-    {
-        if (instance != null && instance != this)
-        {
-            Destroy(gameObject);
-            return;
-        }
-
-        instance = this;
-        DontDestroyOnLoad(gameObject);
     }
 
     public void LoadMainMenu()

@@ -6,40 +6,27 @@ using UnityEngine.SceneManagement;
 /// game, the current shop district's inside it, and a special moment's (auction, encounter,
 /// credits, end of game) until the caller says it has ended.
 /// </summary>
-public class MusicManager : MonoBehaviour
+public class MusicManager : MonoSingleton<MusicManager>
 {
-    private static MusicManager instance;
-
     [SerializeField]
     private AudioSource audioSource;
 
     private string currentTrack;
     private string trackBeforeCredits;
 
-    public static MusicManager Instance
+    protected override void Awake()
     {
-        get { return instance; }
+        base.Awake();
+        if (Instance == this)
+        {
+            SceneManager.sceneLoaded += OnSceneLoaded;
+        }
     }
 
-    private void Awake()
+    protected override void OnDestroy()
     {
-        if (instance != null && instance != this)
-        {
-            Destroy(gameObject);
-            return;
-        }
-
-        instance = this;
-        DontDestroyOnLoad(gameObject);
-        SceneManager.sceneLoaded += OnSceneLoaded;
-    }
-
-    private void OnDestroy()
-    {
-        if (instance == this)
-        {
-            SceneManager.sceneLoaded -= OnSceneLoaded;
-        }
+        SceneManager.sceneLoaded -= OnSceneLoaded;
+        base.OnDestroy();
     }
 
     private void OnSceneLoaded(Scene scene, LoadSceneMode mode)

@@ -4,29 +4,10 @@ using UnityEngine;
 /// Persistent singleton that plays the sound effects. Each clip is loaded by name and played at
 /// OptionsService.EffectsVolume read at play time, so a new volume is heard from the next sound on.
 /// </summary>
-public class SoundManager : MonoBehaviour
+public class SoundManager : MonoSingleton<SoundManager>
 {
-    private static SoundManager instance;
-
     [SerializeField]
     private AudioSource audioSource;
-
-    public static SoundManager Instance
-    {
-        get { return instance; }
-    }
-
-    private void Awake()
-    {
-        if (instance != null && instance != this)
-        {
-            Destroy(gameObject);
-            return;
-        }
-
-        instance = this;
-        DontDestroyOnLoad(gameObject);
-    }
 
     /// <summary>
     /// PlayOneShot lets sounds overlap, so a quick second sound does not cut the first; it plays at

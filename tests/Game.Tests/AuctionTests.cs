@@ -95,8 +95,9 @@ public class AuctionTests
     {
         GameSession s = NewGame();
         Rarity rarity = AuctionTypeMethods.GetMinimumItemRarity(AuctionType.SELL);
-        item = new InventoryItem(ItemGeneratorService.GenerateItemOfMinRarity(GM.Game.FameLevel, 0f, rarity, null, fake), 1, 1, false, false, identified);
-        item.IdentifiedAsFake = identified; // the estimate may spot a fake at random
+        do // the estimate may spot a fake, or lower the rarity, at random
+            item = new InventoryItem(ItemGeneratorService.GenerateItemOfMinRarity(GM.Game.FameLevel, 0f, rarity, null, fake), 1, 1, false, false, identified);
+        while (item.IdentifiedAsFake != identified || item.Item.FinalRarity < rarity);
         GM.Game.Buy(item, 0);
         NewspaperAd ad = s.Find<NewspaperAd>();
         ad.InitializeAuctionAd(NewspaperGeneratorService.GenerateAuctionEvent(AuctionType.SELL));
