@@ -32,18 +32,24 @@ public class MenuTests
         return output.ToString();
     }
 
-    /// <summary>B1: the extra menu swaps the button sets, the main menu button swaps them back.</summary>
+    /// <summary>B1: the extra menu swaps the button sets (game services on mobile only), the main menu button swaps them back.</summary>
     [Fact]
     public void ExtraMenuSwapsTheButtonSets()
     {
-        using var game = new GameSession();
-        game.Do("click MainMenuCanvas.ExtraMenuButton");
-        string extra = game.Screen();
-        Assert.Contains("[button MainMenuCanvas.trophyHallButton]", extra);
-        Assert.DoesNotContain("[button MainMenuCanvas.startGameButton]", extra);
-        game.Do("click MainMenuCanvas.MainMenuButton");
-        Assert.Contains("[button MainMenuCanvas.startGameButton]", game.Screen());
-        Assert.Empty(game.Errors);
+        using (var game = new GameSession())
+        {
+            game.Do("click MainMenuCanvas.ExtraMenuButton");
+            string extra = game.Screen();
+            Assert.Contains("[button MainMenuCanvas.trophyHallButton]", extra);
+            Assert.DoesNotContain("[button MainMenuCanvas.startGameButton]", extra);
+            Assert.DoesNotContain("gameServicesButton", extra);
+            game.Do("click MainMenuCanvas.MainMenuButton");
+            Assert.Contains("[button MainMenuCanvas.startGameButton]", game.Screen());
+            Assert.Empty(game.Errors);
+        }
+        using var mobile = new GameSession(platform: "Android");
+        mobile.Do("click GDPRWindow.ConsentButton true\nclick MainMenuCanvas.ExtraMenuButton");
+        Assert.Contains("[button MainMenuCanvas.gameServicesButton]", mobile.Screen());
     }
 
     /// <summary>B2: the picker shows the saved slot; a corrupted slot with no backup warns and locks every slot's buttons until the warning is pressed.</summary>
