@@ -191,6 +191,7 @@ static class Tables
         AnimatorTable startDay = Controller(typeof(StartDayCanvas), "Hidden");
         State(startDay, "ShowNewspaper", "ShowNewspaper", null, 0.5f, E(0.5f, "ExecuteStartDay"));
         State(startDay, "HideNewspaper", "HideNewspaper", "Hidden", 0.5f, E(0.4f, "OpenShop"));
+        startDay.States["ShowNewspaper"].Visible.Add("newspaperAdList");
 
         // DialogueManager shares this Animator and reads Speech, WhatUDo, EndTradeByCustomer, LastCall.
         AnimatorTable counter = Controller(typeof(MainGameCanvas), "Closed");
@@ -207,6 +208,9 @@ static class Tables
         State(counter, "EndTrade", "EndTrade", null, 0.5f, E(0f, "EndTrade"));
         State(counter, "NextPlease", "NextPlease", null, 0.5f, E(0.5f, "NextCustomer"));
         counter.Triggers["NoMoreCustomers"] = "Closed";
+        // The offer display slides in for the haggling only.
+        foreach (string trade in new[] { "Trade", "LastCall", "Brainwash", "EndTradeByCustomer" })
+            counter.States[trade].Visible.Add("counterOfferDisplay");
 
         AnimatorTable endDay = Controller(typeof(EndDayCanvas), "Hidden");
         State(endDay, "startEndDay", "ShowEndDay", null, 0.5f, E(0.5f, "ShowEndDay"));

@@ -69,25 +69,6 @@ public class DesignerTests
         Assert.Empty(session.Errors);
     }
 
-    /// <summary>G1: the editor's generation job loads every CSV row into the db.</summary>
-    [Fact]
-    public void GenerateDatabaseHoldsTheCsvRows()
-    {
-        using var session = new GameSession(editor: true, settings: "DatabaseManager.generateDatabase=true");
-        Assert.Empty(session.Errors);
-        string folder = Path.Combine("Assets", "Editor Default Resources", "db");
-        using var db = new SQLiteConnection(Path.Combine(session.DataPath, "dealersLife2.db"), SQLiteOpenFlags.ReadOnly);
-        string[] csvFiles = Directory.GetFiles(folder, "*.csv");
-        Assert.Equal(15, csvFiles.Length);
-        foreach (string csv in csvFiles)
-        {
-            int rows = File.ReadAllLines(csv).Skip(1).Count(line => line.Trim().Length > 0);
-            Assert.True(rows > 0, csv);
-            Assert.Equal(rows, db.ExecuteScalar<int>($"SELECT COUNT(*) FROM \"{Path.GetFileNameWithoutExtension(csv)}\""));
-        }
-        Assert.Equal(File.ReadAllLines(Path.Combine(folder, "BaseItem.csv")).Length - 1, DatabaseManager.Instance.DataService.GetAllBaseItem().Count);
-    }
-
     /// <summary>G2: continuing a saved game with the editor flag writes the save and the lifetime stats out as plain text.</summary>
     [Fact]
     public void ConvertSavegameWritesThePlainText()

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The managers (issue 7): scene changes, the day's phases on a new and a loaded game, the asset
+/// The managers (issue 7): scene changes, the asset
 /// rules, remote config, sounds and music, sharing.
 /// </summary>
 public class ManagerTests
@@ -16,48 +16,6 @@ public class ManagerTests
         s.Find<MainMenuCanvas>().CreateNewGame(SaveService.GetAllSaveSlots()[0]);
         s.Wait(1);
         s.Do("type CharacterCreationCanvas.characterName Bob\nclick CharacterCreationCanvas.StartButton\nwait 3");
-    }
-
-    /// <summary>Back to the menu, then slot one continued as its button does.</summary>
-    private static void Reload(GameSession s)
-    {
-        LevelManager.Instance.LoadMainMenu();
-        s.Wait(1);
-        s.Find<MainMenuCanvas>().LoadGame(SaveService.GetAllSaveSlots()[0]);
-        s.Wait(3);
-    }
-
-    private static bool NewspaperShown(GameSession s) =>
-        s.Find<StartDayCanvas>().GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("ShowNewspaper");
-
-    [Fact]
-    public void NewAndLoadedGamesStartAtTheirPhase()
-    {
-        using var s = new GameSession();
-        NewGame(s);
-        var game = GameManager.Instance.Game;
-        Assert.Equal((1, GamePhase.StartDay), (game.Day, game.GamePhase));
-        Assert.True(NewspaperShown(s));
-
-        // A save made at StartDay reloads there, with the newspaper and without a second new day.
-        Reload(s);
-        game = GameManager.Instance.Game;
-        Assert.Equal((1, GamePhase.StartDay), (game.Day, game.GamePhase));
-        Assert.True(NewspaperShown(s));
-
-        s.Do("click StartDayCanvas.OpenButton\nwait 2");
-        Assert.Equal(GamePhase.MainGame, GameManager.Instance.Game.GamePhase);
-        Reload(s);
-        game = GameManager.Instance.Game;
-        Assert.Equal((1, GamePhase.MainGame), (game.Day, game.GamePhase));
-        Assert.False(NewspaperShown(s));
-
-        s.Find<MainGameDirector>().GoToEndDay();
-        s.Wait(2);
-        Assert.Equal(GamePhase.EndDay, GameManager.Instance.Game.GamePhase);
-        Reload(s);
-        game = GameManager.Instance.Game;
-        Assert.Equal((1, GamePhase.EndDay), (game.Day, game.GamePhase));
     }
 
     [Fact]

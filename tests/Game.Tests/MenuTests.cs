@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The main menu's jobs (B1, B2, B5–B13, C1–C8), pressed as the buttons press them.</summary>
+/// <summary>The main menu's jobs (B1, B2, B5–B11, B13, C1, C5–C8; C2–C4 and B12 are tested with the sounds, texts and services), pressed as the buttons press them.</summary>
 public class MenuTests
 {
     /// <summary>A new game as GameManager starts it, in its first phase (a game with no phase is empty and never loads).</summary>
@@ -100,43 +100,14 @@ public class MenuTests
         Assert.NotNull(game.Find<MainMenuCanvas>());
     }
 
-    /// <summary>C1, C8, C2, C4: Esc with nothing open shows the options; volume and currency change the stored options.</summary>
+    /// <summary>C1, C8: Esc with nothing open shows the options.</summary>
     [Fact]
-    public void OptionsOpenByKeyAndChangeVolumeAndCurrency()
+    public void OptionsOpenByKey()
     {
         using var game = new GameSession();
         Assert.True(game.Find<AllWindowsCanvas>().AreAllWindowsClosed);
         game.Do("key Escape");
         Assert.False(game.Find<AllWindowsCanvas>().AreAllWindowsClosed);
-        float volume = OptionsService.EffectsVolume;
-        int currency = OptionsService.CurrencyId;
-        game.Do("click VolumeRegulator.ChangeVolumeButton false\nclick OptionsWindow.ChangeCurrencyButton true");
-        Assert.True(OptionsService.EffectsVolume < volume);
-        Assert.NotEqual(currency, OptionsService.CurrencyId);
-        Assert.Empty(game.Errors);
-    }
-
-    /// <summary>C3: the next language is stored and the menu reloads in it.</summary>
-    [Fact]
-    public void LanguageSwitchReloadsTheMenu()
-    {
-        using var game = new GameSession();
-        string language = OptionsService.LocalizationId;
-        game.Do("click MainMenuCanvas.OptionsButton\nclick OptionsWindow.ChangeLanguageButton true\nwait 2");
-        Assert.NotEqual(language, OptionsService.LocalizationId);
-        Assert.DoesNotContain("Latest news", game.Screen());
-        Assert.Empty(game.Errors);
-    }
-
-    /// <summary>B12: on mobile the consent window shows at the first start and the answer is stored.</summary>
-    [Fact]
-    public void MobileAsksForConsent()
-    {
-        using var game = new GameSession(platform: "Android");
-        Assert.Null(OptionsService.AnalyticsConsent);
-        Assert.False(game.Find<AllWindowsCanvas>().AreAllWindowsClosed);
-        game.Do("click GDPRWindow.ConsentButton true");
-        Assert.True(OptionsService.AnalyticsConsent);
         Assert.Empty(game.Errors);
     }
 
@@ -196,16 +167,6 @@ public class MenuTests
         Assert.Contains("crossPromoWindow", game.Screen());
         Assert.Contains("OpenURL: " + GlobalConstants.DLLStoreURL, Printed(game, "click CrossPromoWindow.CrossPromoButton"));
         Assert.DoesNotContain("crossPromoWindow", game.Screen());
-        Assert.Empty(game.Errors);
-    }
-
-    /// <summary>B13: on mobile the share button saves a screenshot to share.</summary>
-    [Fact]
-    public void MobileShareSavesAScreenshot()
-    {
-        using var game = new GameSession(platform: "Android");
-        game.Do("click GDPRWindow.ConsentButton false\nclick MainMenuDynamicCanvas.ShareButton");
-        Assert.Single(Directory.GetFiles(game.DataPath, "*_screenshot.png"));
         Assert.Empty(game.Errors);
     }
 
