@@ -8,7 +8,7 @@ public class BootTests
     public void StartBuildsTheMainMenu()
     {
         using var game = new GameSession();
-        Assert.True(File.Exists(Path.Combine(game.DataPath, "dealersLife2.db")));
+        Assert.True(File.Exists(Path.Combine(game.DataPath, GameSession.DbFile)));
         string screen = game.Screen();
         Assert.Contains("[scene AA_MainMenu]", screen);
         Assert.Contains("[button MainMenuCanvas.startGameButton]", screen);

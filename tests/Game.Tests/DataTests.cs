@@ -9,7 +9,7 @@ using Xunit;
 /// <summary>The game data: its generation, the start's copy, the generators through it.</summary>
 public class DataTests
 {
-    private const string DB = "dealersLife2.db";
+    private static readonly string DB = GameSession.DbFile;
 
     private static int Rows(string db, string table)
     {

@@ -37,7 +37,7 @@ public class DesignerTests
         Assert.DoesNotContain("trimmed", clean);
         Assert.DoesNotContain("occurred", clean);
 
-        using (var db = new SQLiteConnection(Path.Combine(session.DataPath, "dealersLife2.db")))
+        using (var db = new SQLiteConnection(Path.Combine(session.DataPath, GameSession.DbFile)))
         {
             db.Execute("UPDATE Generality SET Surname = ? WHERE Name = ?", "Smith ", "John");
             db.Execute("INSERT INTO Generality (Name, Surname, Gender) VALUES (?, ?, ?)", "Anna", "Brown", (int)Gender.M);

@@ -10,6 +10,10 @@ using UnityEngine;
 
 public sealed class GameSession : IDisposable
 {
+    /// <summary>The database file's name, as DataService names it.</summary>
+    public static readonly string DbFile = (string)typeof(DataService)
+        .GetField("DB_FILENAME", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+
     /// <summary>
     /// Resets the engine, points GAME_DATA_PATH at a fresh temp folder, applies the options
     /// ("Type.field=value" settings), fills the tables and builds the first scene.
