@@ -197,6 +197,28 @@ public class DayTests
     }
 
     [Fact]
+    public void ReadTheNewspapersArticlesAndTips()
+    {
+        using var s = NewGame();
+        int read = 0;
+        foreach (NewspaperAd ad in Object.FindObjectsOfType<NewspaperAd>())
+        {
+            string title = Field(ad, "content") switch { Article a => a.Title, ArticleDailyTip t => t.Title, _ => null };
+            if (title == null)
+                continue;
+            ad.ArticleButton();
+            s.Wait(1);
+            Assert.True(In<AllWindowsCanvas>(s, "GenericWindow"));
+            Assert.Contains(title, s.Screen());
+            s.Do("click GenericWindow.button1\nwait 1");
+            Assert.True(In<AllWindowsCanvas>(s, "AllHidden"));
+            read++;
+        }
+        Assert.True(read > 0);
+        Assert.DoesNotContain(s.Errors, e => e.Contains("ERROR KEY"));
+    }
+
+    [Fact]
     public void HireAnEmployeeFromTheNewspaper()
     {
         using var s = NewGame();
