@@ -86,4 +86,39 @@ public class DesignerTests
         Assert.Equal("Converted", JsonUtility.FromJson<global::Game>(File.ReadAllText(plain)).Player.Nickname);
         Assert.Equal(1, JsonUtility.FromJson<LifetimeStats>(File.ReadAllText(Path.Combine(session.DataPath, "lifetimeStats.txt"))).NumberOfGamesStarted);
     }
+
+    /// <summary>G4–G17, G19, G20: each remaining designer script, added with small inspector values (a viewer
+    /// with a button press), shows what only its run computes (log, screen, or a made object's name), with no error.</summary>
+    [Theory]
+    [InlineData("add MassiveAuctionBuyTest go=true numberOfIterations=20", @"Generated 20 auctions for progressionLevel BEGINNER \(2\)[\s\S]*averagePricePaid [1-9]")]
+    [InlineData("add MassiveAuctionSellTest go=true numberOfIterations=20", @"Generated 20 items and sell auctions for progressionLevel BEGINNER \(2\)[\s\S]*averagePriceEarned [1-9]")]
+    [InlineData("add MassiveAuctionStorageTest go=true numberOfIterations=20", @"Generated 20 storage auctions for progressionLevel APPRENTICE \(3\)[\s\S]*generatedItemCount [1-9]")]
+    [InlineData("add MassiveCustomerEstimateTest go=true numberOfIterations=20", @"Generated 20 customer estimates for level NOVICE \(1\) and item price 10000!\nAverage estimate is [1-9]")]
+    [InlineData("add MassiveCustomerQueueTest go=true numberOfIterations=20", @"Generated 20 days with average [1-4]\.\d{3} customers per day!")]
+    [InlineData("add MassiveCustomerSkillTest go=true numberOfIterations=20", @"Generated 20 Customers for level NOVICE, difficulty NORMAL and bouncer level 0!\s+Customer Greed -?\d occurred")]
+    [InlineData("add MassiveEncounterDayTest go=true daysToTest=100", @"Generated 100 days in district SUBURB with [1-9]\d* encounters")]
+    [InlineData("add MassiveEncounterGenerationTest go=true encounterIdToTest=2001 numberOfIterations=5", @"Encounter 2001 occurred after an average of [\d.]+ days")]
+    [InlineData("add MassiveEncounterTest go=true numberOfIterations=50", @"Generated 50 encounters![\s\S]*Id \d+ occurred [1-9]\d* times")]
+    [InlineData("add MassiveEstimateTest go=true numberOfIterations=20", @"Generated 20 estimates for item price 10000 with rarity COMMON![\s\S]*Estimate [1-9]\d* occurred [1-9]")]
+    [InlineData("add MassiveItemTest go=true numberOfIterations=50", @"Generated 50 items for progressionLevel NOVICE \(1\)![\s\S]*averagePrice [1-9]")]
+    [InlineData("add MassiveItemFlavorTextTest go=true", @"Total time in ms: \d")]
+    [InlineData("add MassiveItemSpriteTest go=true", @"Total base item are: [1-9]\d*\nItemSpriteTest ended with 0 defaultError\(s\) and 0 nullError\(s\)")]
+    [InlineData("add EncounterDatabaseTest go=true", @"Total time in ms: \d")]
+    [InlineData("add CustomerAppearanceTest\nclick CustomerAppearanceTest.ChangeHair true", @"hairIdText ""2""")]
+    [InlineData("add ItemAppearanceTest\ntype ItemAppearanceTest.inputTextId 7\nclick ItemAppearanceTest.SearchItem", @"itemText ""7: Wristwatch""")]
+    [InlineData("add GeneralityAppearanceTest\ntype GeneralityAppearanceTest.inputTextId 6\nclick GeneralityAppearanceTest.SearchGenerality", @"recordText ""Sara Bianchi - F""")]
+    [InlineData("add TESTScroller useShortText=false", @"text ""dsadajd[^""]* asdias dsadajd")]
+    [InlineData("add WIPIcon\nclick WIPIcon.ShowTooltip true", @"\(Clone\)")]
+    public void DesignerScriptShowsItsResults(string commands, string pattern)
+    {
+        using var session = new GameSession(editor: true);
+        string shown = string.Join("\n", Logs(session, commands)) + "\n" + session.Screen() + "\n"
+            + string.Join("\n", Host.Roots().SelectMany(Names));
+        Assert.Matches(pattern, shown);
+        Assert.Empty(session.Errors);
+    }
+
+    /// <summary>The names of the object and all below it.</summary>
+    private static IEnumerable<string> Names(GameObject go) =>
+        go.transform.Cast<Transform>().SelectMany(t => Names(t.gameObject)).Prepend(go.name);
 }
