@@ -208,9 +208,9 @@ static class Tables
         State(counter, "EndTrade", "EndTrade", null, 0.5f, E(0f, "EndTrade"));
         State(counter, "NextPlease", "NextPlease", null, 0.5f, E(0.5f, "NextCustomer"));
         counter.Triggers["NoMoreCustomers"] = "Closed";
-        // The offer display slides in for the haggling only.
+        // The offer display (and its Deal/No deal keys) is there for the haggling only.
         foreach (string trade in new[] { "Trade", "LastCall", "Brainwash", "EndTradeByCustomer" })
-            counter.States[trade].Visible.Add("counterOfferDisplay");
+            counter.States[trade].Show.Add("counterOfferDisplay");
 
         AnimatorTable endDay = Controller(typeof(EndDayCanvas), "Hidden");
         State(endDay, "startEndDay", "ShowEndDay", null, 0.5f, E(0.5f, "ShowEndDay"));
