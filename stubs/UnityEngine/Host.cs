@@ -93,6 +93,20 @@ namespace UnityEngine
         public static List<Component> ActiveComponents(Type type) =>
             objects.ToArray().Where(go => go.activeInHierarchy).SelectMany(go => go.components.ToArray()).Where(type.IsInstanceOfType).ToList();
 
+        /// <summary>
+        /// What the renderer draws: active in the hierarchy, with no zero scale and no disabled
+        /// canvas on it or above it (hidden windows stay active, scaled to zero).
+        /// </summary>
+        public static bool IsShown(GameObject go)
+        {
+            if (!go.activeInHierarchy)
+                return false;
+            for (Transform t = go.transform; t != null; t = t.parent)
+                if (t.localScale == Vector3.zero || t.gameObject.GetComponent<Canvas>() is Canvas canvas && !canvas.enabled)
+                    return false;
+            return true;
+        }
+
         private static bool Alive(Object o) => o != null;
 
         private static GameObject RootOf(GameObject go)
