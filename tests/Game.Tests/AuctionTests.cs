@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameSession;
 using static TabletTests;
 
 public class AuctionTests
@@ -10,7 +11,7 @@ public class AuctionTests
     /// <summary>A new game whose newspaper carries an auction ad of that type (made by the game's generator), opened and joined.</summary>
     private static GameSession Join(AuctionType type, string nickname = GlobalConstants.TEST_NICK_TWO)
     {
-        GameSession s = NewGame(nickname);
+        GameSession s = new GameSession().NewGame(nickname);
         NewspaperAd ad = s.Find<NewspaperAd>();
         ad.InitializeAuctionAd(NewspaperGeneratorService.GenerateAuctionEvent(type));
         s.Do("click NewspaperAd.ArticleButton");
@@ -18,10 +19,6 @@ public class AuctionTests
         s.Wait(1f);
         return s;
     }
-
-    private static Animator Canvas(GameSession s) => s.Find<AuctionCanvas>().GetComponent<Animator>();
-
-    private static bool State(GameSession s, string state) => s.Find<AuctionCanvas>().GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(state);
 
     /// <summary>Runs the auction to its end window, the player bidding while bid is true and the button lets him.</summary>
     private static void RunAuction<T>(GameSession s, bool bid) where T : Auction
@@ -39,19 +36,19 @@ public class AuctionTests
     public void BuyAuctionWon()
     {
         using GameSession s = Join(AuctionType.BUY, GlobalConstants.TEST_NICK_ONE);
-        Assert.True(State(s, "AuctionBuySelection"));
+        Assert.True(s.In<AuctionCanvas>("AuctionBuySelection"));
         int items = GM.Game.Shop.Inventory.Count;
         long cash = GM.Game.Cash;
         s.Do("click AuctionDoor.DoorButton");
         s.Wait(1f);
-        Assert.True(State(s, "AuctionBuy"));
+        Assert.True(s.In<AuctionCanvas>("AuctionBuy"));
         RunAuction<AuctionBuy>(s, true);
         Assert.Equal(items + 1, GM.Game.Shop.Inventory.Count);
         Assert.Equal(cash - GM.Game.Shop.Inventory.Last().Paid, GM.Game.Cash);
         Assert.Contains(GM.Game.Player.Nickname, Field<Component>(AllWindowsCanvas.Instance, "endAuctionWindow").GetComponentInChildren<GenericWindow>().GetComponentsInChildren<TMPro.TextMeshProUGUI>().Select(t => t.text).Aggregate((a, b) => a + b));
         Ok(s, "endAuctionWindow");
         s.Wait(1f);
-        Assert.True(State(s, "AuctionBuySelection"));
+        Assert.True(s.In<AuctionCanvas>("AuctionBuySelection"));
         Assert.False(s.Find<AuctionDoor>().GetComponent<Button>().interactable);
     }
 
@@ -78,7 +75,7 @@ public class AuctionTests
     public void StorageAuctionWon()
     {
         using GameSession s = Join(AuctionType.STORAGE, GlobalConstants.TEST_NICK_ONE);
-        Assert.True(State(s, "StorageAuction"));
+        Assert.True(s.In<AuctionCanvas>("StorageAuction"));
         int items = GM.Game.Shop.Inventory.Count;
         long cash = GM.Game.Cash;
         int lots = Field<System.Collections.IList>(s.Find<AuctionStorage>(), "itemsInStorageList").Count;
@@ -87,13 +84,13 @@ public class AuctionTests
         Assert.True(GM.Game.Cash < cash);
         Ok(s, "endAuctionWindow");
         s.Wait(1f);
-        Assert.True(State(s, "Hidden"));
+        Assert.True(s.In<AuctionCanvas>("Hidden"));
     }
 
     /// <summary>A sell auction joined, with a new item of the rarity it asks (fake, known as one or not) selected on the tablet.</summary>
     private static GameSession Sell(bool fake, out InventoryItem item, bool identified = false)
     {
-        GameSession s = NewGame();
+        GameSession s = new GameSession().NewGame(GlobalConstants.TEST_NICK_TWO);
         Rarity rarity = AuctionTypeMethods.GetMinimumItemRarity(AuctionType.SELL);
         do // the estimate may spot a fake, or lower the rarity, at random
             item = new InventoryItem(ItemGeneratorService.GenerateItemOfMinRarity(GM.Game.FameLevel, 0f, rarity, null, fake), 1, 1, false, false, identified);
@@ -112,7 +109,7 @@ public class AuctionTests
     {
         using GameSession s = Sell(false, out InventoryItem item);
         s.Do("click InfoPanelItemForAuction.sellOnAuctionButton\nwait 1");
-        Assert.True(State(s, "AuctionSell"));
+        Assert.True(s.In<AuctionCanvas>("AuctionSell"));
         long cash = GM.Game.Cash;
         s.Do("click AuctionSell.BidButton\nclick AuctionSell.LeaveAuctionButton");
         RunAuction<AuctionSell>(s, false);
@@ -121,7 +118,7 @@ public class AuctionTests
         Assert.Equal(cash + item.Earned, GM.Game.Cash);
         Ok(s, "endAuctionWindow");
         s.Wait(1f);
-        Assert.True(State(s, "Hidden"));
+        Assert.True(s.In<AuctionCanvas>("Hidden"));
     }
 
     [Fact]
@@ -135,7 +132,7 @@ public class AuctionTests
         s.Wait(1f);
         Assert.DoesNotContain(item, GM.Game.Shop.Inventory);
         Assert.Equal(reputation - 15, GM.Game.Player.Reputation);
-        Assert.True(State(s, "Hidden"));
+        Assert.True(s.In<AuctionCanvas>("Hidden"));
     }
 
     [Fact]
@@ -143,7 +140,7 @@ public class AuctionTests
     {
         using GameSession s = Join(AuctionType.STORAGE);
         s.Do("click AuctionStorage.ScanItem 0");
-        Assert.True(s.Find<TabletCanvas>().GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("ScanItem"));
+        Assert.True(s.In<TabletCanvas>("ScanItem"));
         Assert.Contains(Field<System.Collections.Generic.List<Customer>>(s.Find<AuctionStorage>(), "itemsInStorageList")[0].InventoryItem.Item.BaseItem.Name, s.Screen());
     }
 
@@ -154,17 +151,17 @@ public class AuctionTests
         s.Do("click AuctionDoor.DoorButton\nwait 1\nclick AuctionCanvas.AuctionExitButton");
         Ok(s, "endAuctionWindow");
         s.Wait(1f);
-        Assert.True(State(s, "AuctionBuySelection"));
+        Assert.True(s.In<AuctionCanvas>("AuctionBuySelection"));
         s.Do("click AuctionCanvas.AuctionExitButton");
         s.Wait(1f);
-        Assert.True(State(s, "Hidden"));
+        Assert.True(s.In<AuctionCanvas>("Hidden"));
         Assert.True(s.Find<TabletOnTheTable>().GetComponent<Image>().enabled);
     }
 
     [Fact]
     public void AuctionNeedsFameAndAChoosableItem()
     {
-        using (GameSession s = NewGame("Bob"))
+        using (GameSession s = new GameSession().NewGame())
         {
             NewspaperAd ad = s.Find<NewspaperAd>();
             ad.InitializeAuctionAd(NewspaperGeneratorService.GenerateAuctionEvent(AuctionType.STORAGE));

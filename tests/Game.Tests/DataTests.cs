@@ -74,9 +74,7 @@ public class DataTests
     public void GeneratorsThroughTheData()
     {
         using var session = new GameSession();
-        Avatar avatar = DatabaseManager.Instance.DataService.GetAllAvatar()[0];
-        GameManager.Instance.StartNewGame("Tester", avatar, DifficultyLevel.NORMAL);
-        var game = GameManager.Instance.Game;
+        var game = GameSession.StartGame();
         Assert.Contains(game.Shop.Inventory, x => x.Item.BaseItem.Id == 786);
 
         foreach (Rarity rarity in Enum.GetValues(typeof(Rarity)))

@@ -2,41 +2,20 @@
 // through MainGameCanvas, DialogueManager's choice keys and the windows, as a player plays them.
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static GameSession;
 
 public class DayTests
 {
     private static GameManager GM => GameManager.Instance;
 
-    /// <summary>Main menu → slot 1 → character creation → the main game, on the morning of day 1.</summary>
-    private static GameSession NewGame(string nickname = "Bob")
-    {
-        var s = new GameSession();
-        s.Do("click MainMenuCanvas.startGameButton\nclick SaveSlotWindow._newGameButton\n" +
-             "type CharacterCreationCanvas.characterName " + nickname + "\nclick CharacterCreationCanvas.StartButton\nwait 2");
-        return s;
-    }
-
-    /// <summary>True while the Animator beside the active T is in that state.</summary>
-    private static bool In<T>(GameSession s, string state) where T : Component =>
-        s.Find<T>().GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(state);
-
-    private static object Field(object owner, string name)
-    {
-        for (System.Type t = owner.GetType(); t != null; t = t.BaseType)
-            if (t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) is FieldInfo f)
-                return f.GetValue(owner);
-        throw new System.MissingFieldException(owner.GetType().Name, name);
-    }
-
     /// <summary>The labels of the choice buttons in the customer's balloon, in key order.</summary>
     private static string[] Choices(GameSession s) =>
         s.Find<CustomerBaloon>().DialogueChoiceButtonsBlock.GetComponentsInChildren<ChoiceButton>()
-            .Select(b => ((TMPro.TextMeshProUGUI)Field(b, "label")).text).ToArray();
+            .Select(b => Field<TMPro.TextMeshProUGUI>(b, "label").text).ToArray();
 
-    private static string Speech(GameSession s) => ((TMPro.TextMeshProUGUI)Field(s.Find<CustomerBaloon>(), "speech")).text;
+    private static string Speech(GameSession s) => Field<TMPro.TextMeshProUGUI>(s.Find<CustomerBaloon>(), "speech").text;
 
     /// <summary>Puts that customer next in the queue and sends the one at the counter away ("Not interested").</summary>
     private static Customer CallNext(GameSession s, Customer customer)
@@ -54,21 +33,21 @@ public class DayTests
     private static void HaggleToADeal(GameSession s)
     {
         s.Do("key Alpha1");
-        Assert.True(In<TabletCanvas>(s, "ScanItem"));
+        Assert.True(s.In<TabletCanvas>("ScanItem"));
         Assert.Contains(s.Find<MainGameCanvas>().CurrentCustomer.InventoryItem.Item.BaseItem.Name, s.Screen());
         s.Do("click TabletCanvas.CloseTablet\nkey Alpha1");
-        Assert.True(In<MainGameCanvas>(s, "Trade"));
+        Assert.True(s.In<MainGameCanvas>("Trade"));
         MainGameCanvas counter = s.Find<MainGameCanvas>();
-        for (int i = 0; i < 10 && (In<MainGameCanvas>(s, "Trade") || In<MainGameCanvas>(s, "LastCall")); i++)
+        for (int i = 0; i < 10 && (s.In<MainGameCanvas>("Trade") || s.In<MainGameCanvas>("LastCall")); i++)
         {
-            long asked = ((Trade)Field(counter, "trade")).CustomerOffer;
+            long asked = Field<Trade>(counter, "trade").CustomerOffer;
             s.Do("click MainGameCanvas.UpdatePlayerOfferValue " + (asked > 0 ? asked : counter.CurrentCustomer.EstimatedPrice) + "\nclick MainGameCanvas.DealButton");
-            if (In<AllWindowsCanvas>(s, "GenericWindow"))
+            if (s.In<AllWindowsCanvas>("GenericWindow"))
                 s.Do("click GenericWindow.button1");
         }
-        while (In<MainGameCanvas>(s, "EndTradeByCustomer"))
+        while (s.In<MainGameCanvas>("EndTradeByCustomer"))
             s.Do("key Alpha1");
-        Assert.True(In<AllWindowsCanvas>(s, "EndTradeWindow"));
+        Assert.True(s.In<AllWindowsCanvas>("EndTradeWindow"));
     }
 
     /// <summary>
@@ -79,7 +58,7 @@ public class DayTests
     {
         for (int i = 0; i < 60 && GM.Game.GamePhase == GamePhase.MainGame; i++)
         {
-            if (In<AllWindowsCanvas>(s, "ResolveEffectWindow"))
+            if (s.In<AllWindowsCanvas>("ResolveEffectWindow"))
                 s.Do("click ResolveEffectWindow.CloseWindowButton\nwait 1");
             else if (GM.Game.HasFirstCustomer && s.Find<MainGameCanvas>().CurrentCustomer.Type == CustomerType.ENCOUNTER)
             {
@@ -90,7 +69,7 @@ public class DayTests
                 s.Do("key Alpha2\nwait 1");
         }
         s.Wait(1);
-        Assert.True(In<TabletCanvas>(s, "EndDayStatistics"));
+        Assert.True(s.In<TabletCanvas>("EndDayStatistics"));
     }
 
     [Fact]
@@ -112,7 +91,7 @@ public class DayTests
     [Fact]
     public void CheatNicknameIdkfaGivesCashShopAndSkills()
     {
-        using var s = NewGame("idkfa");
+        using var s = new GameSession().NewGame("idkfa");
         Assert.Equal(10000000, GM.Game.Cash);
         Assert.Equal(11, GM.Game.Shop.BaseShop.Id);
         Assert.Equal(7, GM.Game.Player.GetSkillValue(PlayerSkill.LUCK));
@@ -122,10 +101,10 @@ public class DayTests
     [Fact]
     public void ContinueResumesAtTheSavedPhase()
     {
-        using var s = NewGame();
+        using var s = new GameSession().NewGame();
         s.Do("click OptionsWindow.MainMenuButton\nwait 1\nclick MainMenuCanvas.startGameButton\nclick SaveSlotWindow._startGameButton\nwait 2");
         Assert.Equal((1, GamePhase.StartDay), (GM.Game.Day, GM.Game.GamePhase));
-        Assert.True(In<MainGameDirector>(s, "StartDay"));
+        Assert.True(s.In<MainGameDirector>("StartDay"));
 
         s.Do("click StartDayCanvas.OpenButton\nwait 2");
         string first = s.Find<MainGameCanvas>().CurrentCustomer.Generality.GetFullName();
@@ -138,7 +117,7 @@ public class DayTests
         CloseTheShop(s);
         s.Do("click OptionsWindow.MainMenuButton\nwait 1\nclick MainMenuCanvas.startGameButton\nclick SaveSlotWindow._startGameButton\nwait 2");
         Assert.Equal((1, GamePhase.EndDay), (GM.Game.Day, GM.Game.GamePhase));
-        Assert.True(In<TabletCanvas>(s, "EndDayStatistics"));
+        Assert.True(s.In<TabletCanvas>("EndDayStatistics"));
         s.Do("click TabletCanvas.CloseTablet\nwait 3");
         Assert.Equal((2, GamePhase.StartDay), (GM.Game.Day, GM.Game.GamePhase));
     }
@@ -146,13 +125,13 @@ public class DayTests
     [Fact]
     public void OneDayFromOpeningToTheNextMorning()
     {
-        using var s = NewGame();
+        using var s = new GameSession().NewGame();
         int saves = 0;
         GameManager.Instance.OnSaveGame += () => saves++;
         s.Do("click StartDayCanvas.OpenButton");
         bool indicator = false;
         for (int i = 0; i < 20; i++, s.Wait(0.1f))
-            indicator |= In<SaveAnimationCanvas>(s, "SaveAnimation");
+            indicator |= s.In<SaveAnimationCanvas>("SaveAnimation");
         Assert.True(indicator);
         Assert.Equal(GamePhase.MainGame, GM.Game.GamePhase);
         Assert.Equal(1, saves);
@@ -172,13 +151,13 @@ public class DayTests
         s.Do("click TabletCanvas.CloseTablet\nwait 3");
         Assert.Equal((2, GamePhase.StartDay), (GM.Game.Day, GM.Game.GamePhase));
         Assert.Equal(3, saves);
-        Assert.True(In<StartDayCanvas>(s, "ShowNewspaper"));
+        Assert.True(s.In<StartDayCanvas>("ShowNewspaper"));
     }
 
     [Fact]
     public void MorningReportsShowOneAfterAnother()
     {
-        using var s = NewGame();
+        using var s = new GameSession().NewGame();
         GM.Game.AddLoan(GlobalConstants.LOAN_MINIMUM_VALUE);
         GM.Game.AddLoan(GlobalConstants.LOAN_MINIMUM_VALUE);
         while (GM.Game.Day < 7)
@@ -189,29 +168,29 @@ public class DayTests
         Assert.Equal(8, GM.Game.Day);
         for (int report = 0; report < 2; report++)
         {
-            Assert.True(In<AllWindowsCanvas>(s, "StartDayWindow"));
+            Assert.True(s.In<AllWindowsCanvas>("StartDayWindow"));
             Assert.Contains("paid", s.Find<StartDayWindow>().GetComponentInChildren<GenericWindow>().GetComponentsInChildren<TMPro.TextMeshProUGUI>().Select(t => t.text).Aggregate((a, b) => a + b));
             s.Do("click StartDayWindow.StartDayWindowCloseButton\nwait 1");
         }
-        Assert.True(In<AllWindowsCanvas>(s, "AllHidden"));
+        Assert.True(s.In<AllWindowsCanvas>("AllHidden"));
     }
 
     [Fact]
     public void ReadTheNewspapersArticlesAndTips()
     {
-        using var s = NewGame();
+        using var s = new GameSession().NewGame();
         int read = 0;
         foreach (NewspaperAd ad in Object.FindObjectsOfType<NewspaperAd>())
         {
-            string title = Field(ad, "content") switch { Article a => a.Title, ArticleDailyTip t => t.Title, _ => null };
+            string title = Field<object>(ad, "content") switch { Article a => a.Title, ArticleDailyTip t => t.Title, _ => null };
             if (title == null)
                 continue;
             ad.ArticleButton();
             s.Wait(1);
-            Assert.True(In<AllWindowsCanvas>(s, "GenericWindow"));
+            Assert.True(s.In<AllWindowsCanvas>("GenericWindow"));
             Assert.Contains(title, s.Screen());
             s.Do("click GenericWindow.button1\nwait 1");
-            Assert.True(In<AllWindowsCanvas>(s, "AllHidden"));
+            Assert.True(s.In<AllWindowsCanvas>("AllHidden"));
             read++;
         }
         Assert.True(read > 0);
@@ -221,8 +200,8 @@ public class DayTests
     [Fact]
     public void HireAnEmployeeFromTheNewspaper()
     {
-        using var s = NewGame();
-        NewspaperAd ad = Object.FindObjectsOfType<NewspaperAd>().First(a => ((TMPro.TextMeshProUGUI)Field(a, "title")).text.Contains("looking for work"));
+        using var s = new GameSession().NewGame();
+        NewspaperAd ad = Object.FindObjectsOfType<NewspaperAd>().First(a => Field<TMPro.TextMeshProUGUI>(a, "title").text.Contains("looking for work"));
         ad.ArticleButton();
         s.Do("click HireEmployeeAdWindow.HireEmployeeButton");
         Assert.Single(GM.Game.Shop.Employees);
@@ -232,15 +211,15 @@ public class DayTests
     [Fact]
     public void BuyFromASeller()
     {
-        using var s = NewGame();
+        using var s = new GameSession().NewGame();
         s.Do("click StartDayCanvas.OpenButton\nwait 2");
         Customer seller = CallNext(s, Regular(CustomerType.SELLER));
         s.Do("click MainGameCanvas.ScanCustomer");
-        Assert.True(In<TabletCanvas>(s, "ScanCustomer"));
+        Assert.True(s.In<TabletCanvas>("ScanCustomer"));
         s.Do("click TabletCanvas.CloseTablet");
         long cash = GM.Game.Cash;
         HaggleToADeal(s);
-        long paid = ((Trade)Field(s.Find<MainGameCanvas>(), "trade")).CustomerOffer;
+        long paid = Field<Trade>(s.Find<MainGameCanvas>(), "trade").CustomerOffer;
         Assert.Equal(cash - paid, GM.Game.Cash);
         Assert.Contains(seller.InventoryItem, GM.Game.Shop.Inventory);
 
@@ -251,7 +230,7 @@ public class DayTests
     [Fact]
     public void TakeAPawn()
     {
-        using var s = NewGame();
+        using var s = new GameSession().NewGame();
         s.Do("click StartDayCanvas.OpenButton\nwait 2");
         Customer pawner = CallNext(s, Regular(CustomerType.PAWNER));
         long cash = GM.Game.Cash;
@@ -264,7 +243,7 @@ public class DayTests
     [Fact]
     public void SellToABuyer()
     {
-        using var s = NewGame();
+        using var s = new GameSession().NewGame();
         s.Do("click StartDayCanvas.OpenButton\nwait 2");
         Customer buyer = Regular(CustomerType.BUYER);
         do
@@ -273,47 +252,47 @@ public class DayTests
         CallNext(s, buyer);
         long cash = GM.Game.Cash;
         HaggleToADeal(s);
-        Assert.Equal(cash + ((Trade)Field(s.Find<MainGameCanvas>(), "trade")).CustomerOffer, GM.Game.Cash);
+        Assert.Equal(cash + Field<Trade>(s.Find<MainGameCanvas>(), "trade").CustomerOffer, GM.Game.Cash);
         Assert.DoesNotContain(buyer.InventoryItem, GM.Game.Shop.Inventory);
     }
 
     [Fact]
     public void ABadOfferAsksForConfirmationThenTheCustomerAnswers()
     {
-        using var s = NewGame();
+        using var s = new GameSession().NewGame();
         s.Do("click StartDayCanvas.OpenButton\nwait 2");
         CallNext(s, Regular(CustomerType.SELLER));
         s.Do("key Alpha1\nclick TabletCanvas.CloseTablet\nkey Alpha1\nclick MainGameCanvas.UpdatePlayerOfferValue 0\nclick MainGameCanvas.DealButton");
-        Assert.True(In<AllWindowsCanvas>(s, "GenericWindow"));
-        Assert.True(In<MainGameCanvas>(s, "Trade"));
+        Assert.True(s.In<AllWindowsCanvas>("GenericWindow"));
+        Assert.True(s.In<MainGameCanvas>("Trade"));
         long cash = GM.Game.Cash;
 
         s.Do("click GenericWindow.button1");
-        Trade trade = (Trade)Field(s.Find<MainGameCanvas>(), "trade");
+        Trade trade = Field<Trade>(s.Find<MainGameCanvas>(), "trade");
         Assert.False(trade.Deal);
-        Assert.True(trade.NoDeal ? In<MainGameCanvas>(s, "EndTradeByCustomer") : trade.LastCall == In<MainGameCanvas>(s, "LastCall"));
+        Assert.True(trade.NoDeal ? s.In<MainGameCanvas>("EndTradeByCustomer") : trade.LastCall == s.In<MainGameCanvas>("LastCall"));
         if (trade.LastCall && !trade.NoDeal)
             Assert.Contains("Brainwash", string.Join("|", Choices(s)));
 
         s.Do("click MainGameCanvas.NoDealButton\nwait 2");
         Assert.Equal(cash, GM.Game.Cash);
-        Assert.True(In<MainGameCanvas>(s, "Speech"));
+        Assert.True(s.In<MainGameCanvas>("Speech"));
     }
 
     [Fact]
     public void BrainwashAfterTheCustomerClosesStartsTheHagglingAgain()
     {
-        using var s = NewGame();
+        using var s = new GameSession().NewGame();
         GM.Game.HireEmployee(EmployeeGeneratorService.GenerateNewEmployee(true, GM.Game.FameLevel, EmployeeType.BRAINWASHER));
         int charges = GM.Game.Shop.BrainwashCharges;
         s.Do("click StartDayCanvas.OpenButton\nwait 2");
         Customer seller = CallNext(s, Regular(CustomerType.SELLER));
         s.Do("key Alpha1\nclick TabletCanvas.CloseTablet\nkey Alpha1");
         MainGameCanvas counter = s.Find<MainGameCanvas>();
-        Trade trade = (Trade)Field(counter, "trade");
+        Trade trade = Field<Trade>(counter, "trade");
         // More than the seller asks: a bad offer to confirm, then the seller takes it.
         s.Do("click MainGameCanvas.UpdatePlayerOfferValue " + (System.Math.Max(trade.CustomerOffer, seller.EstimatedPrice) + 1) + "\nclick MainGameCanvas.DealButton");
-        if (In<AllWindowsCanvas>(s, "GenericWindow"))
+        if (s.In<AllWindowsCanvas>("GenericWindow"))
             s.Do("click GenericWindow.button1");
         Assert.True(trade.Deal);
         s.Do("key Alpha1");
@@ -321,14 +300,14 @@ public class DayTests
 
         s.Do("key Alpha2\nwait 1");
         Assert.Equal(charges - 1, GM.Game.Shop.BrainwashCharges);
-        Assert.NotSame(trade, Field(counter, "trade"));
-        Assert.True(In<MainGameCanvas>(s, "Brainwash"));
+        Assert.NotSame(trade, Field<Trade>(counter, "trade"));
+        Assert.True(s.In<MainGameCanvas>("Brainwash"));
     }
 
     [Fact]
     public void CallTheSellerOutOnAFake()
     {
-        using var s = NewGame();
+        using var s = new GameSession().NewGame();
         s.Do("click StartDayCanvas.OpenButton\nwait 2");
         Customer seller = CallNext(s, Regular(CustomerType.SELLER));
         seller.InventoryItem.IdentifiedAsFake = true;
@@ -344,7 +323,7 @@ public class DayTests
     [Fact]
     public void EncounterChoiceThroughItsKey()
     {
-        using var s = NewGame();
+        using var s = new GameSession().NewGame();
         s.Do("click StartDayCanvas.OpenButton\nwait 2");
         CallNext(s, CustomerGeneratorService.GenerateNewEncounterCustomer(DatabaseManager.Instance.DataService.GetEncounter(2001)));
         Assert.Equal(2, Choices(s).Length);
@@ -359,14 +338,14 @@ public class DayTests
     [Fact]
     public void EncounterChoiceThatTakesAnItem()
     {
-        using var s = NewGame();
+        using var s = new GameSession().NewGame();
         var yoyo = new InventoryItem(ItemGeneratorService.GenerateFixedItem(5), 1, 1);
         GM.Game.Buy(yoyo, 0);
         s.Do("click StartDayCanvas.OpenButton\nwait 2");
         long cash = GM.Game.Cash;
         CallNext(s, CustomerGeneratorService.GenerateNewEncounterCustomer(DatabaseManager.Instance.DataService.GetEncounter(3005)));
         s.Do("key Alpha1");
-        Assert.True(In<TabletCanvas>(s, "ChooseItemForEncounter"));
+        Assert.True(s.In<TabletCanvas>("ChooseItemForEncounter"));
 
         s.Do("click TabletItemsSection.ItemAssetButton " + GM.Game.Shop.Inventory.IndexOf(yoyo) + "\nclick InfoPanelItemForEncounter.chooseItemButton");
         Assert.DoesNotContain(yoyo, GM.Game.Shop.Inventory);
@@ -377,7 +356,7 @@ public class DayTests
     [Fact]
     public void IddqdWinsAfterTheFinalChallengeThenPlaysOn()
     {
-        using var s = NewGame(GlobalConstants.TEST_NICK_ONE);
+        using var s = new GameSession().NewGame(GlobalConstants.TEST_NICK_ONE);
         Assert.Equal((5000000000L, 20), (GM.Game.Cash, GM.Game.Shop.BaseShop.Id));
         foreach (int encounter in new[] { 1003, 1005, 1007 })
         {
@@ -398,7 +377,7 @@ public class DayTests
     [Fact]
     public void TwoWeekEndsInTheRedLoseTheGame()
     {
-        using var s = NewGame();
+        using var s = new GameSession().NewGame();
         GM.Game.PayForItem(GM.Game.Cash + 1000);
         for (int week = 1; week <= 2; week++)
         {
@@ -410,7 +389,7 @@ public class DayTests
             s.Do("click TabletCanvas.CloseTablet\nwait 3");
             Assert.Equal(week == 1 ? EndGameType.NONE : EndGameType.LOSE_CASH, GM.Game.GameEnding);
         }
-        Assert.True(In<EndDayCanvas>(s, "EndGame"));
+        Assert.True(s.In<EndDayCanvas>("EndGame"));
         s.Do("click EndGameCanvas.MainMenuButton\nwait 1");
         Assert.NotNull(s.Find<MainMenuCanvas>());
     }

@@ -10,29 +10,12 @@ using Xunit;
 /// <summary>The designer scripts and editor tools (jobs G), run as a designer starts them.</summary>
 public class DesignerTests
 {
-    /// <summary>The messages logged while the commands run.</summary>
-    private static List<string> Logs(GameSession session, string commands)
-    {
-        var logs = new List<string>();
-        Application.LogCallback onLog = (condition, stackTrace, type) => logs.Add(condition);
-        Application.logMessageReceived += onLog;
-        try
-        {
-            session.Do(commands);
-        }
-        finally
-        {
-            Application.logMessageReceived -= onLog;
-        }
-        return logs;
-    }
-
     /// <summary>G18: the name check passes the shipped rows and reports a broken row of the session's db copy.</summary>
     [Fact]
     public void GeneralityDatabaseTestReportsBrokenRows()
     {
         using var session = new GameSession(editor: true);
-        string clean = string.Join("\n", Logs(session, "add GeneralityDatabaseTest go=true"));
+        string clean = string.Join("\n", session.Logged("add GeneralityDatabaseTest go=true"));
         Assert.Contains("Tested all generalities!", clean);
         Assert.DoesNotContain("trimmed", clean);
         Assert.DoesNotContain("occurred", clean);
@@ -42,7 +25,7 @@ public class DesignerTests
             db.Execute("UPDATE Generality SET Surname = ? WHERE Name = ?", "Smith ", "John");
             db.Execute("INSERT INTO Generality (Name, Surname, Gender) VALUES (?, ?, ?)", "Anna", "Brown", (int)Gender.M);
         }
-        string broken = string.Join("\n", Logs(session, "add GeneralityDatabaseTest go=true"));
+        string broken = string.Join("\n", session.Logged("add GeneralityDatabaseTest go=true"));
         Assert.Contains("Surname -Smith - has to be trimmed", broken);
         Assert.Contains("Surname Brown occurred 2 times.", broken);
         Assert.Contains("Unisex names: Anna", broken);
@@ -54,12 +37,12 @@ public class DesignerTests
     {
         using var session = new GameSession(editor: true);
         // Sound trading, with no upgrades to drain the cash, lasts the whole game: the days ending is a win.
-        string won = string.Join("\n", Logs(session, "add GameSimulatorTest go=true UPGRADE_SKILL_THRESHOLD=0 UPGRADE_SHOP_THRESHOLD=0"));
+        string won = string.Join("\n", session.Logged("add GameSimulatorTest go=true UPGRADE_SKILL_THRESHOLD=0 UPGRADE_SHOP_THRESHOLD=0"));
         Assert.Contains("Cycle #1 ended at day 5040 with ending WIN_DAYS", won);
         Assert.Contains("Won: 1, Average days to win: 5,040 ||| Lost: 0", won);
 
         // Buying far above value and selling far below it ends in a loss, at a week's end with cash below zero.
-        List<string> lost = Logs(session, "add GameSimulatorTest go=true DEAL_THRESHOLD=-0.9");
+        List<string> lost = session.Logged("add GameSimulatorTest go=true DEAL_THRESHOLD=-0.9");
         Match end = lost.Select(l => Regex.Match(l, @"^Game ended at day (\d+) with cash (-?\d+)$")).Single(m => m.Success);
         int day = int.Parse(end.Groups[1].Value);
         Assert.True(Utils.IsLastDayOfWeek(day));
@@ -75,9 +58,7 @@ public class DesignerTests
     {
         using var session = new GameSession(editor: true, settings: "MainMenuCanvas.convertSavegame=true");
         // A new game, saved at its first day's start, then back to the menu.
-        session.Do("click MainMenuCanvas.startGameButton\nclick SaveSlotWindow._newGameButton\n"
-            + "type CharacterCreationCanvas.characterName Converted\nclick CharacterCreationCanvas.StartButton\nwait 2\n"
-            + "click AllWindowsCanvas.ShowOptionsWindow\nclick OptionsWindow.MainMenuButton");
+        session.NewGame("Converted").Do("click AllWindowsCanvas.ShowOptionsWindow\nclick OptionsWindow.MainMenuButton");
         string plain = Path.Combine(session.DataPath, "savegame1.txt");
         Assert.True(File.Exists(Path.Combine(session.DataPath, "savegame1.dat")));
         Assert.False(File.Exists(plain));
@@ -112,7 +93,7 @@ public class DesignerTests
     public void DesignerScriptShowsItsResults(string commands, string pattern)
     {
         using var session = new GameSession(editor: true);
-        string shown = string.Join("\n", Logs(session, commands)) + "\n" + session.Screen() + "\n"
+        string shown = string.Join("\n", session.Logged(commands)) + "\n" + session.Screen() + "\n"
             + string.Join("\n", Host.Roots().SelectMany(Names));
         Assert.Matches(pattern, shown);
         Assert.Empty(session.Errors);

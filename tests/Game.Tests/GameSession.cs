@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -12,7 +13,7 @@ public sealed class GameSession : IDisposable
 {
     /// <summary>The database file's name, as DataService names it.</summary>
     public static readonly string DbFile = (string)typeof(DataService)
-        .GetField("DB_FILENAME", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+        .GetField("DB_FILENAME", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 
     /// <summary>
     /// Resets the engine, points GAME_DATA_PATH at a fresh temp folder, applies the options
@@ -27,6 +28,7 @@ public sealed class GameSession : IDisposable
         Environment.SetEnvironmentVariable(Application.DataPathVariable, DataPath);
         Application.logMessageReceived += (condition, stackTrace, type) =>
         {
+            Logs.Add(condition);
             if (type == LogType.Error || type == LogType.Exception || type == LogType.Assert)
                 Errors.Add(condition);
         };
@@ -46,6 +48,9 @@ public sealed class GameSession : IDisposable
     /// <summary>Debug.LogError/LogException messages seen since the start.</summary>
     public List<string> Errors { get; } = new List<string>();
 
+    /// <summary>Every message logged since the start.</summary>
+    public List<string> Logs { get; } = new List<string>();
+
     /// <summary>One or more Player command lines separated by '\n', run as the Player runs them.</summary>
     public void Do(string commands)
     {
@@ -53,6 +58,42 @@ public sealed class GameSession : IDisposable
             if (!Program.Run(line))
                 break;
     }
+
+    /// <summary>The messages logged while the commands run.</summary>
+    public List<string> Logged(string commands)
+    {
+        int from = Logs.Count;
+        Do(commands);
+        return Logs.GetRange(from, Logs.Count - from);
+    }
+
+    /// <summary>Main menu → slot 1 → character creation under that name → the main game, on the morning of day 1.</summary>
+    public GameSession NewGame(string nickname = "Bob")
+    {
+        Do("click MainMenuCanvas.startGameButton\nclick SaveSlotWindow._newGameButton\n" +
+           "type CharacterCreationCanvas.characterName " + nickname + "\nclick CharacterCreationCanvas.StartButton\nwait 2");
+        return this;
+    }
+
+    /// <summary>A new game as GameManager starts it, in the scene at hand, in its first phase (a game with no phase is empty and never loads).</summary>
+    public static Game StartGame()
+    {
+        GameManager.Instance.StartNewGame("Tester", DatabaseManager.Instance.DataService.GetAllAvatar()[0], DifficultyLevel.NORMAL);
+        GameManager.Instance.Game.GamePhase = GamePhase.StartDay;
+        return GameManager.Instance.Game;
+    }
+
+    /// <summary>The value of a (private) field.</summary>
+    public static T Field<T>(object owner, string name)
+    {
+        for (Type t = owner.GetType(); t != null; t = t.BaseType)
+            if (t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) is FieldInfo f)
+                return (T)f.GetValue(owner);
+        throw new MissingFieldException(owner.GetType().Name, name);
+    }
+
+    /// <summary>True while the Animator beside the active T is in that state.</summary>
+    public bool In<T>(string state) where T : Component => Find<T>().GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(state);
 
     /// <summary>What the `screen` command prints.</summary>
     public string Screen() => Program.ScreenText();

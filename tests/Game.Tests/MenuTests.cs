@@ -3,18 +3,11 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static GameSession;
 
 /// <summary>The main menu's jobs (B1, B2, B5–B11, B13, C1, C5–C8; C2–C4 and B12 are tested with the sounds, texts and services), pressed as the buttons press them.</summary>
 public class MenuTests
 {
-    /// <summary>A new game as GameManager starts it, in its first phase (a game with no phase is empty and never loads).</summary>
-    private static Game StartGame()
-    {
-        GameManager.Instance.StartNewGame("Tester", DatabaseManager.Instance.DataService.GetAllAvatar()[0], DifficultyLevel.NORMAL);
-        GameManager.Instance.Game.GamePhase = GamePhase.StartDay;
-        return GameManager.Instance.Game;
-    }
-
     /// <summary>What the commands print (Application.OpenURL prints the address).</summary>
     private static string Printed(GameSession game, string commands)
     {
@@ -100,14 +93,16 @@ public class MenuTests
         Assert.NotNull(game.Find<MainMenuCanvas>());
     }
 
-    /// <summary>C1, C8: Esc with nothing open shows the options.</summary>
+    /// <summary>C1, C2, C8: Esc with nothing open shows the options; a volume step is kept for the next time they open.</summary>
     [Fact]
     public void OptionsOpenByKey()
     {
         using var game = new GameSession();
-        Assert.True(game.Find<AllWindowsCanvas>().AreAllWindowsClosed);
+        Assert.DoesNotContain("optionsWindow", game.Screen());
         game.Do("key Escape");
-        Assert.False(game.Find<AllWindowsCanvas>().AreAllWindowsClosed);
+        Assert.Contains("optionsWindow", game.Screen());
+        game.Do("click VolumeRegulator.ChangeVolumeButton false\nkey Escape\nkey Escape");
+        Assert.Contains("fxVolumeRegulator\n      volumeSlider [slider 0.65]", game.Screen());
         Assert.Empty(game.Errors);
     }
 
@@ -155,12 +150,14 @@ public class MenuTests
         Assert.Empty(game.Errors);
     }
 
-    /// <summary>B10, B11, B13: news, the cross-promo window and the social links open their addresses.</summary>
+    /// <summary>B10, B11, B13: news (its button shows once the remote config arrives), the cross-promo window and the social links open their addresses.</summary>
     [Fact]
     public void LinksOpenTheirAddresses()
     {
         using var game = new GameSession();
+        Assert.DoesNotContain("MainMenuCanvas.newsButton", game.Screen());
         game.Wait(2);
+        Assert.Contains("[button MainMenuCanvas.newsButton]", game.Screen());
         Assert.Contains("OpenURL: " + RemoteConfigManager.Instance.MainMenuNewsURL, Printed(game, "click MainMenuCanvas.NewsButton"));
         Assert.Contains("OpenURL: " + GlobalConstants.STEAM_DEVELOPER_PAGE_URL, Printed(game, "click MainMenuDynamicCanvas.SteamButton"));
         game.Do("click MainMenuCanvas.CrossPromoGameButton");

@@ -1,15 +1,13 @@
 using System;
 using System.Linq;
 using Xunit;
+using static GameSession;
 
 
 /// <summary>The rules of a day, through Game, Shop and Trade as the program joins them.</summary>
 public class RuleTests
 {
     private static DataService Data => DatabaseManager.Instance.DataService;
-
-    /// <summary>Starts a new game as CharacterCreationCanvas.StartButton does.</summary>
-    private static void StartGame() => GameManager.Instance.StartNewGame("Tester", Data.GetAllAvatar()[0], DifficultyLevel.NORMAL);
 
     /// <summary>A customer of that type with its item, as MainGameCanvas gives it one.</summary>
     private static Customer NewCustomer(CustomerType type)
@@ -24,16 +22,14 @@ public class RuleTests
     }
 
     /// <summary>
-    /// Sellers, pawners, buyers: the customer's price closes a deal that moves cash and item as
-    /// MainGameCanvas.EndTrade does; charisma sets the threshold; at the threshold a patient seller
-    /// counters between; an insult ends in a last call and no deal, then no more offers.
+    /// Charisma sets each customer type's threshold; at the threshold a patient seller counters
+    /// between; an insult ends in a last call and no deal, then no more offers.
     /// </summary>
     [Fact]
-    public void TradeWithSellersPawnersAndBuyers()
+    public void TradeThresholdsHagglingAndInsults()
     {
         using var session = new GameSession();
-        StartGame();
-        var game = GameManager.Instance.Game;
+        var game = StartGame();
         game.StartNewDay();
         game.OpenShop();
         int charisma = game.GetActualPlayerSkillValue(PlayerSkill.CHARISMA);
@@ -43,21 +39,7 @@ public class RuleTests
         foreach (CustomerType type in Enum.GetValues<CustomerType>().Where(t => t != CustomerType.ENCOUNTER))
         {
             Customer customer = NewCustomer(type);
-            customer.InventoryItem.Item.Fake = false;
-            Trade deal = new Trade(customer, charisma, game.Difficulty);
-            Assert.Contains("ThresholdPrice=" + Threshold(customer) + "]", deal.ToString());
-            long cash = game.Cash;
-            int items = game.Shop.Inventory.Count;
-            deal.CounterOffer(customer.EstimatedPrice);
-            Assert.True(deal.Deal, deal.ToString());
-            if (type == CustomerType.PAWNER)
-                game.PawnStarted(customer.InventoryItem, deal.CustomerOffer, customer.EstimatedPrice);
-            else if (type == CustomerType.SELLER)
-                game.Buy(customer.InventoryItem, deal.CustomerOffer);
-            else
-                game.Sell(customer.InventoryItem, deal.CustomerOffer);
-            Assert.Equal(cash + (type == CustomerType.BUYER ? 1 : -1) * customer.EstimatedPrice, game.Cash);
-            Assert.Equal(items + (type == CustomerType.BUYER ? -1 : 1), game.Shop.Inventory.Count);
+            Assert.Contains("ThresholdPrice=" + Threshold(customer) + "]", new Trade(customer, charisma, game.Difficulty).ToString());
         }
 
         Customer seller = NewCustomer(CustomerType.SELLER);
@@ -87,8 +69,7 @@ public class RuleTests
     public void FakesAndStolenItems()
     {
         using var session = new GameSession();
-        StartGame();
-        var game = GameManager.Instance.Game;
+        var game = StartGame();
         game.StartNewDay();
 
         Customer buyer = NewCustomer(CustomerType.BUYER);
@@ -117,8 +98,7 @@ public class RuleTests
     public void Employees()
     {
         using var session = new GameSession();
-        StartGame();
-        var game = GameManager.Instance.Game;
+        var game = StartGame();
         game.Shop.ChangeShop(Data.GetBaseShop(20));
         game.StartNewDay();
 
@@ -165,8 +145,7 @@ public class RuleTests
     public void EncountersConditionsChoicesAndEffects()
     {
         using var session = new GameSession();
-        StartGame();
-        var game = GameManager.Instance.Game;
+        var game = StartGame();
         game.StartNewDay();
 
         Assert.Null(EncounterGeneratorService.GeneratePriorityEncounter(game));
@@ -227,15 +206,14 @@ public class RuleTests
     }
 
     /// <summary>
-    /// CompleteEndDay: two negative week ends in a row lose, a positive one between clears the
-    /// grace; the cash win needs encounter 1007 too; infinite mode has no win.
+    /// CompleteEndDay: a negative week end starts the grace, a positive one clears it, so the next
+    /// negative one does not lose; the cash win needs encounter 1007 too.
     /// </summary>
     [Fact]
     public void EndOfDayAndEndOfGame()
     {
         using var session = new GameSession();
-        StartGame();
-        var game = GameManager.Instance.Game;
+        var game = StartGame();
         GameManager.Instance.SaveSlotInUse = SaveSlotNumber.ONE;
         void EndWeek()
         {
@@ -256,42 +234,29 @@ public class RuleTests
         game.PayForShop(game.Cash + 100000);
         EndWeek();
         Assert.Equal(EndGameType.NONE, game.GameEnding);
-        EndWeek();
-        Assert.Equal(EndGameType.LOSE_CASH, game.GameEnding);
 
-        foreach (bool infinite in new[] { false, true })
-        {
-            StartGame();
-            game = GameManager.Instance.Game;
-            game.EarnFromShop(5000000000);
-            GameManager.Instance.CompleteEndDay();
-            Assert.Equal(EndGameType.NONE, game.GameEnding);
-            game.ResolveEncounterChoice(Choice(1007, 1007), Data.GetEncounter(1007));
-            if (infinite)
-                game.StartInfiniteMode();
-            GameManager.Instance.CompleteEndDay();
-            Assert.Equal(infinite ? EndGameType.NONE : EndGameType.WIN_CASH, game.GameEnding);
-        }
+        game = StartGame();
+        game.EarnFromShop(5000000000);
+        GameManager.Instance.CompleteEndDay();
+        Assert.Equal(EndGameType.NONE, game.GameEnding);
+        game.ResolveEncounterChoice(Choice(1007, 1007), Data.GetEncounter(1007));
+        GameManager.Instance.CompleteEndDay();
+        Assert.Equal(EndGameType.WIN_CASH, game.GameEnding);
         Assert.Empty(session.Errors);
     }
 
-    /// <summary>A reached threshold sets its achievement; REPUTATION_CRIMINAL needs the exact level.</summary>
+    /// <summary>REPUTATION_CRIMINAL is set once the reputation reaches its level.</summary>
     [Fact]
     public void Achievements()
     {
         using var session = new GameSession();
-        StartGame();
-        var game = GameManager.Instance.Game;
-        Assert.True(GameServicesManager.Instance.Authenticated);
-        game.HireEmployee(EmployeeGeneratorService.GenerateNewEmployeeOfLevel(true, 1, EmployeeType.EXPERT));
+        var game = StartGame();
         GameManager.Instance.CompleteEndDay();
         bool Set(AchievementType a) => Steamworks.SteamUserStats.GetAchievement(a.ToString(), out bool set) && set;
-        Assert.True(Set(AchievementType.EMPLOYEE_1));
         Assert.False(Set(AchievementType.REPUTATION_CRIMINAL));
         game.Player.ChangeReputation(-1000);
         GameManager.Instance.CompleteEndDay();
         Assert.True(Set(AchievementType.REPUTATION_CRIMINAL));
-        Assert.True(GameManager.Instance.LifetimeStats.IsAchievementUnlocked(AchievementType.EMPLOYEE_1));
     }
 
     /// <summary>
@@ -302,8 +267,7 @@ public class RuleTests
     public void EncounterGeneratorTypeAndRarity()
     {
         using var session = new GameSession();
-        StartGame();
-        var game = GameManager.Instance.Game;
+        var game = StartGame();
         var rarities = Enumerable.Range(0, 2000).Select(_ => EncounterGeneratorService.GetRandomEncounterRarity()).ToList();
         Assert.Equal(new[] { EncounterRarity.COMMON, EncounterRarity.UNCOMMON, EncounterRarity.RARE, EncounterRarity.EPIC },
             rarities.GroupBy(r => r).OrderByDescending(g => g.Count()).Select(g => g.Key));

@@ -17,10 +17,8 @@ public class ServicesTests
     public void EndOfTheFirstWeekSetsDays7AndPostsTheWeeksEarnings()
     {
         using var s = new GameSession();
-        var logs = new List<string>();
-        Application.logMessageReceived += (text, trace, type) => logs.Add(text);
         GameManager manager = GameManager.Instance;
-        ManagerTests.NewGame(s);
+        s.NewGame();
         var game = GameManager.Instance.Game;
         InventoryItem item = game.Shop.Inventory[0];
         game.Sell(item, item.Paid + 5000);
@@ -43,9 +41,9 @@ public class ServicesTests
         // The week's earnings and best sale went to their boards; each answer carries its score.
         long earnings = game.GameStats.GetStats(GameStatType.EARNINGS_ITEM).GameTotal;
         Assert.True(earnings > 0);
-        Assert.Contains(logs, l => l == "Uploading score (" + earnings + ") to Steam leaderboard (TOP_GROSSING_FIRST_4_WEEKS)");
+        Assert.Contains(s.Logs, l => l == "Uploading score (" + earnings + ") to Steam leaderboard (TOP_GROSSING_FIRST_4_WEEKS)");
         IEnumerable<string> Scores(string pattern) =>
-            logs.Select(l => Regex.Match(l, pattern)).Where(m => m.Success).Select(m => m.Groups[1].Value).OrderBy(x => x);
+            s.Logs.Select(l => Regex.Match(l, pattern)).Where(m => m.Success).Select(m => m.Groups[1].Value).OrderBy(x => x);
         Assert.Equal(4, Scores(@"^Uploading score \((\d+)\)").Count());
         Assert.Equal(Scores(@"^Uploading score \((\d+)\)"), Scores(@"^Posted Steam Leaderboard with id [1-9]\d* : Completed - 1 .* Score (\d+) "));
     }
@@ -61,7 +59,7 @@ public class ServicesTests
     {
         using var s = new GameSession(platform: "Android");
         s.Do("click GDPRWindow.ConsentButton false");
-        ManagerTests.NewGame(s);
+        s.NewGame();
         var game = GameManager.Instance.Game;
         (int day, long cash) = (game.Day, game.Cash);
         LevelManager.Instance.LoadMainMenu();

@@ -1,36 +1,14 @@
 // The tablet's jobs (E1-E19), each run from a new game through the handlers its buttons call.
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Localization;
 using Xunit;
+using static GameSession;
 
 public class TabletTests
 {
-    /// <summary>A new game through the menu (slot 1, character creation), on the morning of day 1 (IDKFA: cash and a bigger shop).</summary>
-    internal static GameSession NewGame(string nickname = GlobalConstants.TEST_NICK_TWO)
-    {
-        var session = new GameSession();
-        session.Do("click MainMenuCanvas.startGameButton\nclick SaveSlotWindow._newGameButton\n" +
-                   "type CharacterCreationCanvas.characterName " + nickname + "\nclick CharacterCreationCanvas.StartButton\nwait 2");
-        Assert.Equal(GamePhase.StartDay, GameManager.Instance.Game.GamePhase);
-        return session;
-    }
-
     internal static GameManager GM => GameManager.Instance;
-
-    /// <summary>The value of a (private) field.</summary>
-    internal static T Field<T>(object owner, string name)
-    {
-        for (System.Type t = owner.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null)
-                return (T)f.GetValue(owner);
-        }
-        throw new System.MissingFieldException(owner.GetType().Name, name);
-    }
 
     /// <summary>The OK (first button) of the window open in AllWindowsCanvas, pressed as a click.</summary>
     internal static void Ok(GameSession session, string window = "genericWindow")
@@ -45,7 +23,7 @@ public class TabletTests
     [Fact]
     public void LoanTakenThenRepaid()
     {
-        using GameSession s = NewGame();
+        using GameSession s = new GameSession().NewGame(GlobalConstants.TEST_NICK_TWO);
         long cash = GM.Game.Cash;
         s.Do("click TabletCanvas.ShowMainMenu\nclick TabletSectionSelection.OnBankButtonPressed");
         s.Do("click TabletBankSection._loansButton\nclick BankApplyButton._button\nclick GenericWindow.button1");
@@ -54,7 +32,13 @@ public class TabletTests
         Assert.True(loan >= 5000);
         Assert.Contains(LocalizationManager.Instance.GetLocalizedStringForCurrency(GM.Game.Loans[0].GetRemainingAmount(GM.Game.Day)), s.Screen());
 
-        s.Do("click BankLoansScrollviewElement.button\nclick GenericWindow.button1");
+        // No investment while a loan runs.
+        s.Do("click TabletBankSection._investmentsButton");
+        BankApplyButton apply = s.Find<BankApplyButton>();
+        Assert.False(Field<Button>(apply, "_button").interactable);
+        Assert.Equal(LocalizationManager.Instance.GetTextByKey("ongoingLoans"), Field<TMPro.TextMeshProUGUI>(apply, "_buttonLabel").text);
+
+        s.Do("click TabletBankSection._loansButton\nclick BankLoansScrollviewElement.button\nclick GenericWindow.button1");
         Assert.Empty(GM.Game.Loans);
         Assert.True(GM.Game.Cash < cash);
     }
@@ -62,7 +46,7 @@ public class TabletTests
     [Fact]
     public void InvestmentMadeThenCancelled()
     {
-        using GameSession s = NewGame();
+        using GameSession s = new GameSession().NewGame(GlobalConstants.TEST_NICK_TWO);
         long cash = GM.Game.Cash;
         s.Do("click TabletCanvas.ShowMainMenu\nclick TabletSectionSelection.OnBankButtonPressed");
         s.Do("click TabletBankSection._investmentsButton\nclick BankInvestmentRiskButton._button\nclick BankApplyButton._button\nclick GenericWindow.button1");
@@ -87,20 +71,20 @@ public class TabletTests
     [Fact]
     public void ItemsBrowsed()
     {
-        using GameSession s = NewGame();
+        using GameSession s = new GameSession().NewGame(GlobalConstants.TEST_NICK_TWO);
         InfoPanelInventory panel = Items(s);
         Assert.Equal(GM.Game.Shop.Inventory[0].Id, Shown(panel).Id);
         s.Do("click TabletItemsSection.ItemAssetButton 1");
         Assert.Equal(GM.Game.Shop.Inventory[1].Id, Shown(panel).Id);
         Assert.Contains(GM.Game.Shop.Inventory[1].Item.BaseItem.Name, s.Screen());
         s.Do("click InfoPanelInventory.ScanItemButton");
-        Assert.True(s.Find<TabletCanvas>().GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("ScanItem"));
+        Assert.True(s.In<TabletCanvas>("ScanItem"));
     }
 
     [Fact]
     public void ItemLockedIsNotTrashable()
     {
-        using GameSession s = NewGame();
+        using GameSession s = new GameSession().NewGame(GlobalConstants.TEST_NICK_TWO);
         InfoPanelInventory panel = Items(s);
         s.Do("click InfoPanelInventory.lockButton");
         Assert.True(GM.Game.Shop.Inventory[0].Locked);
@@ -113,7 +97,7 @@ public class TabletTests
     [Fact]
     public void ItemTrashed()
     {
-        using GameSession s = NewGame();
+        using GameSession s = new GameSession().NewGame(GlobalConstants.TEST_NICK_TWO);
         int count = GM.Game.Shop.Inventory.Count;
         string id = Shown(Items(s)).Id;
         s.Do("click InfoPanelInventory.trashButton");
@@ -126,7 +110,7 @@ public class TabletTests
     [Fact]
     public void EmployeeTaskStarted()
     {
-        using GameSession s = NewGame();
+        using GameSession s = new GameSession().NewGame(GlobalConstants.TEST_NICK_TWO);
         GM.Game.HireEmployee(EmployeeGeneratorService.GenerateNewEmployee(true, GM.Game.FameLevel, EmployeeType.EXPERT));
         InventoryItem item = GM.Game.Shop.Inventory.First(i => !i.EstimatedByExpert);
         long cash = GM.Game.Cash;
@@ -137,14 +121,14 @@ public class TabletTests
         Assert.Equal(cash - item.Task.Cost, GM.Game.Cash);
         Assert.True(Field<GameObject>(s.Find<InfoPanelInventory>(), "sliderBlock").activeSelf);
         s.Do("click RunningTask.taskSliderButton");
-        Assert.True(Tablet(s, "Employees"));
+        Assert.True(s.In<TabletCanvas>("Employees"));
         Assert.Contains(GM.Game.Shop.GetEmployee(item.Task.EmployeeId).Generality.GetFullName(), s.Screen());
     }
 
     [Fact]
     public void ReplicaMade()
     {
-        using GameSession s = NewGame();
+        using GameSession s = new GameSession().NewGame(GlobalConstants.TEST_NICK_TWO);
         var fake = new InventoryItem(ItemGeneratorService.GenerateNewFakeItem(GM.Game.FameLevel), 7, 7, false, false, true);
         GM.Game.Buy(fake, 100);
         Items(s, fake.Id);
@@ -158,7 +142,7 @@ public class TabletTests
     [Fact]
     public void ItemAddedToPersonalCollection()
     {
-        using GameSession s = NewGame();
+        using GameSession s = new GameSession().NewGame(GlobalConstants.TEST_NICK_TWO);
         string id = Shown(Items(s)).Id;
         s.Do("click InfoPanelInventory._addToPersonalCollectionButton");
         s.Do("click GenericWindow.button1");
@@ -169,7 +153,7 @@ public class TabletTests
     [Fact]
     public void ShopUpgraded()
     {
-        using GameSession s = NewGame();
+        using GameSession s = new GameSession().NewGame(GlobalConstants.TEST_NICK_TWO);
         BaseShop next = DatabaseManager.Instance.DataService.GetNextBaseShop(GM.Game.Shop.BaseShop);
         long cash = GM.Game.Cash;
         s.Do("click TabletCanvas.ShowMainMenu\nclick TabletSectionSelection.ShopSectionButton\nclick TabletShopSection.upgradeShopButton");
@@ -185,7 +169,7 @@ public class TabletTests
     [Fact]
     public void SkillPointBought()
     {
-        using GameSession s = NewGame();
+        using GameSession s = new GameSession().NewGame(GlobalConstants.TEST_NICK_TWO);
         int luck = GM.Game.Player.GetSkillValue(PlayerSkill.LUCK);
         long cash = GM.Game.Cash, price = GM.Game.Player.GetSkillIncrementPrice(PlayerSkill.LUCK);
         s.Do("click TabletCanvas.ShowMainMenu\nclick TabletSectionSelection.PlayerSectionButton\nclick TabletPlayerSection.IncrementLuckButton");
@@ -197,7 +181,7 @@ public class TabletTests
     [Fact]
     public void EmployeeTaskStoppedThenEmployeeFired()
     {
-        using GameSession s = NewGame();
+        using GameSession s = new GameSession().NewGame(GlobalConstants.TEST_NICK_TWO);
         Employee expert = EmployeeGeneratorService.GenerateNewEmployee(true, GM.Game.FameLevel, EmployeeType.EXPERT);
         GM.Game.HireEmployee(expert);
         InventoryItem item = GM.Game.Shop.Inventory.First(i => !i.EstimatedByExpert);
@@ -215,28 +199,26 @@ public class TabletTests
         Assert.Equal(cash - expert.WeeklyCost, GM.Game.Cash);
     }
 
-    private static bool Tablet(GameSession s, string state) => s.Find<TabletCanvas>().GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(state);
-
     [Fact]
     public void TabletOpenedNavigatedAndClosedByKeys()
     {
-        using GameSession s = NewGame();
+        using GameSession s = new GameSession().NewGame(GlobalConstants.TEST_NICK_TWO);
         s.Do("key Tab");
-        Assert.True(Tablet(s, "MainMenu"));
+        Assert.True(s.In<TabletCanvas>("MainMenu"));
         Assert.Contains(GM.Game.Player.Nickname, s.Screen());
         s.Do("click TabletSectionSelection.PlayerSectionButton");
-        Assert.True(Tablet(s, "Player"));
+        Assert.True(s.In<TabletCanvas>("Player"));
         s.Do("key Escape");
-        Assert.True(Tablet(s, "MainMenu"));
+        Assert.True(s.In<TabletCanvas>("MainMenu"));
         s.Do("key Escape");
-        Assert.True(Tablet(s, "TabletHidden"));
+        Assert.True(s.In<TabletCanvas>("TabletHidden"));
         Assert.Null(s.Find<TabletSectionSelection>());
     }
 
     [Fact]
     public void WorldEventsAndCharactersShown()
     {
-        using GameSession s = NewGame();
+        using GameSession s = new GameSession().NewGame(GlobalConstants.TEST_NICK_TWO);
         GM.Game.ActiveQuests.Add(QuestType.REACH_ARTISTIC);
         s.Do("click TabletCanvas.ShowMainMenu\nclick TabletSectionSelection.WorldSectionButton");
         Assert.Contains(QuestTypeMethods.GetDescription(QuestType.REACH_ARTISTIC), s.Screen());
@@ -252,7 +234,7 @@ public class TabletTests
     [Fact]
     public void StatisticsShown()
     {
-        using GameSession s = NewGame();
+        using GameSession s = new GameSession().NewGame(GlobalConstants.TEST_NICK_TWO);
         s.Do("click TabletCanvas.ShowMainMenu\nclick TabletSectionSelection.StatisticsSectionButton");
         Assert.Contains(LocalizationManager.Instance.GetTextByKey("dailyStats"), s.Screen());
         s.Do("click TabletStatisticsSection.overallStatsButton");
@@ -263,7 +245,7 @@ public class TabletTests
     [Fact]
     public void BankOverviewShown()
     {
-        using GameSession s = NewGame();
+        using GameSession s = new GameSession().NewGame(GlobalConstants.TEST_NICK_TWO);
         s.Do("click TabletCanvas.ShowMainMenu\nclick TabletSectionSelection.OnBankButtonPressed");
         Assert.Contains(LocalizationManager.Instance.GetLocalizedStringForCurrency(GM.Game.GetAllAssetsTotalValue()), s.Screen());
         Assert.Contains(LocalizationManager.Instance.GetLocalizedStringForCurrency(GM.Game.GetFutureExpensesTotalCost()), s.Screen());
@@ -272,13 +254,13 @@ public class TabletTests
     [Fact]
     public void MyHomeAssetBoughtChosenAndSold()
     {
-        using GameSession s = NewGame();
+        using GameSession s = new GameSession().NewGame(GlobalConstants.TEST_NICK_TWO);
         var backgrounds = DatabaseManager.Instance.DataService.GetAllMyHomeBackground();
         int owned = GM.Game.MyHome.GetChosenAssetId(MyHomeAssetSlot.BACKGROUND);
         MyHomeBackground next = backgrounds[backgrounds.FindIndex(b => b.Id == owned) + 1];
         long cash = GM.Game.Cash;
         s.Do("click TabletCanvas.ShowMainMenu\nclick TabletSectionSelection.MyHomeSectionButton\nclick TabletMyHomeSection.UpgradesButton");
-        Assert.True(Tablet(s, "MyHomeUpgrades"));
+        Assert.True(s.In<TabletCanvas>("MyHomeUpgrades"));
         s.Do("click MyHomeUpgradesUI.backgroundButton\nclick MyHomeUpgradesUI.nextButton\nclick MyHomeUpgradesUI.buySellButton");
         s.Do("click GenericWindow.button1");
         Assert.True(GM.Game.MyHome.IsOwnedAssetId(MyHomeAssetSlot.BACKGROUND, next.Id));
@@ -294,9 +276,9 @@ public class TabletTests
     [Fact]
     public void MyHomeFullscreenWithOptions()
     {
-        using GameSession s = NewGame();
+        using GameSession s = new GameSession().NewGame(GlobalConstants.TEST_NICK_TWO);
         s.Do("click TabletCanvas.ShowMainMenu\nclick TabletSectionSelection.MyHomeSectionButton\nclick TabletMyHomeSection.FullscreenButton\nwait 1");
-        Assert.True(Tablet(s, "MyHomeFullscreen"));
+        Assert.True(s.In<TabletCanvas>("MyHomeFullscreen"));
         MyHomeFullscreenMode fullscreen = s.Find<MyHomeFullscreenMode>();
         bool shown = OptionsService.MyHomeShowAvatar;
         s.Do("click MyHomeFullscreenMode.OptionButton");
@@ -305,24 +287,13 @@ public class TabletTests
         Assert.Equal(!shown, Field<GameObject>(fullscreen, "avatar").activeSelf);
         Ok(s, "myHomeFullscreenOptionsWindow");
         s.Do("click MyHomeFullscreenMode.CloseButton\nwait 1");
-        Assert.True(Tablet(s, "MyHome"));
-    }
-
-    [Fact]
-    public void LoansAndInvestmentsExcludeEachOther()
-    {
-        using GameSession s = NewGame();
-        s.Do("click TabletCanvas.ShowMainMenu\nclick TabletSectionSelection.OnBankButtonPressed\nclick TabletBankSection._loansButton\nclick BankApplyButton._button\nclick GenericWindow.button1");
-        s.Do("click TabletBankSection._investmentsButton");
-        BankApplyButton apply = s.Find<BankApplyButton>();
-        Assert.False(Field<Button>(apply, "_button").interactable);
-        Assert.Equal(LocalizationManager.Instance.GetTextByKey("ongoingLoans"), Field<TMPro.TextMeshProUGUI>(apply, "_buttonLabel").text);
+        Assert.True(s.In<TabletCanvas>("MyHome"));
     }
 
     [Fact]
     public void PersonalCollectionHoldsFifteen()
     {
-        using GameSession s = NewGame();
+        using GameSession s = new GameSession().NewGame(GlobalConstants.TEST_NICK_TWO);
         while (GM.LifetimeStats.TrophyHallPersonalCollection.Count < 15)
             GM.LifetimeStats.AddTrophyHallPersonalCollectionInventoryItem(GM.Game.Shop.Inventory[0]);
         int count = GM.Game.Shop.Inventory.Count;

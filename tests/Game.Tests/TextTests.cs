@@ -49,7 +49,7 @@ public class TextTests
         Assert.Equal("[ERROR KEY: noSuchKey]", LocalizationManager.Instance.GetTextByKey("noSuchKey"));
 
         DataService data = DatabaseManager.Instance.DataService;
-        GameManager.Instance.StartNewGame("Tester", data.GetAllAvatar()[0], DifficultyLevel.NORMAL);
+        GameSession.StartGame();
         var texts = new List<string>();
         foreach (Encounter encounter in data.GetAllEncounter())
             foreach (EncounterDialogue dialogue in encounter.DialogueList)
