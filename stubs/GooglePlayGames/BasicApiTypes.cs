@@ -4,13 +4,6 @@ namespace GooglePlayGames.BasicApi
 {
     public enum ResponseStatus
     {
-        Success = 1,
-        SuccessWithStale = 2,
-        LicenseCheckFailed = -1,
-        InternalError = -2,
-        NotAuthorized = -3,
-        VersionUpdateRequired = -4,
-        Timeout = -5,
     }
 }
 
@@ -18,12 +11,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
 {
     public enum SelectUIStatus
     {
-        SavedGameSelected = 1,
-        UserClosedUI = 2,
-        InternalError = -1,
-        TimeoutError = -2,
-        AuthenticationError = -3,
-        BadInputError = -4,
+        UserClosedUI,
     }
 
     /// <summary>
@@ -49,8 +37,10 @@ namespace GooglePlayGames.BasicApi.Nearby
     /// </summary>
     public struct EndpointDetails
     {
-        public string EndpointId;
-        public string Name;
-        public string ServiceId;
     }
+}
+
+// Named by the repo's BasicApi files' usings; nothing here is taken from it.
+namespace GooglePlayGames.OurUtils
+{
 }

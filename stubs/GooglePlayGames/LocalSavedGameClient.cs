@@ -1,13 +1,12 @@
 // Stand-in for the Google Play Games saved-games service: each saved game is a file named after it
 // in the folder PlayGamesSavedGames under persistentDataPath, so what is committed is read back
-// later. One copy per name means there is never a conflict to resolve. Answers come on a later
-// frame, and every request needs the player signed in.
+// later. One copy per name means there is never a conflict to resolve. Every request needs the
+// player signed in, and is answered at once.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using GooglePlayGames.BasicApi;
 using GooglePlayGames.BasicApi.SavedGame;
-using GooglePlayGames.OurUtils;
 using UnityEngine;
 
 namespace GooglePlayGames
@@ -51,15 +50,12 @@ namespace GooglePlayGames
 
         public void OpenWithAutomaticConflictResolution(string filename, DataSource source, ConflictResolutionStrategy resolutionStrategy, Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
         {
-            PlayGamesHelperObject.RunOnGameThread(() =>
+            if (!isAuthenticated())
             {
-                if (!isAuthenticated())
-                {
-                    callback(SavedGameRequestStatus.AuthenticationError, null);
-                    return;
-                }
-                callback(SavedGameRequestStatus.Success, GetMetadata(filename, true));
-            });
+                callback(SavedGameRequestStatus.AuthenticationError, null);
+                return;
+            }
+            callback(SavedGameRequestStatus.Success, GetMetadata(filename, true));
         }
 
         public void OpenWithManualConflictResolution(string filename, DataSource source, bool prefetchDataOnConflict, ConflictCallback conflictCallback, Action<SavedGameRequestStatus, ISavedGameMetadata> completedCallback)
@@ -72,21 +68,18 @@ namespace GooglePlayGames
         /// </summary>
         public void ReadBinaryData(ISavedGameMetadata metadata, Action<SavedGameRequestStatus, byte[]> completedCallback)
         {
-            PlayGamesHelperObject.RunOnGameThread(() =>
+            if (!isAuthenticated())
             {
-                if (!isAuthenticated())
-                {
-                    completedCallback(SavedGameRequestStatus.AuthenticationError, null);
-                    return;
-                }
-                if (metadata == null || !metadata.IsOpen)
-                {
-                    completedCallback(SavedGameRequestStatus.BadInputError, null);
-                    return;
-                }
-                string path = GetPath(metadata.Filename);
-                completedCallback(SavedGameRequestStatus.Success, File.Exists(path) ? File.ReadAllBytes(path) : new byte[0]);
-            });
+                completedCallback(SavedGameRequestStatus.AuthenticationError, null);
+                return;
+            }
+            if (metadata == null || !metadata.IsOpen)
+            {
+                completedCallback(SavedGameRequestStatus.BadInputError, null);
+                return;
+            }
+            string path = GetPath(metadata.Filename);
+            completedCallback(SavedGameRequestStatus.Success, File.Exists(path) ? File.ReadAllBytes(path) : new byte[0]);
         }
 
         /// <summary>
@@ -94,7 +87,7 @@ namespace GooglePlayGames
         /// </summary>
         public void ShowSelectSavedGameUI(string uiTitle, uint maxDisplayedSavedGames, bool showCreateSaveUI, bool showDeleteSaveUI, Action<SelectUIStatus, ISavedGameMetadata> callback)
         {
-            PlayGamesHelperObject.RunOnGameThread(() => callback(SelectUIStatus.UserClosedUI, null));
+            callback(SelectUIStatus.UserClosedUI, null);
         }
 
         /// <summary>
@@ -103,45 +96,39 @@ namespace GooglePlayGames
         /// </summary>
         public void CommitUpdate(ISavedGameMetadata metadata, SavedGameMetadataUpdate updateForMetadata, byte[] updatedBinaryData, Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
         {
-            PlayGamesHelperObject.RunOnGameThread(() =>
+            if (!isAuthenticated())
             {
-                if (!isAuthenticated())
-                {
-                    callback(SavedGameRequestStatus.AuthenticationError, null);
-                    return;
-                }
-                if (metadata == null || !metadata.IsOpen || updatedBinaryData == null)
-                {
-                    callback(SavedGameRequestStatus.BadInputError, null);
-                    return;
-                }
-                string path = GetPath(metadata.Filename);
-                Directory.CreateDirectory(Path.GetDirectoryName(path));
-                File.WriteAllBytes(path, updatedBinaryData);
-                callback(SavedGameRequestStatus.Success, GetMetadata(metadata.Filename, false));
-            });
+                callback(SavedGameRequestStatus.AuthenticationError, null);
+                return;
+            }
+            if (metadata == null || !metadata.IsOpen || updatedBinaryData == null)
+            {
+                callback(SavedGameRequestStatus.BadInputError, null);
+                return;
+            }
+            string path = GetPath(metadata.Filename);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllBytes(path, updatedBinaryData);
+            callback(SavedGameRequestStatus.Success, GetMetadata(metadata.Filename, false));
         }
 
         public void FetchAllSavedGames(DataSource source, Action<SavedGameRequestStatus, List<ISavedGameMetadata>> callback)
         {
-            PlayGamesHelperObject.RunOnGameThread(() =>
+            if (!isAuthenticated())
             {
-                if (!isAuthenticated())
+                callback(SavedGameRequestStatus.AuthenticationError, new List<ISavedGameMetadata>());
+                return;
+            }
+            List<ISavedGameMetadata> savedGames = new List<ISavedGameMetadata>();
+            string folder = Path.Combine(Application.persistentDataPath, FOLDER_NAME);
+            if (Directory.Exists(folder))
+            {
+                foreach (string path in Directory.GetFiles(folder))
                 {
-                    callback(SavedGameRequestStatus.AuthenticationError, new List<ISavedGameMetadata>());
-                    return;
+                    savedGames.Add(GetMetadata(Path.GetFileName(path), false));
                 }
-                List<ISavedGameMetadata> savedGames = new List<ISavedGameMetadata>();
-                string folder = Path.Combine(Application.persistentDataPath, FOLDER_NAME);
-                if (Directory.Exists(folder))
-                {
-                    foreach (string path in Directory.GetFiles(folder))
-                    {
-                        savedGames.Add(GetMetadata(Path.GetFileName(path), false));
-                    }
-                }
-                callback(SavedGameRequestStatus.Success, savedGames);
-            });
+            }
+            callback(SavedGameRequestStatus.Success, savedGames);
         }
 
         public void Delete(ISavedGameMetadata metadata)

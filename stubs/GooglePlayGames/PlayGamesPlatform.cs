@@ -1,9 +1,8 @@
 // Stand-in for the Google Play Games plug-in's PlayGamesPlatform: signing in succeeds as the
 // device's local user, the achievements screen is only logged, and saved games are kept as files
-// in a folder under persistentDataPath (LocalSavedGameClient). Answers come on a later frame.
+// in a folder under persistentDataPath (LocalSavedGameClient). Answers come at once.
 using System;
 using GooglePlayGames.BasicApi.SavedGame;
-using GooglePlayGames.OurUtils;
 using UnityEngine;
 
 namespace GooglePlayGames
@@ -39,16 +38,8 @@ namespace GooglePlayGames
 
         public void Authenticate(Action<bool> callback)
         {
-            PlayGamesHelperObject.RunOnGameThread(() =>
-            {
-                authenticated = true;
-                callback(true);
-            });
-        }
-
-        public bool IsAuthenticated()
-        {
-            return authenticated;
+            authenticated = true;
+            callback(true);
         }
 
         public string GetUserDisplayName()
