@@ -27,11 +27,6 @@ namespace Steamworks
                 CallbackDispatcher.Run();
             }
         }
-
-        public static void Shutdown()
-        {
-            initialized = false;
-        }
     }
 
     public static class SteamFriends
@@ -109,7 +104,6 @@ namespace Steamworks
             Leaderboard leaderboard = leaderboards[(int)index - 1];
             string user = SteamFriends.GetPersonaName();
             bool hasScore = leaderboard.Scores.TryGetValue(user, out int keptScore);
-            answer.m_nGlobalRankPrevious = hasScore ? GetRank(leaderboard, keptScore) : 0;
 
             bool keepNew = !hasScore
                 || eLeaderboardUploadScoreMethod != ELeaderboardUploadScoreMethod.k_ELeaderboardUploadScoreMethodKeepBest

@@ -28,23 +28,18 @@ namespace Steamworks
 
     public enum ELeaderboardUploadScoreMethod
     {
-        k_ELeaderboardUploadScoreMethodNone = 0,
         k_ELeaderboardUploadScoreMethodKeepBest = 1,
-        k_ELeaderboardUploadScoreMethodForceUpdate = 2,
     }
 
     public enum ELeaderboardSortMethod
     {
-        k_ELeaderboardSortMethodNone = 0,
         k_ELeaderboardSortMethodAscending = 1,
         k_ELeaderboardSortMethodDescending = 2,
     }
 
     public enum ELeaderboardDisplayType
     {
-        k_ELeaderboardDisplayTypeNone = 0,
         k_ELeaderboardDisplayTypeNumeric = 1,
-        k_ELeaderboardDisplayTypeTimeSeconds = 2,
         k_ELeaderboardDisplayTypeTimeMilliSeconds = 3,
     }
 
@@ -61,7 +56,6 @@ namespace Steamworks
         public int m_nScore;
         public byte m_bScoreChanged;
         public int m_nGlobalRankNew;
-        public int m_nGlobalRankPrevious;
     }
 
     public sealed class CallResult<T> where T : struct

@@ -55,8 +55,6 @@ namespace UnityEngine
                 triggers.Add((name, Time.frameCount));
         }
 
-        public void ResetTrigger(string name) => triggers.RemoveAll(t => t.name == name);
-
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => Info();
 
         private AnimatorStateTable StateTable =>

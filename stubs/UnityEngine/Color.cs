@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine: colours (Color with 0..1 floats, Color32 with bytes) and ColorUtility.
+// Stand-in for Unity's engine: colours (Color with 0..1 floats, Color32 with bytes).
 using System;
 
 namespace UnityEngine
@@ -44,21 +44,5 @@ namespace UnityEngine
         private static byte ToByte(float f) => (byte)Math.Round(Mathf.Clamp(f, 0f, 1f) * 255f);
 
         public override string ToString() => $"RGBA({r}, {g}, {b}, {a})";
-    }
-
-    public static class ColorUtility
-    {
-        /// <summary>"RRGGBB" in upper-case hex, as rich-text colour tags take it after '#'.</summary>
-        public static string ToHtmlStringRGB(Color color)
-        {
-            Color32 c = color;
-            return $"{c.r:X2}{c.g:X2}{c.b:X2}";
-        }
-
-        public static string ToHtmlStringRGBA(Color color)
-        {
-            Color32 c = color;
-            return $"{c.r:X2}{c.g:X2}{c.b:X2}{c.a:X2}";
-        }
     }
 }

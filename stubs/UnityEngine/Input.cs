@@ -37,7 +37,6 @@ namespace UnityEngine
     {
         private static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
-        private static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
 
         public static bool multiTouchEnabled { get; set; } = true;
 
@@ -49,11 +48,6 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key) => down.Contains(key);
 
-        /// <summary>True during the frame after the key's down frame.</summary>
-        public static bool GetKeyUp(KeyCode key) => up.Contains(key);
-
-        public static bool anyKeyDown => down.Count > 0;
-
         /// <summary>The key goes down for the next frame (called by the start).</summary>
         public static void PressKey(KeyCode key) => pressed.Add(key);
 
@@ -62,14 +56,11 @@ namespace UnityEngine
         {
             pressed.Clear();
             down.Clear();
-            up.Clear();
         }
 
-        /// <summary>At the start of a frame: pressed keys go down, last frame's keys go up.</summary>
+        /// <summary>At the start of a frame: pressed keys go down, last frame's keys are released.</summary>
         internal static void BeginFrame()
         {
-            up.Clear();
-            up.UnionWith(down);
             down.Clear();
             down.UnionWith(pressed);
             pressed.Clear();

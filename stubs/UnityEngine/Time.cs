@@ -15,7 +15,5 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1f;
 
         public static int frameCount { get; internal set; }
-
-        public static float realtimeSinceStartup => unscaledTime;
     }
 }

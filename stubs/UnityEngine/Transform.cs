@@ -50,23 +50,7 @@ namespace UnityEngine
                 Host.ActiveChanged(gameObject, !was);
         }
 
-        public int GetSiblingIndex() => _parent == null ? 0 : _parent.children.IndexOf(this);
-
-        public void SetSiblingIndex(int index)
-        {
-            if (_parent == null)
-                return;
-            _parent.children.Remove(this);
-            _parent.children.Insert(System.Math.Clamp(index, 0, _parent.children.Count), this);
-        }
-
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-
         public void Translate(Vector3 translation) => localPosition += translation;
-
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
 
         /// <summary>The children in order, read live as Unity does.</summary>
         public IEnumerator GetEnumerator()

@@ -6,7 +6,6 @@ namespace UnityEngine.UI
 {
     public class ScrollRect : UIBehaviour
     {
-        public bool horizontal { get; set; } = true;
         public bool vertical { get; set; } = true;
 
         /// <summary>0 is the left edge, 1 the right.</summary>
