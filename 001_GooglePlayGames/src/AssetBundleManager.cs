@@ -70,40 +70,40 @@ public class AssetBundleManager : MonoSingleton<AssetBundleManager>
 
     #region Shop table, one set per district
 
-    public Sprite GetTableSprite(District district) => GetDistrictSprite("Table", district);
-    public Sprite GetMatSprite(District district) => GetDistrictSprite("Mat", district);
-    public Sprite GetTabletHandlerSprite(District district) => GetDistrictSprite("TabletHandler", district);
-    public Sprite GetArrowConnectorSprite(District district) => GetDistrictSprite("ArrowConnector", district);
-    public Sprite GetDisplaySprite(District district) => GetDistrictSprite("Display", district);
-    public Sprite GetVButtonSprite(District district) => GetDistrictSprite("VButton", district);
-    public Sprite GetVButtonPushSprite(District district) => GetDistrictSprite("VButtonPush", district);
-    public Sprite GetXButtonSprite(District district) => GetDistrictSprite("XButton", district);
-    public Sprite GetXButtonPushSprite(District district) => GetDistrictSprite("XButtonPush", district);
-    public Sprite GetArrowUpSprite(District district) => GetDistrictSprite("ArrowUp", district);
-    public Sprite GetArrowUpPushSprite(District district) => GetDistrictSprite("ArrowUpPush", district);
-    public Sprite GetArrowDownSprite(District district) => GetDistrictSprite("ArrowDown", district);
-    public Sprite GetArrowDownPushSprite(District district) => GetDistrictSprite("ArrowDownPush", district);
-    public Sprite GetHaggleBoardSprite(District district) => GetDistrictSprite("HaggleBoard", district);
-    public Sprite GetHaggleBoardSpriteAddon(District district) => GetDistrictSprite("HaggleBoardAddon", district);
+    public Sprite GetTableSprite(District district) { return GetDistrictSprite("Table", district); }
+    public Sprite GetMatSprite(District district) { return GetDistrictSprite("Mat", district); }
+    public Sprite GetTabletHandlerSprite(District district) { return GetDistrictSprite("TabletHandler", district); }
+    public Sprite GetArrowConnectorSprite(District district) { return GetDistrictSprite("ArrowConnector", district); }
+    public Sprite GetDisplaySprite(District district) { return GetDistrictSprite("Display", district); }
+    public Sprite GetVButtonSprite(District district) { return GetDistrictSprite("VButton", district); }
+    public Sprite GetVButtonPushSprite(District district) { return GetDistrictSprite("VButtonPush", district); }
+    public Sprite GetXButtonSprite(District district) { return GetDistrictSprite("XButton", district); }
+    public Sprite GetXButtonPushSprite(District district) { return GetDistrictSprite("XButtonPush", district); }
+    public Sprite GetArrowUpSprite(District district) { return GetDistrictSprite("ArrowUp", district); }
+    public Sprite GetArrowUpPushSprite(District district) { return GetDistrictSprite("ArrowUpPush", district); }
+    public Sprite GetArrowDownSprite(District district) { return GetDistrictSprite("ArrowDown", district); }
+    public Sprite GetArrowDownPushSprite(District district) { return GetDistrictSprite("ArrowDownPush", district); }
+    public Sprite GetHaggleBoardSprite(District district) { return GetDistrictSprite("HaggleBoard", district); }
+    public Sprite GetHaggleBoardSpriteAddon(District district) { return GetDistrictSprite("HaggleBoardAddon", district); }
 
     #endregion
 
     #region Characters
 
-    public Sprite GetAvatarFullImage(int avatarId) => GetSprite("Avatars/Full_" + avatarId);
-    public Sprite GetAvatarPortraitImage(int avatarId) => GetSprite("Avatars/Portrait_" + avatarId);
-    public Sprite GetEmployeeFullImage(EmployeeType employeeType, int level) => GetSprite("Employees/Full_" + employeeType + "_" + level);
-    public Sprite GetEmployeePortraitImage(EmployeeType employeeType, int level) => GetSprite("Employees/Portrait_" + employeeType + "_" + level);
-    public Sprite GetRecurrentCharacterImage(string spriteName) => GetSprite("Characters/" + spriteName);
+    public Sprite GetAvatarFullImage(int avatarId) { return GetSprite("Avatars/Full_" + avatarId); }
+    public Sprite GetAvatarPortraitImage(int avatarId) { return GetSprite("Avatars/Portrait_" + avatarId); }
+    public Sprite GetEmployeeFullImage(EmployeeType employeeType, int level) { return GetSprite("Employees/Full_" + employeeType + "_" + level); }
+    public Sprite GetEmployeePortraitImage(EmployeeType employeeType, int level) { return GetSprite("Employees/Portrait_" + employeeType + "_" + level); }
+    public Sprite GetRecurrentCharacterImage(string spriteName) { return GetSprite("Characters/" + spriteName); }
 
     /// <summary>
     /// Customer layers: head and body are tinted by the caller, and dresses are drawn per body.
     /// </summary>
-    public Sprite GetHeadSprite(Gender gender) => GetSprite("Customers/" + gender + "_Head");
-    public Sprite GetHairSprite(Gender gender, int hairId) => GetSprite("Customers/" + gender + "_Hair_" + hairId);
-    public Sprite GetFaceSprite(Gender gender, int faceId) => GetSprite("Customers/" + gender + "_Face_" + faceId);
-    public Sprite GetBodySprite(Gender gender, int bodyId) => GetSprite("Customers/" + gender + "_Body_" + bodyId);
-    public Sprite GetDressSprite(Gender gender, int bodyId, int dressId) => GetSprite("Customers/" + gender + "_Body_" + bodyId + "_Dress_" + dressId);
+    public Sprite GetHeadSprite(Gender gender) { return GetSprite("Customers/" + gender + "_Head"); }
+    public Sprite GetHairSprite(Gender gender, int hairId) { return GetSprite("Customers/" + gender + "_Hair_" + hairId); }
+    public Sprite GetFaceSprite(Gender gender, int faceId) { return GetSprite("Customers/" + gender + "_Face_" + faceId); }
+    public Sprite GetBodySprite(Gender gender, int bodyId) { return GetSprite("Customers/" + gender + "_Body_" + bodyId); }
+    public Sprite GetDressSprite(Gender gender, int bodyId, int dressId) { return GetSprite("Customers/" + gender + "_Body_" + bodyId + "_Dress_" + dressId); }
 
     #endregion
 
@@ -120,11 +120,11 @@ public class AssetBundleManager : MonoSingleton<AssetBundleManager>
         return sprite;
     }
 
-    public Sprite GetConditionLayerSprite(string spriteName) => GetSprite("Conditions/" + spriteName);
-    public Sprite GetMoneyTierSprite(long price) => GetSprite("MoneyTiers/MoneyTier_" + GetMoneyTierId(price));
-    public Sprite GetShopSprite(string spriteName) => GetSprite("Shops/" + spriteName);
-    public Sprite GetMyHomeSprite(MyHomeAssetSlot myHomeAssetSlot, string spriteName) => GetSprite("MyHome/" + myHomeAssetSlot + "/" + spriteName);
-    public Sprite GetEndGameBackgroundImage(EndGameType endGameType) => GetSprite("EndGame/" + endGameType);
+    public Sprite GetConditionLayerSprite(string spriteName) { return GetSprite("Conditions/" + spriteName); }
+    public Sprite GetMoneyTierSprite(long price) { return GetSprite("MoneyTiers/MoneyTier_" + GetMoneyTierId(price)); }
+    public Sprite GetShopSprite(string spriteName) { return GetSprite("Shops/" + spriteName); }
+    public Sprite GetMyHomeSprite(MyHomeAssetSlot myHomeAssetSlot, string spriteName) { return GetSprite("MyHome/" + myHomeAssetSlot + "/" + spriteName); }
+    public Sprite GetEndGameBackgroundImage(EndGameType endGameType) { return GetSprite("EndGame/" + endGameType); }
 
     #endregion
 
