@@ -252,7 +252,7 @@ public static class TextService
 
     public static string ItemEstimateDescription(long estimatedPrice)
     {
-        return GetLabelAndValue(Capitalize(Text("estimate")), Currency(estimatedPrice));
+        return GetLabelAndValue(Capitalize(Text("estimate")), estimatedPrice > 0L ? Currency(estimatedPrice) : UnkownValue());
     }
 
     public static string ItemPaidDescription(long paid)
@@ -354,7 +354,7 @@ public static class TextService
         string endOfWeek = " (" + InDays(Utils.GetDaysToEndOfWeek(day)) + ")";
         return GetLabelAndValue(Text("bankShopWeeklyCost"), Currency(shopWeeklyCost) + endOfWeek) + "\n"
             + GetLabelAndValue(Text("bankEmployeesWeeklyCost"), Currency(employeesWeeklyCost) + endOfWeek) + "\n"
-            + GetLabelAndValue(Text("bankLoanInstallments"), Currency(loanInstallments) + " (" + InDays(daysLeft) + ")");
+            + GetLabelAndValue(Text("bankLoanInstallments"), Currency(loanInstallments) + (daysLeft == int.MaxValue ? "" : " (" + InDays(daysLeft) + ")"));
     }
 
     private static string InDays(int days)
