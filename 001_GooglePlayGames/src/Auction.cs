@@ -121,9 +121,8 @@ public abstract class Auction : MonoBehaviour
     {
         usersList.Clear();
 
-        // The upper bound is re-evaluated on each pass, so the number of names is not a single
-        // uniform draw from 4 to 6.
-        for (int i = 0; i < Random.Range(GENERATED_CUSTOMER_NAMES_MIN, GENERATED_CUSTOMER_NAMES_MAX + 1); i++)
+        int namesCount = Random.Range(GENERATED_CUSTOMER_NAMES_MIN, GENERATED_CUSTOMER_NAMES_MAX + 1);
+        for (int i = 0; i < namesCount; i++)
         {
             usersList.Add(DatabaseManager.Instance.DataService.GetRandomGenerality().GetFullName());
         }

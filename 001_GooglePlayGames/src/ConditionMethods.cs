@@ -21,9 +21,7 @@ public static class ConditionMethods
         } catch (Exception e)
         {
             Debug.LogError("Cannot parse " + "Condition" + " " + e.Message);
-            // Rethrowing with "throw e" resets the stack trace to this method; the log line above
-            // is the only record of the original message.
-            throw e;
+            throw;
         }
         throw new UnityException("Cannot parse " + "Condition" + " " + conditionString);
     }

@@ -256,10 +256,8 @@ public class Customer {
 
     public override string ToString()
     {
-        // The output opens with "[" but has no closing bracket, unlike ToStringBasicInfo; the list
-        // prints as its type name, not its contents.
-        return string.Format("[NPC: Generality={0}, Type={1}, Greed={2}, Competence={3}, Impatient={4}, Collector={5}, VisibleSkillList={6}, InventoryItem={7}, EstimatedPrice={8}",
-            generality.ToString(), type.ToString(), greed, competence, impatient, collector, visibleSkillList, inventoryItem != null? inventoryItem.ToString() : "", estimatedPrice);
+        return string.Format("[NPC: Generality={0}, Type={1}, Greed={2}, Competence={3}, Impatient={4}, Collector={5}, VisibleSkillList={6}, InventoryItem={7}, EstimatedPrice={8}]",
+            generality.ToString(), type.ToString(), greed, competence, impatient, collector, Utils.ListToString(visibleSkillList), inventoryItem != null? inventoryItem.ToString() : "", estimatedPrice);
     }
 
     public string ToStringBasicInfo()

@@ -104,9 +104,7 @@ public class GameServicesWindow : MonoBehaviour
 		}
 		else
 		{
-			// This branch runs only when the instance is null, yet it reads Authenticated from it
-			// to build the message.
-			Debug.LogError("GamesServicesManager Instance is null, can't " + (!GameServicesManager.Instance.Authenticated ? "login" : "logout") + "!");
+			Debug.LogError("GamesServicesManager Instance is null, can't login or logout!");
 		}
 	}
 

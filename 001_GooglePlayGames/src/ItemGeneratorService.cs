@@ -616,9 +616,7 @@ public static class ItemGeneratorService
       throw new UnityException("AddSpecialFeature - Unknown employeeLevel " + forgerLevel);
     }
 
-    // The chosen index 0..2 is shifted by one before the cast, so index 0 maps to the rarity value
-    // 1.
-    Rarity newRarity = (Rarity)(RandomFromDistribution.RandomChoiceFollowingDistribution(distribution) + 1);
+    Rarity newRarity = (Rarity)RandomFromDistribution.RandomChoiceFollowingDistribution(distribution);
 
     if(selectedContextFeature)
     {

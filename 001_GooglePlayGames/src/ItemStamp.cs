@@ -22,8 +22,6 @@ public class ItemStamp : MonoBehaviour
 
         _button = GetComponent<Button>();
         _button.onClick.AddListener(() => OnStampButtonPressed(_stampType));
-        // Interactable state is applied only once here; later ActivateStamp calls update the field
-        // but not the button.
         _button.interactable = _isButtonInteractable;
     }
 
@@ -34,10 +32,11 @@ public class ItemStamp : MonoBehaviour
 
     public void ActivateStamp(bool isActive, bool isButtonInteractable)
     {
-        // Deactivating the object hides the stamp; the interactable flag is stored whatever the
-        // active state.
+        // Deactivating the object hides the stamp; the interactable flag is stored and applied
+        // whatever the active state.
         this.gameObject.SetActive(isActive);
         _isButtonInteractable = isButtonInteractable;
+        GetComponent<Button>().interactable = isButtonInteractable;
     }
 
     private void OnStampButtonPressed(StampType stampType)

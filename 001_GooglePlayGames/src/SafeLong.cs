@@ -70,9 +70,7 @@ public struct SafeLong {
 	}
 	
 	public override int GetHashCode() {
-		// The hash uses the encoded field, so two equal values with different offsets hash
-		// differently.
-		return value.GetHashCode();
+		return Value.GetHashCode();
 	}
 
 	public static bool operator ==(SafeLong left, SafeLong right) {

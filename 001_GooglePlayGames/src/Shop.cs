@@ -76,6 +76,7 @@ public class Shop
     public void ChangeShop(BaseShop baseShop)
     {
         this.baseShop = baseShop;
+        OnChangeInventory?.Invoke();
     }
 
     public int NumberOfFilledEmployeeSlots => employees.Count;

@@ -10,10 +10,8 @@ public class WIPIcon : MonoBehaviour
 
   public void ShowTooltip(bool mousehover)
   {
-    if (IsRightConditionAndPlatform(mousehover))
+    if (IsRightConditionAndPlatform(mousehover) && tootltip == null)
     {
-      // If a tooltip already exists, calling this again replaces the reference and leaves the old
-      // one orphaned.
       tootltip = Instantiate(tooltipPrefab, tolltipAnchorPosition);
     }
   }
