@@ -9,8 +9,8 @@ public class BaseItemDetailsWindow : MonoBehaviour
 	private ScanItemBackgroundBlock scanItemBackgroundBlock;
 
 	/// <summary>
-	/// Passes isDisplayOnly false and no appear animation; the close button uses the default
-	/// CloseButton handler.
+	/// Shows the item without the photo frame for large items and undarkened; the close button
+	/// uses the default CloseButton handler.
 	/// </summary>
 	public void Initialize(Item item)
 	{

@@ -30,7 +30,7 @@ public class ContinuousScrollingText : MonoBehaviour
         if (scrollText)
         {
             // Short text is repeated with a gap until it reaches MIN_CHAR_LIMIT, so the loop has
-            // some width to cover. An empty string would never grow and would loop forever.
+            // some width to cover; the gap makes even an empty string grow.
             while (text.Length < MIN_CHAR_LIMIT)
                 text = text + SPACE_BETWEEN_DUPLICATES + text;
 

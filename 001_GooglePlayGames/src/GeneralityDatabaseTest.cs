@@ -62,9 +62,8 @@ public class GeneralityDatabaseTest : MonoBehaviour
                 }
             }
 
-            // A name is added once per record after it appears in both maps, so the unisex list
-            // can contain repeats.
-            if (maleNames.ContainsKey(name) && femaleNames.ContainsKey(name))
+            // A name is added once, when it first appears in both maps.
+            if (maleNames.ContainsKey(name) && femaleNames.ContainsKey(name) && !unisexNames.Contains(name))
             {
                 unisexNames.Add(name);
             }

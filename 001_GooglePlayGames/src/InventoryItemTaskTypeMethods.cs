@@ -109,8 +109,8 @@ public static class InventoryItemTaskTypeMethods {
         {
             case InventoryItemTaskType.RESTORE:
 
-                // Restore base 1 day, plus 1, 2 or 3 for good, bad or broken; e.g. level 1 on
-                // broken gives 6.
+                // Restore base 1 day, plus 1, 2 or 3 for good, bad or terrible; e.g. level 1 on
+                // terrible gives 6.
                 result++;
 
                 if (employeeLevel == 1)

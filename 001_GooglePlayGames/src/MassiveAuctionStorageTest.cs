@@ -152,12 +152,13 @@ public class MassiveAuctionStorageTest : MonoBehaviour
                         numberOfLowNumberOfBids++;
                     }
 
-                    // Every item in the lot is credited with the whole lot's price, so per-rarity
-                    // average prices are per lot, not per item.
+                    // Every item in the lot is credited with its share of the lot's price, split as
+                    // AuctionStorage.EndAuction splits the winning bid.
+                    float factor = (float)evaluatedPricePaid / averageFinalPrice;
                     foreach (Customer auctionCustomer in auctionCustomers)
                     {
                         numberOfItemsResumePerRarity[auctionCustomer.InventoryItem.Item.FinalRarity]++;
-                        totalAuctionPricePaidPerItemForRarity[auctionCustomer.InventoryItem.Item.FinalRarity] += evaluatedPricePaid;
+                        totalAuctionPricePaidPerItemForRarity[auctionCustomer.InventoryItem.Item.FinalRarity] += Utils.RoundToLong(Mathf.Ceil(factor * auctionCustomer.InventoryItem.Item.FinalPrice));
                     }
 
                     totalPricePaid += evaluatedPricePaid;
@@ -216,8 +217,7 @@ public class MassiveAuctionStorageTest : MonoBehaviour
                                    + ", high threshold " + PERCENTAGE_PRICE_PER_ITEM_HIGH_THRESHOLD + " and considerMaxBid " + CONSIDER_MAX_BID + "!\n\n";
 
                 debugText += "averageNumberOfBids " + TestUtils.GetAverage(totalNumberOfBids, i) + "\n";
-                // No newline is added here, so the next debug line is appended on the same line.
-                debugText += "generatedItemCount " + numberOfItems;
+                debugText += "generatedItemCount " + numberOfItems + "\n";
                 debugText += lowestNumberOfBidsDebugText;
                 debugText += highestNumberOfBidsDebugText;
                 debugText += "lowNumberOfBidsOccurrencies " + numberOfLowNumberOfBids + " - ( " + TestUtils.GetPercentageString(numberOfLowNumberOfBids, i) + " )\n\n";
@@ -229,11 +229,9 @@ public class MassiveAuctionStorageTest : MonoBehaviour
                 debugText += maximumPricePerItemDebugText;
                 debugText += "averagePercentagePricePerItem " + TestUtils.GetPercentageString(totalPricePaid, totalFinalPrice) + "\n";
                 debugText += "averagePercentagePricePerItemBelowThreshold " + TestUtils.GetPercentageString(totalPricePaidOfPercentagePricePerItemBelowThreshold, totalPricePerItem) + "\n";
-                // These band counts are per lot but divided by numberOfItems, so the three
-                // percentages do not sum to 100 unless every lot has one item.
-                debugText += "percentagePricePerItemBelowLowThresholdOccurrencies " + numberOfPercentagePricePerItemBelowThreshold + " ( " + TestUtils.GetPercentageString(numberOfPercentagePricePerItemBelowThreshold, numberOfItems) + " )\n";
-                debugText += "percentagePricePerItemBetweenThresholdsOccurrencies " + numberOfWellPricePerItem + " ( " + TestUtils.GetPercentageString(numberOfWellPricePerItem, numberOfItems) + " )\n";
-                debugText += "percentagePricePerItemAboveHighThresholdOccurrencies " + numberOfHighPricePerItem + " ( " + TestUtils.GetPercentageString(numberOfHighPricePerItem, numberOfItems) + " )\n\n";
+                debugText += "percentagePricePerItemBelowLowThresholdOccurrencies " + numberOfPercentagePricePerItemBelowThreshold + " ( " + TestUtils.GetPercentageString(numberOfPercentagePricePerItemBelowThreshold, i) + " )\n";
+                debugText += "percentagePricePerItemBetweenThresholdsOccurrencies " + numberOfWellPricePerItem + " ( " + TestUtils.GetPercentageString(numberOfWellPricePerItem, i) + " )\n";
+                debugText += "percentagePricePerItemAboveHighThresholdOccurrencies " + numberOfHighPricePerItem + " ( " + TestUtils.GetPercentageString(numberOfHighPricePerItem, i) + " )\n\n";
                 
                 foreach (KeyValuePair<Rarity, int> entry in numberOfItemsResumePerRarity)
                 {
@@ -243,8 +241,7 @@ public class MassiveAuctionStorageTest : MonoBehaviour
 
                 foreach (KeyValuePair<PriceRange, int> entry in pricePaidResume)
                 {
-                    // Price bands are counted once per lot yet divided by numberOfItems.
-                    debugText += entry.Key + "ItemCount " + entry.Value + " - ( " + TestUtils.GetPercentageString(entry.Value, numberOfItems) + " )\n";
+                    debugText += entry.Key + "ItemCount " + entry.Value + " - ( " + TestUtils.GetPercentageString(entry.Value, i) + " )\n";
                 }
                 debugText += "\n";
 
@@ -254,16 +251,16 @@ public class MassiveAuctionStorageTest : MonoBehaviour
                 // Bare values in the same order as the labelled block, one per line, for pasting
                 // into a sheet.
                 debugText = TestUtils.GetAverage(totalNumberOfBids, i) + "\n";
-                debugText += TestUtils.GetPercentageString(numberOfLowNumberOfBids, i) + "\n";
                 debugText += numberOfItems + "\n";
+                debugText += TestUtils.GetPercentageString(numberOfLowNumberOfBids, i) + "\n";
                 debugText += minimumPricePaid + "\n";
                 debugText += maximumPricePaid + "\n";
                 debugText += TestUtils.GetAverage(totalPricePaid, i, true) + "\n";
                 debugText += TestUtils.GetPercentageString(totalPricePaid, totalFinalPrice) + "\n";
                 debugText += TestUtils.GetPercentageString(totalPricePaidOfPercentagePricePerItemBelowThreshold, totalPricePerItem) + "\n";
-                debugText += TestUtils.GetPercentageString(numberOfPercentagePricePerItemBelowThreshold, numberOfItems) + "\n";
-                debugText += TestUtils.GetPercentageString(numberOfWellPricePerItem, numberOfItems) + "\n";
-                debugText += TestUtils.GetPercentageString(numberOfHighPricePerItem, numberOfItems) + "\n";
+                debugText += TestUtils.GetPercentageString(numberOfPercentagePricePerItemBelowThreshold, i) + "\n";
+                debugText += TestUtils.GetPercentageString(numberOfWellPricePerItem, i) + "\n";
+                debugText += TestUtils.GetPercentageString(numberOfHighPricePerItem, i) + "\n";
                 foreach (KeyValuePair<Rarity, int> entry in numberOfItemsResumePerRarity)
                 {
                     debugText += entry.Value + "\n";
@@ -273,7 +270,7 @@ public class MassiveAuctionStorageTest : MonoBehaviour
                 foreach (KeyValuePair<PriceRange, int> entry in pricePaidResume)
                 {
                     debugText += entry.Value + "\n";
-                    debugText += TestUtils.GetPercentageString(entry.Value, numberOfItems) + "\n";
+                    debugText += TestUtils.GetPercentageString(entry.Value, i) + "\n";
                 }
 
                 Debug.Log(debugText);

@@ -32,7 +32,7 @@ public class MassiveEncounterDayTest : MonoBehaviour
   {
    dayCounter = EncounterGeneratorService.GenerateNextEncounterDay(dayCounter, district);
    // The last jump goes beyond the span, and it is not counted as an encounter.
-   if (dayCounter < daysToTest)
+   if (dayCounter <= daysToTest)
    {
     numberOfEncounters++;
     nextEncounterLog += dayCounter + ",";

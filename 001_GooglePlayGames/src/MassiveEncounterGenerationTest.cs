@@ -138,8 +138,8 @@ public class MassiveEncounterGenerationTest : MonoBehaviour
      if (game.Shop.NumberOfDamageableItems >= damageableItems) break;
      if (!inventoryItem.CanBeDamaged)
      {
-      // Raising the condition by one is meant to make an item damageable, and the shop count is
-      // checked again each pass.
+      // Raising the condition by one makes the item damageable, and the shop count is checked
+      // again each pass.
       inventoryItem.ChangeItemCondition(1, competence);
      }
     }
@@ -159,7 +159,7 @@ public class MassiveEncounterGenerationTest : MonoBehaviour
      if (game.Shop.NumberOfRepairableItems >= repairableItems) break;
      if (!inventoryItem.CanBeRepaired)
      {
-      // Lowering the condition by one is meant to make an item repairable.
+      // Lowering the condition by one makes the item repairable.
       inventoryItem.ChangeItemCondition(-1, competence);
      }
     }
@@ -249,7 +249,8 @@ public class MassiveEncounterGenerationTest : MonoBehaviour
     if (!encountersIdsGenerated.Exists(x => x == encounter.Id)) encountersIdsGenerated.Add(encounter.Id);
 
 
-    // The attempt that produced the target is counted too, so the smallest value is 1.
+    // The attempt that produced the target is counted too, so the smallest value is 1 and the
+    // other encounters printed below are one fewer.
     if (encounter.Id == encounterIdToTest)
     {
      totalGenerationAttempts += generationAttempts;
@@ -271,7 +272,7 @@ public class MassiveEncounterGenerationTest : MonoBehaviour
   // For example 230 attempts over 100 iterations rounds to 2, which at 5.5 days per encounter
   // gives 11 days.
   var averageAttempts = Mathf.RoundToInt(totalGenerationAttempts / numberOfIterations);
-  Debug.Log("Encounter " + encounterIdToTest + " occurred after an average of " + (averageAttempts * averageDaysPerEncounter) + " days and " + averageAttempts + " other encounters.");
+  Debug.Log("Encounter " + encounterIdToTest + " occurred after an average of " + (averageAttempts * averageDaysPerEncounter) + " days and " + (averageAttempts - 1) + " other encounters.");
   Debug.Log("Generaterd encounters list:" + GetListString(encountersIdsGenerated));
  }
 

@@ -150,9 +150,7 @@ public class MassiveEncounterTest : MonoBehaviour {
                     if (game.Shop.NumberOfDamageableItems >= damageableItems) { break; }
                     // Make damageable item.
                     if (!inventoryItem.CanBeDamaged) {
-                        // Each item not yet damageable has its condition raised by 1; if that is
-                        // not enough to make it damageable, the target may be missed, as the log
-                        // will show.
+                        // Raises condition by 1 so the item can be damaged.
                         inventoryItem.ChangeItemCondition(1, competence);
                     }
                 }
@@ -168,8 +166,7 @@ public class MassiveEncounterTest : MonoBehaviour {
                     if (game.Shop.NumberOfRepairableItems >= repairableItems) { break; }
                     // Make repairable item.
                     if (!inventoryItem.CanBeRepaired) {
-                        // Lowers condition by 1 so the item can be repaired; like the damage step,
-                        // one pass per item only.
+                        // Lowers condition by 1 so the item can be repaired.
                         inventoryItem.ChangeItemCondition(-1, competence);
                     }
                 }
@@ -198,8 +195,6 @@ public class MassiveEncounterTest : MonoBehaviour {
         int rareEncounters = 0;
         int epicEncounters = 0;
         int asapEncounters = 0;
-        // Nothing in the loop increments the positive and negative counters, so they are always
-        // logged as 0.
         int positiveEncounters = 0;
         int negativeEncounters = 0;
         // Iteration.
@@ -229,6 +224,12 @@ public class MassiveEncounterTest : MonoBehaviour {
                         Debug.LogError("EncounterRarity not valid!");
                         break;
                 }
+            }
+            // Types above NEUTRAL are positive, those below negative; the rest are neutral.
+            if (encounter.Type > EncounterType.NEUTRAL) {
+                positiveEncounters++;
+            } else if (encounter.Type < EncounterType.NEUTRAL) {
+                negativeEncounters++;
             }
             // Per-id tally covers both priority and non-priority encounters.
             if (encounterOccurrencies.ContainsKey(encounter.Id)) {
@@ -289,6 +290,7 @@ public class MassiveEncounterTest : MonoBehaviour {
         logText += "EPIC: " + epicEncounters + " (" + TestUtils.GetPercentageString(epicEncounters, numberOfIterations) + ")\n";
         logText += "POSITIVE: " + positiveEncounters + " (" + TestUtils.GetPercentageString(positiveEncounters, numberOfIterations) + ")\n";
         logText += "NEGATIVE: " + negativeEncounters + " (" + TestUtils.GetPercentageString(negativeEncounters, numberOfIterations) + ")\n";
+        logText += "NEUTRAL: " + (numberOfIterations - positiveEncounters - negativeEncounters) + " (" + TestUtils.GetPercentageString(numberOfIterations - positiveEncounters - negativeEncounters, numberOfIterations) + ")\n";
         logText += "\n";
         // Each line shows the requested value, then the value actually reached, since several
         // setup steps can fall short.
