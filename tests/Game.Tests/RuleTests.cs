@@ -294,6 +294,23 @@ public class RuleTests
         Assert.True(GameManager.Instance.LifetimeStats.IsAchievementUnlocked(AchievementType.EMPLOYEE_1));
     }
 
+    /// <summary>A level-1 hidden treasure adds a common, uncommon or rare feature, common included.</summary>
+    [Fact]
+    public void HiddenTreasureFeatureRarity()
+    {
+        using var session = new GameSession();
+        StartGame();
+        var rarities = Enumerable.Range(0, 40).Select(_ =>
+        {
+            InventoryItem treasure = NewCustomer(CustomerType.SELLER).InventoryItem;
+            (treasure.Item.Context, treasure.Item.Personality) = (null, null);
+            treasure.GenerateTreasure(1);
+            return treasure.Item.HasContext ? treasure.Item.Context.Rarity : treasure.Item.Personality.Rarity;
+        }).ToList();
+        Assert.All(rarities, r => Assert.InRange(r, Rarity.COMMON, Rarity.RARE));
+        Assert.Contains(Rarity.COMMON, rarities);
+    }
+
     /// <summary>
     /// Rarity draws run COMMON (most often) to EPIC; a positive draw gives GOOD or NEUTRAL, a
     /// negative one BAD or NEUTRAL (order BAD &lt; NEUTRAL &lt; GOOD).

@@ -182,6 +182,16 @@ public class TabletTests
         Assert.Contains(DatabaseManager.Instance.DataService.GetNextBaseShop(next).Name, s.Screen());
     }
 
+    /// <summary>After a bigger shop is bought, the table's slot count shows the new total.</summary>
+    [Fact]
+    public void ShopUpgradedSlotCount()
+    {
+        using GameSession s = NewGame();
+        s.Do("click TabletCanvas.ShowMainMenu\nclick TabletSectionSelection.ShopSectionButton\nclick TabletShopSection.upgradeShopButton\n" +
+             "click TabletShopSection.buyNextShopButton\nclick GenericWindow.button1");
+        Assert.Contains("inventoryStatusBlock \"" + TextService.GetActualValueOnTotalValue(GM.Game.Shop.NumberOfFilledInventorySlots, GM.Game.Shop.NumberOfTotalInventorySlots) + "\"", s.Screen());
+    }
+
     [Fact]
     public void SkillPointBought()
     {
