@@ -162,18 +162,10 @@ public class TabletTests
         s.Do("click GenericWindow.button1");
         Assert.Equal(next.Id, GM.Game.Shop.BaseShop.Id);
         Assert.Equal(cash - next.RentCost, GM.Game.Cash);
+        // The table's slot count shows the bigger shop's total.
+        Assert.Contains("inventoryStatusBlock \"" + TextService.GetActualValueOnTotalValue(GM.Game.Shop.NumberOfFilledInventorySlots, GM.Game.Shop.NumberOfTotalInventorySlots) + "\"", s.Screen());
         s.Do("click TabletShopSection.allShopsButton\nclick TabletShopSection.nextShopButton");
         Assert.Contains(DatabaseManager.Instance.DataService.GetNextBaseShop(next).Name, s.Screen());
-    }
-
-    /// <summary>After a bigger shop is bought, the table's slot count shows the new total.</summary>
-    [Fact]
-    public void ShopUpgradedSlotCount()
-    {
-        using GameSession s = NewGame();
-        s.Do("click TabletCanvas.ShowMainMenu\nclick TabletSectionSelection.ShopSectionButton\nclick TabletShopSection.upgradeShopButton\n" +
-             "click TabletShopSection.buyNextShopButton\nclick GenericWindow.button1");
-        Assert.Contains("inventoryStatusBlock \"" + TextService.GetActualValueOnTotalValue(GM.Game.Shop.NumberOfFilledInventorySlots, GM.Game.Shop.NumberOfTotalInventorySlots) + "\"", s.Screen());
     }
 
     [Fact]
