@@ -208,9 +208,14 @@ static class Tables
         State(counter, "EndTrade", "EndTrade", null, 0.5f, E(0f, "EndTrade"));
         State(counter, "NextPlease", "NextPlease", null, 0.5f, E(0.5f, "NextCustomer"));
         counter.Triggers["NoMoreCustomers"] = "Closed";
-        // The offer display (and its Deal/No deal keys) is there for the haggling only.
+        // The offer display slides in for the haggling; its Deal/No deal buttons (and their keys) work
+        // while haggling, its arrows until the customer's last call.
         foreach (string trade in new[] { "Trade", "LastCall", "Brainwash", "EndTradeByCustomer" })
-            counter.States[trade].Show.Add("counterOfferDisplay");
+            counter.States[trade].Visible.Add("counterOfferDisplay");
+        foreach (string trade in new[] { "Trade", "LastCall", "Brainwash" })
+            counter.States[trade].Interactable.AddRange(new[] { "counterOfferDisplay.dealButton", "counterOfferDisplay.nopeButton" });
+        foreach (string trade in new[] { "Trade", "Brainwash" })
+            counter.States[trade].Interactable.AddRange(new[] { "counterOfferDisplay.arrowButtonUp", "counterOfferDisplay.arrowButtonDown" });
 
         AnimatorTable endDay = Controller(typeof(EndDayCanvas), "Hidden");
         State(endDay, "startEndDay", "ShowEndDay", null, 0.5f, E(0.5f, "ShowEndDay"));

@@ -757,6 +757,7 @@ namespace UnityEngine
                         Safe(() => ObjectAt(c, path.Split('.')).SetActiveQuiet(false));
                     foreach (string path in Shown(table, table.DefaultState, false, s => s.Visible))
                         Safe(() => ObjectAt(c, path.Split('.')).transform.localScale = Vector3.zero);
+                    SetInteractable(c, table, table.DefaultState);
                 }
             }
         }
@@ -785,6 +786,15 @@ namespace UnityEngine
                 Safe(() => ObjectAt(owner, path.Split('.')).transform.localScale = Vector3.zero);
             foreach (string path in Shown(table, state, true, s => s.Visible))
                 Safe(() => ObjectAt(owner, path.Split('.')).transform.localScale = Vector3.one);
+            SetInteractable(owner, table, state);
+        }
+
+        /// <summary>The Selectables the state's clip enables are interactable, those other states enable are not.</summary>
+        private static void SetInteractable(Component owner, AnimatorTable table, string state)
+        {
+            foreach (bool on in new[] { false, true })
+                foreach (string path in Shown(table, state, on, s => s.Interactable))
+                    Safe(() => ObjectAt(owner, path.Split('.')).GetComponent<UI.Selectable>().interactable = on);
         }
 
         private static FieldInfo FindField(Type type, string name)

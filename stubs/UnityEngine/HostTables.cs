@@ -66,6 +66,11 @@ namespace UnityEngine
         /// by any state's Visible is scaled to zero in the others, as a popup's clip does.
         /// </summary>
         public List<string> Visible = new List<string>();
+        /// <summary>
+        /// Paths of the Selectables the clip makes interactable; every one named by any state's
+        /// Interactable is non-interactable in the others.
+        /// </summary>
+        public List<string> Interactable = new List<string>();
     }
 
     public sealed class AnimationEventTable

@@ -301,6 +301,27 @@ public class DayTests
     }
 
     [Fact]
+    public void TheOfferKeysWorkInEachTradeAndNotBetween()
+    {
+        using var s = NewGame();
+        s.Do("click StartDayCanvas.OpenButton\nwait 2");
+        CounterOfferDisplay display = s.Find<CounterOfferDisplay>();
+        for (int i = 0; i < 2; i++)
+        {
+            CallNext(s, Regular(CustomerType.SELLER));
+            long offer = display.CounterOffer;
+            s.Do("key PageUp");
+            Assert.Equal(offer, display.CounterOffer);
+            s.Do("key Alpha1\nclick TabletCanvas.CloseTablet\nkey Alpha1");
+            offer = display.CounterOffer;
+            s.Do("key PageUp");
+            Assert.True(display.CounterOffer > offer);
+            s.Do("key Delete\nwait 2");
+            Assert.True(In<MainGameCanvas>(s, "Speech"));
+        }
+    }
+
+    [Fact]
     public void BrainwashAfterTheCustomerClosesStartsTheHagglingAgain()
     {
         using var s = NewGame();
