@@ -200,6 +200,8 @@ static class Tables
         State(counter, null, "Speech");
         State(counter, "ScanItem", "LetsSee", null, 0.5f, E(0f, "LetsSee"));
         State(counter, "ScanExit", "WhatUDo", null, 0.5f, E(0f, "WannaTrade"));
+        // Closing the tablet at "What do you think?" (TabletCanvas.CloseTablet) asks for WhatUDo again.
+        counter.Triggers["WhatUDo:ScanExit"] = "WhatUDo";
         State(counter, "LetsTrade", "Trade", null, 0.5f, E(0f, "InitializeTrade"));
         State(counter, "LastCall", "LastCall");
         // The brainwashed customer haggles afresh: a new Trade.
