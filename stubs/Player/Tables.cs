@@ -31,6 +31,8 @@ static class Tables
         Elements(menu, typeof(AllWindowsCanvas), null, typeof(GDPRWindow), 1);
         // Shown by CreditsButton after the fade.
         menu.Inactive.Add((typeof(MainMenuCanvas), "creditsCanvas"));
+        // Shown by the game services window's cloud and login operations.
+        menu.Inactive.Add((typeof(AllWindowsCanvas), "gameServicesWindow.operationWindow"));
 
         SceneTable creation = Scene(LevelManager.SceneNames.AB_CharacterCreation,
             typeof(CharacterCreationCanvas), typeof(CharCreationDynamicCanvas), typeof(ForceLetterboxing));
@@ -146,8 +148,10 @@ static class Tables
             HostTables.Listeners[(type, field)] = call;
 
         // The objects that get CloseByKey from AllWindowsCanvas's close-key watcher while they show.
-        HostTables.Tags[typeof(CreditsCanvas)] = "Closable";
-        HostTables.Tags[typeof(ClosableTablet)] = "Closable";
+        foreach (Type type in new[] { typeof(CreditsCanvas), typeof(ClosableTablet), typeof(GenericWindow), typeof(EndTradeWindow),
+            typeof(ResolveEffectWindow), typeof(StartDayWindow), typeof(EndAuctionWindow), typeof(AuctionSellFakeItemWindow),
+            typeof(GameServicesWindow), typeof(GameServicesOperationWindow) })
+            HostTables.Tags[type] = "Closable";
 
         HostTables.Prefabs[(typeof(CustomerBaloon), "choiceButtonPrefab")] = typeof(ChoiceButton);
         HostTables.Prefabs[(typeof(TabletWorldSection), "ongoingEventEntryPrefab")] = typeof(TabletWorldSectionEntry);

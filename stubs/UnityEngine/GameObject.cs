@@ -155,7 +155,8 @@ namespace UnityEngine
             return received;
         }
 
+        /// <summary>The tagged objects that are drawn (Host.IsShown): the window clips here hide by scale, not by deactivation.</summary>
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
-            Host.LiveObjects().Where(go => go.activeInHierarchy && go.tag == tag).ToArray();
+            Host.LiveObjects().Where(go => go.tag == tag && Host.IsShown(go)).ToArray();
     }
 }
