@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Persistent singleton that opens the game's scenes; every load replaces the current scene, and
-/// only the persistent managers carry over.
+/// Persistent singleton that opens the game's scenes; a load replaces the current scene, and only
+/// the persistent managers carry over, but character creation opens on top of the main menu.
 /// </summary>
 public class LevelManager : MonoSingleton<LevelManager>
 {
@@ -34,11 +34,13 @@ public class LevelManager : MonoSingleton<LevelManager>
     }
 
     /// <summary>
-    /// Opens character creation, where the new game itself is built.
+    /// Opens character creation, where the new game itself is built. Over the main menu it is
+    /// added on top, so the menu's save-slot picker hears its Back button and reopens.
     /// </summary>
     public void NewGame()
     {
-        LoadScene(SceneNames.AB_CharacterCreation);
+        bool overMenu = SceneManager.GetActiveScene().name == SceneNames.AA_MainMenu.ToString();
+        SceneManager.LoadScene(SceneNames.AB_CharacterCreation.ToString(), overMenu ? LoadSceneMode.Additive : LoadSceneMode.Single);
     }
 
     public void LoadTrophyHall()

@@ -39,6 +39,7 @@ namespace UnityEngine
         private static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
         private static SceneTable sceneTable;
         private static string pendingScene;
+        private static LoadSceneMode pendingMode;
         private static bool building;
 
         /// <summary>The active scene's name.</summary>
@@ -438,7 +439,7 @@ namespace UnityEngine
             {
                 string scene = pendingScene;
                 pendingScene = null;
-                LoadScene(scene);
+                LoadScene(scene, pendingMode);
             }
         }
 
@@ -455,24 +456,32 @@ namespace UnityEngine
         // ---- scenes ----
 
         /// <summary>SceneManager.LoadScene: the load happens at the end of this frame.</summary>
-        internal static void RequestScene(string name) => pendingScene = name;
+        internal static void RequestScene(string name, LoadSceneMode mode)
+        {
+            pendingScene = name;
+            pendingMode = mode;
+        }
 
         /// <summary>
         /// Destroys what is not DontDestroyOnLoad, builds the scene from its table (references filled
         /// before any Awake), then Awake and OnEnable, then sceneLoaded. Start comes with the next frame.
+        /// Additive: nothing is destroyed and the active scene stays.
         /// </summary>
-        public static void LoadScene(string name)
+        public static void LoadScene(string name, LoadSceneMode mode = LoadSceneMode.Single)
         {
             if (name == null || !HostTables.Scenes.TryGetValue(name, out SceneTable table))
             {
                 Debug.LogError($"Scene '{name}' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
                 return;
             }
-            foreach (GameObject root in Roots())
-                if (!root.dontDestroyOnLoad)
-                    DestroyNow(root);
-            ProcessDestroys();
-            SceneName = name;
+            if (mode == LoadSceneMode.Single)
+            {
+                foreach (GameObject root in Roots())
+                    if (!root.dontDestroyOnLoad)
+                        DestroyNow(root);
+                ProcessDestroys();
+                SceneName = name;
+            }
             sceneTable = table;
             sceneRoots.Clear();
             building = true;
@@ -492,7 +501,7 @@ namespace UnityEngine
             }
             Awaken(TakeCreated());
             ProcessDestroys();
-            SceneManager.RaiseSceneLoaded(SceneManager.GetActiveScene(), LoadSceneMode.Single);
+            SceneManager.RaiseSceneLoaded(new Scene(name, HostTables.Scenes.Keys.ToList().IndexOf(name)), mode);
         }
 
         /// <summary>A new root object in the scene with that component; the values are set before Awake.</summary>

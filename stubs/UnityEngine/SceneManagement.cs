@@ -38,11 +38,14 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetActiveScene() => new Scene(Host.SceneName, Host.SceneIndex);
 
-        public static void LoadScene(string sceneName) => Host.RequestScene(sceneName);
+        public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
+
+        /// <summary>Additive: the scene is built beside the loaded ones, and the active scene stays.</summary>
+        public static void LoadScene(string sceneName, LoadSceneMode mode) => Host.RequestScene(sceneName, mode);
 
         /// <summary>The index is the scene's place in HostTables.Scenes (the build list).</summary>
         public static void LoadScene(int sceneBuildIndex) =>
-            Host.RequestScene(HostTables.Scenes.Keys.ElementAtOrDefault(sceneBuildIndex));
+            LoadScene(HostTables.Scenes.Keys.ElementAtOrDefault(sceneBuildIndex));
 
         /// <summary>No listeners (Host.Reset).</summary>
         internal static void Reset() => sceneLoaded = null;

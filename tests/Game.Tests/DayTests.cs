@@ -110,6 +110,18 @@ public class DayTests
     }
 
     [Fact]
+    public void BackFromCharacterCreationReopensTheSlotPicker()
+    {
+        using var s = new GameSession();
+        Assert.DoesNotContain("SaveSlotWindow._newGameButton", s.Screen());
+        s.Do("click MainMenuCanvas.startGameButton\nclick SaveSlotWindow._newGameButton");
+        Assert.NotNull(s.Find<CharacterCreationCanvas>());
+        s.Do("click CharCreationDynamicCanvas.BackButton\nwait 1");
+        Assert.Null(s.Find<CharacterCreationCanvas>());
+        Assert.Contains("[button SaveSlotWindow._newGameButton]", s.Screen());
+    }
+
+    [Fact]
     public void CheatNicknameIdkfaGivesCashShopAndSkills()
     {
         using var s = NewGame("idkfa");
