@@ -29,7 +29,7 @@ public class AuctionStorage : Auction
 
         // This expects at least MAX_ITEMS_IN_STORAGE ItemAsset children; otherwise the loop
         // indexes past the array.
-        ItemAsset[] itemsInStorage = itemsOnAuctionBlock.GetComponentsInChildren<ItemAsset>(true);
+        ItemAsset[] itemsInStorage = itemsOnAuctionBlock.GetComponentsInChildren<ItemAsset>();
 
         long totalEstimatedPrice = 0;
         long totalOriginalPrice = 0;

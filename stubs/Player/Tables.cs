@@ -282,11 +282,15 @@ static class Tables
         tablet.Triggers["ScanItem:goBack"] = "Items";
 
         // Each state shows its screen (their OnEnable starts the key watchers); Hidden shows none.
+        // The storage auction stays active (AuctionStorage.Initialize finds its item blocks right
+        // after the trigger): its state scales it up and enables it, which starts its key watchers.
         AnimatorTable auctions = Controller(typeof(AuctionCanvas), "Hidden");
         State(auctions, "auctionBuySelection", "AuctionBuySelection").Show.Add("auctionBuySelection");
         State(auctions, "startAuctionBuy", "AuctionBuy").Show.Add("auctionBuy");
         auctions.Triggers["endAuctionBuy"] = "AuctionBuySelection";
-        State(auctions, "storageAuction", "StorageAuction").Show.Add("storageAuction");
+        AnimatorStateTable storage = State(auctions, "storageAuction", "StorageAuction");
+        storage.Visible.Add("storageAuction");
+        storage.Enabled.Add("storageAuction");
         State(auctions, "auctionSell", "AuctionSell").Show.Add("auctionSell");
         auctions.Triggers["exit"] = "Hidden";
 

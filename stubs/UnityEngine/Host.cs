@@ -766,7 +766,7 @@ namespace UnityEngine
                         Safe(() => ObjectAt(c, path.Split('.')).SetActiveQuiet(false));
                     foreach (string path in Shown(table, table.DefaultState, false, s => s.Visible))
                         Safe(() => ObjectAt(c, path.Split('.')).transform.localScale = Vector3.zero);
-                    SetInteractable(c, table, table.DefaultState);
+                    SetSwitches(c, table, table.DefaultState);
                 }
             }
         }
@@ -795,15 +795,31 @@ namespace UnityEngine
                 Safe(() => ObjectAt(owner, path.Split('.')).transform.localScale = Vector3.zero);
             foreach (string path in Shown(table, state, true, s => s.Visible))
                 Safe(() => ObjectAt(owner, path.Split('.')).transform.localScale = Vector3.one);
-            SetInteractable(owner, table, state);
+            SetSwitches(owner, table, state);
         }
 
-        /// <summary>The Selectables the state's clip enables are interactable, those other states enable are not.</summary>
-        private static void SetInteractable(Component owner, AnimatorTable table, string state)
+        /// <summary>
+        /// The Selectables and components the state's clip switches on are interactable and enabled,
+        /// those other states switch on are not.
+        /// </summary>
+        private static void SetSwitches(Component owner, AnimatorTable table, string state)
         {
             foreach (bool on in new[] { false, true })
+            {
                 foreach (string path in Shown(table, state, on, s => s.Interactable))
-                    Safe(() => ObjectAt(owner, path.Split('.')).GetComponent<UI.Selectable>().interactable = on);
+                    Safe(() => ((UI.Selectable)ComponentAt(owner, path)).interactable = on);
+                foreach (string path in Shown(table, state, on, s => s.Enabled))
+                    Safe(() => ((Behaviour)ComponentAt(owner, path)).enabled = on);
+            }
+        }
+
+        /// <summary>The component held by the path's last field, on the object the rest of the path leads to.</summary>
+        private static Component ComponentAt(Component owner, string path)
+        {
+            string[] steps = path.Split('.');
+            string field = steps[steps.Length - 1];
+            Component holder = Holder(owner, ObjectAt(owner, steps.Take(steps.Length - 1)), field);
+            return (Component)FindField(holder.GetType(), field).GetValue(holder);
         }
 
         private static FieldInfo FindField(Type type, string name)

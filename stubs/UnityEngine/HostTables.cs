@@ -67,10 +67,15 @@ namespace UnityEngine
         /// </summary>
         public List<string> Visible = new List<string>();
         /// <summary>
-        /// Paths of the Selectables the clip makes interactable; every one named by any state's
-        /// Interactable is non-interactable in the others.
+        /// Paths of the Selectables (the last step a field holding one) the clip makes interactable;
+        /// every one named by any state's Interactable is non-interactable in the others.
         /// </summary>
         public List<string> Interactable = new List<string>();
+        /// <summary>
+        /// Paths of the components (the last step a field holding one) the clip enables; every one
+        /// named by any state's Enabled is disabled in the others.
+        /// </summary>
+        public List<string> Enabled = new List<string>();
     }
 
     public sealed class AnimationEventTable
