@@ -77,6 +77,12 @@ static class Tables
         Elements(trophyHall, typeof(PersonalCollectionWindow), "_itemsAssets", typeof(ItemAssetTrophyHall), GlobalConstants.TROPHY_HALL_PERSONAL_COLLECTION_SLOTS);
         trophyHall.Values[(typeof(TrophyHallCanvas), "BestItemsWindow[0]._bestItemsTab")] = nameof(TrophyHallBestItemsTab.BEST_SOLD);
         trophyHall.Values[(typeof(TrophyHallCanvas), "BestItemsWindow[1]._bestItemsTab")] = nameof(TrophyHallBestItemsTab.BEST_PURCHASED);
+        // A cell's buttons sit in its item blocks, which show once ItemAsset.Initialize fills the cell.
+        foreach (string block in new[] { "normalItemBlock", "largeItemBlock" })
+        {
+            Elements(trophyHall, typeof(ItemAsset), block, typeof(Button));
+            trophyHall.Inactive.Add((typeof(ItemAsset), block));
+        }
 
         SceneTable catalogue = Scene(LevelManager.SceneNames.AE_ItemsCatalogue,
             typeof(ItemCatalogueCanvas), typeof(ForceLetterboxing));
@@ -114,7 +120,9 @@ static class Tables
         Companions(typeof(ScrollRect), typeof(TESTScroller));
         HostTables.Companions[typeof(ItemAsset)] = new List<Type> { typeof(Button), typeof(ItemAssetButton) };
         HostTables.Companions[typeof(ItemAssetCatalogue)] = new List<Type> { typeof(ItemAsset), typeof(Button) };
-        HostTables.Companions[typeof(ItemAssetTrophyHall)] = new List<Type> { typeof(ItemAsset), typeof(Button) };
+        HostTables.Companions[typeof(ItemAssetTrophyHall)] = new List<Type> { typeof(ItemAsset) };
+        // The best items' total has its own panel, which BestItemsWindow hides on the purchased tab.
+        HostTables.Panels[(typeof(BestItemsWindow), "_totalValueTMP")] = "totalValuePanel";
         HostTables.Companions[typeof(ItemCategoryButton)] = new List<Type> { typeof(TabletButton), typeof(SelectableButton), typeof(Button) };
 
         // Persistent calls set in the inspector where the code relies on the event reaching them.

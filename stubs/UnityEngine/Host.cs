@@ -546,8 +546,8 @@ namespace UnityEngine
         }
 
         /// <summary>Creates the component on the object with what its prefab holds beside it: required
-        /// components, companions, and an Animator when its type has a controller table.</summary>
-        private static Component Attach(GameObject go, Type type)
+        /// components, companions (not a companion's own), and an Animator when its type has a controller table.</summary>
+        private static Component Attach(GameObject go, Type type, bool withCompanions = true)
         {
             foreach (RequireComponent a in type.GetCustomAttributes(typeof(RequireComponent), true))
                 if (go.GetComponent(a.m_Type0) == null)
@@ -559,10 +559,10 @@ namespace UnityEngine
             go.components.Add(c);
             created.Add(c);
             toFill.Enqueue(c);
-            if (Lookup(HostTables.Companions, type, out List<Type> companions))
+            if (withCompanions && Lookup(HostTables.Companions, type, out List<Type> companions))
                 foreach (Type t in companions)
                     if (go.GetComponent(t) == null)
-                        Attach(go, t);
+                        Attach(go, t, false);
             if (Lookup(HostTables.Animators, type, out AnimatorTable table))
             {
                 var animator = go.GetComponent<Animator>() ?? (Animator)Attach(go, typeof(Animator));
@@ -855,7 +855,7 @@ namespace UnityEngine
                 ft = typeof(UI.Image);
             if (ft.IsAbstract || ft.IsInterface || IsBase(ft) || Depth(go) >= MaxFillDepth)
                 return null;
-            GameObject child = NewChild(go, field);
+            GameObject child = NewChild(Lookup(HostTables.Panels, owner.GetType(), field, out string panel) ? Panel(go, panel) : go, field);
             object part = ft == typeof(GameObject) ? child
                 : typeof(Transform).IsAssignableFrom(ft) ? child.transform
                 : (object)Attach(child, ft);
@@ -896,6 +896,10 @@ namespace UnityEngine
             parent.transform.children.Add(child.transform);
             return child;
         }
+
+        /// <summary>The child of that name, made if missing.</summary>
+        private static GameObject Panel(GameObject parent, string name) =>
+            parent.transform.children.FirstOrDefault(t => t.gameObject.name == name)?.gameObject ?? NewChild(parent, name);
 
         /// <summary>An inactive object outside the scene holding the component, kept for Instantiate.</summary>
         private static GameObject Prefab(Type ownerType, string field, Type type)

@@ -101,7 +101,7 @@ namespace UnityEngine
 
         /// <summary>
         /// Component type → the other components its prefab holds on the same GameObject (a
-        /// ChoiceButton's Button, say); they are added with it.
+        /// ChoiceButton's Button, say); they are added with it, without their own companions.
         /// </summary>
         public static Dictionary<Type, List<Type>> Companions = new Dictionary<Type, List<Type>>();
 
@@ -128,6 +128,12 @@ namespace UnityEngine
         /// </summary>
         public static Dictionary<(Type, string), string> Listeners = new Dictionary<(Type, string), string>();
 
+        /// <summary>
+        /// (component type, field name) → the name of a child of the component's object (made if
+        /// missing) under which the new object filling that field goes, instead of the object itself.
+        /// </summary>
+        public static Dictionary<(Type, string), string> Panels = new Dictionary<(Type, string), string>();
+
         /// <summary>Component type → the tag of the object it is added to (its prefab's tag).</summary>
         public static Dictionary<Type, string> Tags = new Dictionary<Type, string>();
 
@@ -141,6 +147,7 @@ namespace UnityEngine
             Prefabs.Clear();
             FieldComponents.Clear();
             Tags.Clear();
+            Panels.Clear();
             Listeners.Clear();
         }
     }
