@@ -123,6 +123,10 @@ static class Tables
         HostTables.Companions[typeof(ItemAssetTrophyHall)] = new List<Type> { typeof(ItemAsset) };
         // The best items' total has its own panel, which BestItemsWindow hides on the purchased tab.
         HostTables.Panels[(typeof(BestItemsWindow), "_totalValueTMP")] = "totalValuePanel";
+        // A save-slot card shows either the saved game's details or the new game button.
+        foreach (string field in new[] { "_avatarImage", "_totalTimeTMP", "_playerNameTMP", "_playerLevelTMP", "_difficultyTMP", "_startGameButton", "_deleteSlotButton" })
+            HostTables.Panels[(typeof(SaveSlotWindow), field)] = "_gameDataContainer";
+        HostTables.Panels[(typeof(SaveSlotWindow), "_newGameButton")] = "_emptySlotContainer";
         HostTables.Companions[typeof(ItemCategoryButton)] = new List<Type> { typeof(TabletButton), typeof(SelectableButton), typeof(Button) };
 
         // Persistent calls set in the inspector where the code relies on the event reaching them.
