@@ -127,6 +127,16 @@ static class Tables
         foreach (string field in new[] { "_avatarImage", "_totalTimeTMP", "_playerNameTMP", "_playerLevelTMP", "_difficultyTMP", "_startGameButton", "_deleteSlotButton" })
             HostTables.Panels[(typeof(SaveSlotWindow), field)] = "_gameDataContainer";
         HostTables.Panels[(typeof(SaveSlotWindow), "_newGameButton")] = "_emptySlotContainer";
+        // The inventory panel's buttons and the employee's details sit in the blocks the code shows and hides.
+        foreach (string field in new[] { "lockButton", "estimateButton", "repairButton", "forgeButton", "_replicaButton", "trashButton", "_addToPersonalCollectionButton" })
+            HostTables.Panels[(typeof(InfoPanelInventory), field)] = "buttonsBlock";
+        foreach (string field in new[] { "employeeName", "employeeJob", "employeeDetails", "runningTaskBlock", "employeeButton" })
+            HostTables.Panels[(typeof(TabletEmployeesSection), field)] = "employeeInfoBlock";
+        // The choose-item panel is one object for auctions and encounters: its item text, stamps and
+        // buttons serve both (each handler checks the section's mode).
+        foreach ((string field, string auction) in new[] { ("chooseItemButton", "sellOnAuctionButton"), ("infoButton", "infoButton"),
+            ("itemDescriptionText", "itemDescriptionText"), ("stampsContainer", "stampsContainer") })
+            HostTables.Shared[(typeof(InfoPanelItemForEncounter), field)] = auction;
         HostTables.Companions[typeof(ItemCategoryButton)] = new List<Type> { typeof(TabletButton), typeof(SelectableButton), typeof(Button) };
 
         // Persistent calls set in the inspector where the code relies on the event reaching them.
@@ -226,10 +236,10 @@ static class Tables
         State(counter, "EndTrade", "EndTrade", null, 0.5f, E(0f, "EndTrade"));
         State(counter, "NextPlease", "NextPlease", null, 0.5f, E(0.5f, "NextCustomer"));
         counter.Triggers["NoMoreCustomers"] = "Closed";
-        // The offer display slides in for the haggling; its Deal/No deal buttons (and their keys) work
+        // The trade details and the offer display slide in for the haggling; its Deal/No deal buttons (and their keys) work
         // while haggling, its arrows until the customer's last call.
         foreach (string trade in new[] { "Trade", "LastCall", "Brainwash", "EndTradeByCustomer" })
-            counter.States[trade].Visible.Add("counterOfferDisplay");
+            counter.States[trade].Visible.AddRange(new[] { "counterOfferDisplay", "tradeDetails" });
         foreach (string trade in new[] { "Trade", "LastCall", "Brainwash" })
             counter.States[trade].Interactable.AddRange(new[] { "counterOfferDisplay.dealButton", "counterOfferDisplay.nopeButton" });
         foreach (string trade in new[] { "Trade", "Brainwash" })

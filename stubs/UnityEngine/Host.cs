@@ -836,6 +836,8 @@ namespace UnityEngine
             GameObject go = owner.gameObject;
             if (Lookup(HostTables.Prefabs, owner.GetType(), field, out Type prefabType))
                 return Part(Prefab(owner.GetType(), field, prefabType), ft);
+            if (Lookup(HostTables.Shared, owner.GetType(), field, out string other))
+                return Part(Panel(go.components.FirstOrDefault(k => k != owner && FindField(k.GetType(), other) != null) ?? owner, other), ft);
             if (ft != typeof(GameObject) && !typeof(Transform).IsAssignableFrom(ft) && !IsBase(ft))
             {
                 Component found = persistent.FirstOrDefault(ft.IsInstanceOfType);
@@ -855,7 +857,7 @@ namespace UnityEngine
                 ft = typeof(UI.Image);
             if (ft.IsAbstract || ft.IsInterface || IsBase(ft) || Depth(go) >= MaxFillDepth)
                 return null;
-            GameObject child = NewChild(Lookup(HostTables.Panels, owner.GetType(), field, out string panel) ? Panel(go, panel) : go, field);
+            GameObject child = NewChild(Lookup(HostTables.Panels, owner.GetType(), field, out string panel) ? Panel(owner, panel) : go, field);
             object part = ft == typeof(GameObject) ? child
                 : typeof(Transform).IsAssignableFrom(ft) ? child.transform
                 : (object)Attach(child, ft);
@@ -897,9 +899,20 @@ namespace UnityEngine
             return child;
         }
 
-        /// <summary>The child of that name, made if missing.</summary>
-        private static GameObject Panel(GameObject parent, string name) =>
-            parent.transform.children.FirstOrDefault(t => t.gameObject.name == name)?.gameObject ?? NewChild(parent, name);
+        /// <summary>
+        /// The object held by the field of that name (of the owner or a component beside it; filled
+        /// now if empty), else the child of that name, made if missing.
+        /// </summary>
+        private static GameObject Panel(Component owner, string name)
+        {
+            GameObject go = owner.gameObject;
+            Component holder = Holder(owner, go, name);
+            FieldInfo f = holder == null ? null : FindField(holder.GetType(), name);
+            if (f != null && !Alive(f.GetValue(holder) as Object))
+                f.SetValue(holder, Reference(holder, name, f.FieldType));
+            return f?.GetValue(holder) switch { GameObject g => g, Component k => k.gameObject, _ => null }
+                ?? go.transform.children.FirstOrDefault(t => t.gameObject.name == name)?.gameObject ?? NewChild(go, name);
+        }
 
         /// <summary>An inactive object outside the scene holding the component, kept for Instantiate.</summary>
         private static GameObject Prefab(Type ownerType, string field, Type type)

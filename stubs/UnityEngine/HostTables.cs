@@ -129,10 +129,17 @@ namespace UnityEngine
         public static Dictionary<(Type, string), string> Listeners = new Dictionary<(Type, string), string>();
 
         /// <summary>
-        /// (component type, field name) → the name of a child of the component's object (made if
-        /// missing) under which the new object filling that field goes, instead of the object itself.
+        /// (component type, field name) → the panel under which the new object filling that field
+        /// goes, instead of the component's object: the object another field of that name (of the
+        /// component or one beside it) holds, else a child of that name, made if missing.
         /// </summary>
         public static Dictionary<(Type, string), string> Panels = new Dictionary<(Type, string), string>();
+
+        /// <summary>
+        /// (component type, field name) → another field of that component or of one beside it: both
+        /// hold the same object, as the inspector wired them.
+        /// </summary>
+        public static Dictionary<(Type, string), string> Shared = new Dictionary<(Type, string), string>();
 
         /// <summary>Component type → the tag of the object it is added to (its prefab's tag).</summary>
         public static Dictionary<Type, string> Tags = new Dictionary<Type, string>();
@@ -148,6 +155,7 @@ namespace UnityEngine
             FieldComponents.Clear();
             Tags.Clear();
             Panels.Clear();
+            Shared.Clear();
             Listeners.Clear();
         }
     }
