@@ -121,22 +121,6 @@ static class Tables
         HostTables.Companions[typeof(ItemAsset)] = new List<Type> { typeof(Button), typeof(ItemAssetButton) };
         HostTables.Companions[typeof(ItemAssetCatalogue)] = new List<Type> { typeof(ItemAsset), typeof(Button) };
         HostTables.Companions[typeof(ItemAssetTrophyHall)] = new List<Type> { typeof(ItemAsset) };
-        // The best items' total has its own panel, which BestItemsWindow hides on the purchased tab.
-        HostTables.Panels[(typeof(BestItemsWindow), "_totalValueTMP")] = "totalValuePanel";
-        // A save-slot card shows either the saved game's details or the new game button.
-        foreach (string field in new[] { "_avatarImage", "_totalTimeTMP", "_playerNameTMP", "_playerLevelTMP", "_difficultyTMP", "_startGameButton", "_deleteSlotButton" })
-            HostTables.Panels[(typeof(SaveSlotWindow), field)] = "_gameDataContainer";
-        HostTables.Panels[(typeof(SaveSlotWindow), "_newGameButton")] = "_emptySlotContainer";
-        // The inventory panel's buttons and the employee's details sit in the blocks the code shows and hides.
-        foreach (string field in new[] { "lockButton", "estimateButton", "repairButton", "forgeButton", "_replicaButton", "trashButton", "_addToPersonalCollectionButton" })
-            HostTables.Panels[(typeof(InfoPanelInventory), field)] = "buttonsBlock";
-        foreach (string field in new[] { "employeeName", "employeeJob", "employeeDetails", "runningTaskBlock", "employeeButton" })
-            HostTables.Panels[(typeof(TabletEmployeesSection), field)] = "employeeInfoBlock";
-        // The choose-item panel is one object for auctions and encounters: its item text, stamps and
-        // buttons serve both (each handler checks the section's mode).
-        foreach ((string field, string auction) in new[] { ("chooseItemButton", "sellOnAuctionButton"), ("infoButton", "infoButton"),
-            ("itemDescriptionText", "itemDescriptionText"), ("stampsContainer", "stampsContainer") })
-            HostTables.Shared[(typeof(InfoPanelItemForEncounter), field)] = auction;
         HostTables.Companions[typeof(ItemCategoryButton)] = new List<Type> { typeof(TabletButton), typeof(SelectableButton), typeof(Button) };
 
         // Persistent calls set in the inspector where the code relies on the event reaching them.
@@ -205,6 +189,23 @@ static class Tables
         On(typeof(NewspaperAd), new[] { "circle", "check" }, typeof(Image));
         On(typeof(CustomerSkillSlider), "unknownValue", typeof(TextMeshProUGUI));
         On(typeof(CustomerSkillToggle), "unknownValue", typeof(TextMeshProUGUI));
+
+        // The best items' total has its own panel, which BestItemsWindow hides on the purchased tab.
+        HostTables.Panels[(typeof(BestItemsWindow), "_totalValueTMP")] = "totalValuePanel";
+        // A save-slot card shows either the saved game's details or the new game button.
+        foreach (string field in new[] { "_avatarImage", "_totalTimeTMP", "_playerNameTMP", "_playerLevelTMP", "_difficultyTMP", "_startGameButton", "_deleteSlotButton" })
+            HostTables.Panels[(typeof(SaveSlotWindow), field)] = "_gameDataContainer";
+        HostTables.Panels[(typeof(SaveSlotWindow), "_newGameButton")] = "_emptySlotContainer";
+        // The inventory panel's buttons and the employee's details sit in the blocks the code shows and hides.
+        foreach (string field in new[] { "lockButton", "estimateButton", "repairButton", "forgeButton", "_replicaButton", "trashButton", "_addToPersonalCollectionButton" })
+            HostTables.Panels[(typeof(InfoPanelInventory), field)] = "buttonsBlock";
+        foreach (string field in new[] { "employeeName", "employeeJob", "employeeDetails", "runningTaskBlock", "employeeButton" })
+            HostTables.Panels[(typeof(TabletEmployeesSection), field)] = "employeeInfoBlock";
+        // The choose-item panel is one object for auctions and encounters: its item text, stamps and
+        // buttons serve both (each handler checks the section's mode).
+        foreach ((string field, string auction) in new[] { ("chooseItemButton", "sellOnAuctionButton"), ("infoButton", "infoButton"),
+            ("itemDescriptionText", "itemDescriptionText"), ("stampsContainer", "stampsContainer") })
+            HostTables.Shared[(typeof(InfoPanelItemForEncounter), field)] = auction;
     }
 
     static void FillAnimators()
@@ -236,8 +237,8 @@ static class Tables
         State(counter, "EndTrade", "EndTrade", null, 0.5f, E(0f, "EndTrade"));
         State(counter, "NextPlease", "NextPlease", null, 0.5f, E(0.5f, "NextCustomer"));
         counter.Triggers["NoMoreCustomers"] = "Closed";
-        // The trade details and the offer display slide in for the haggling; its Deal/No deal buttons (and their keys) work
-        // while haggling, its arrows until the customer's last call.
+        // The trade details and the offer display slide in for the haggling. The display's Deal and
+        // No deal buttons (and their keys) work while haggling, its arrows until the last call.
         foreach (string trade in new[] { "Trade", "LastCall", "Brainwash", "EndTradeByCustomer" })
             counter.States[trade].Visible.AddRange(new[] { "counterOfferDisplay", "tradeDetails" });
         foreach (string trade in new[] { "Trade", "LastCall", "Brainwash" })
