@@ -31,6 +31,8 @@ static class Tables
         Elements(menu, typeof(AllWindowsCanvas), null, typeof(GDPRWindow), 1);
         // Shown by CreditsButton after the fade.
         menu.Inactive.Add((typeof(MainMenuCanvas), "creditsCanvas"));
+        // Shown by the game services window's cloud and login operations.
+        menu.Inactive.Add((typeof(AllWindowsCanvas), "gameServicesWindow.operationWindow"));
 
         SceneTable creation = Scene(LevelManager.SceneNames.AB_CharacterCreation,
             typeof(CharacterCreationCanvas), typeof(CharCreationDynamicCanvas), typeof(ForceLetterboxing));
@@ -75,6 +77,12 @@ static class Tables
         Elements(trophyHall, typeof(PersonalCollectionWindow), "_itemsAssets", typeof(ItemAssetTrophyHall), GlobalConstants.TROPHY_HALL_PERSONAL_COLLECTION_SLOTS);
         trophyHall.Values[(typeof(TrophyHallCanvas), "BestItemsWindow[0]._bestItemsTab")] = nameof(TrophyHallBestItemsTab.BEST_SOLD);
         trophyHall.Values[(typeof(TrophyHallCanvas), "BestItemsWindow[1]._bestItemsTab")] = nameof(TrophyHallBestItemsTab.BEST_PURCHASED);
+        // A cell's buttons sit in its item blocks, which show once ItemAsset.Initialize fills the cell.
+        foreach (string block in new[] { "normalItemBlock", "largeItemBlock" })
+        {
+            Elements(trophyHall, typeof(ItemAsset), block, typeof(Button));
+            trophyHall.Inactive.Add((typeof(ItemAsset), block));
+        }
 
         SceneTable catalogue = Scene(LevelManager.SceneNames.AE_ItemsCatalogue,
             typeof(ItemCatalogueCanvas), typeof(ForceLetterboxing));
@@ -112,7 +120,7 @@ static class Tables
         Companions(typeof(ScrollRect), typeof(TESTScroller));
         HostTables.Companions[typeof(ItemAsset)] = new List<Type> { typeof(Button), typeof(ItemAssetButton) };
         HostTables.Companions[typeof(ItemAssetCatalogue)] = new List<Type> { typeof(ItemAsset), typeof(Button) };
-        HostTables.Companions[typeof(ItemAssetTrophyHall)] = new List<Type> { typeof(ItemAsset), typeof(Button) };
+        HostTables.Companions[typeof(ItemAssetTrophyHall)] = new List<Type> { typeof(ItemAsset) };
         HostTables.Companions[typeof(ItemCategoryButton)] = new List<Type> { typeof(TabletButton), typeof(SelectableButton), typeof(Button) };
 
         // Persistent calls set in the inspector where the code relies on the event reaching them.
@@ -146,8 +154,10 @@ static class Tables
             HostTables.Listeners[(type, field)] = call;
 
         // The objects that get CloseByKey from AllWindowsCanvas's close-key watcher while they show.
-        HostTables.Tags[typeof(CreditsCanvas)] = "Closable";
-        HostTables.Tags[typeof(ClosableTablet)] = "Closable";
+        foreach (Type type in new[] { typeof(CreditsCanvas), typeof(ClosableTablet), typeof(GenericWindow), typeof(EndTradeWindow),
+            typeof(ResolveEffectWindow), typeof(StartDayWindow), typeof(EndAuctionWindow), typeof(AuctionSellFakeItemWindow),
+            typeof(GameServicesWindow), typeof(GameServicesOperationWindow) })
+            HostTables.Tags[type] = "Closable";
 
         HostTables.Prefabs[(typeof(CustomerBaloon), "choiceButtonPrefab")] = typeof(ChoiceButton);
         HostTables.Prefabs[(typeof(TabletWorldSection), "ongoingEventEntryPrefab")] = typeof(TabletWorldSectionEntry);
@@ -179,6 +189,23 @@ static class Tables
         On(typeof(NewspaperAd), new[] { "circle", "check" }, typeof(Image));
         On(typeof(CustomerSkillSlider), "unknownValue", typeof(TextMeshProUGUI));
         On(typeof(CustomerSkillToggle), "unknownValue", typeof(TextMeshProUGUI));
+
+        // The best items' total has its own panel, which BestItemsWindow hides on the purchased tab.
+        HostTables.Panels[(typeof(BestItemsWindow), "_totalValueTMP")] = "totalValuePanel";
+        // A save-slot card shows either the saved game's details or the new game button.
+        foreach (string field in new[] { "_avatarImage", "_totalTimeTMP", "_playerNameTMP", "_playerLevelTMP", "_difficultyTMP", "_startGameButton", "_deleteSlotButton" })
+            HostTables.Panels[(typeof(SaveSlotWindow), field)] = "_gameDataContainer";
+        HostTables.Panels[(typeof(SaveSlotWindow), "_newGameButton")] = "_emptySlotContainer";
+        // The inventory panel's buttons and the employee's details sit in the blocks the code shows and hides.
+        foreach (string field in new[] { "lockButton", "estimateButton", "repairButton", "forgeButton", "_replicaButton", "trashButton", "_addToPersonalCollectionButton" })
+            HostTables.Panels[(typeof(InfoPanelInventory), field)] = "buttonsBlock";
+        foreach (string field in new[] { "employeeName", "employeeJob", "employeeDetails", "runningTaskBlock", "employeeButton" })
+            HostTables.Panels[(typeof(TabletEmployeesSection), field)] = "employeeInfoBlock";
+        // The choose-item panel is one object for auctions and encounters: its item text, stamps and
+        // buttons serve both (each handler checks the section's mode).
+        foreach ((string field, string auction) in new[] { ("chooseItemButton", "sellOnAuctionButton"), ("infoButton", "infoButton"),
+            ("itemDescriptionText", "itemDescriptionText"), ("stampsContainer", "stampsContainer") })
+            HostTables.Shared[(typeof(InfoPanelItemForEncounter), field)] = auction;
     }
 
     static void FillAnimators()
@@ -200,6 +227,8 @@ static class Tables
         State(counter, null, "Speech");
         State(counter, "ScanItem", "LetsSee", null, 0.5f, E(0f, "LetsSee"));
         State(counter, "ScanExit", "WhatUDo", null, 0.5f, E(0f, "WannaTrade"));
+        // Closing the tablet at "What do you think?" (TabletCanvas.CloseTablet) asks for WhatUDo again.
+        counter.Triggers["WhatUDo:ScanExit"] = "WhatUDo";
         State(counter, "LetsTrade", "Trade", null, 0.5f, E(0f, "InitializeTrade"));
         State(counter, "LastCall", "LastCall");
         // The brainwashed customer haggles afresh: a new Trade.
@@ -208,9 +237,14 @@ static class Tables
         State(counter, "EndTrade", "EndTrade", null, 0.5f, E(0f, "EndTrade"));
         State(counter, "NextPlease", "NextPlease", null, 0.5f, E(0.5f, "NextCustomer"));
         counter.Triggers["NoMoreCustomers"] = "Closed";
-        // The offer display (and its Deal/No deal keys) is there for the haggling only.
+        // The trade details and the offer display slide in for the haggling. The display's Deal and
+        // No deal buttons (and their keys) work while haggling, its arrows until the last call.
         foreach (string trade in new[] { "Trade", "LastCall", "Brainwash", "EndTradeByCustomer" })
-            counter.States[trade].Show.Add("counterOfferDisplay");
+            counter.States[trade].Visible.AddRange(new[] { "counterOfferDisplay", "tradeDetails" });
+        foreach (string trade in new[] { "Trade", "LastCall", "Brainwash" })
+            counter.States[trade].Interactable.AddRange(new[] { "counterOfferDisplay.dealButton", "counterOfferDisplay.nopeButton" });
+        foreach (string trade in new[] { "Trade", "Brainwash" })
+            counter.States[trade].Interactable.AddRange(new[] { "counterOfferDisplay.arrowButtonUp", "counterOfferDisplay.arrowButtonDown" });
 
         AnimatorTable endDay = Controller(typeof(EndDayCanvas), "Hidden");
         State(endDay, "startEndDay", "ShowEndDay", null, 0.5f, E(0.5f, "ShowEndDay"));
@@ -271,11 +305,15 @@ static class Tables
         tablet.Triggers["ScanItem:goBack"] = "Items";
 
         // Each state shows its screen (their OnEnable starts the key watchers); Hidden shows none.
+        // The storage auction stays active (AuctionStorage.Initialize finds its item blocks right
+        // after the trigger): its state scales it up and enables it, which starts its key watchers.
         AnimatorTable auctions = Controller(typeof(AuctionCanvas), "Hidden");
         State(auctions, "auctionBuySelection", "AuctionBuySelection").Show.Add("auctionBuySelection");
         State(auctions, "startAuctionBuy", "AuctionBuy").Show.Add("auctionBuy");
         auctions.Triggers["endAuctionBuy"] = "AuctionBuySelection";
-        State(auctions, "storageAuction", "StorageAuction").Show.Add("storageAuction");
+        AnimatorStateTable storage = State(auctions, "storageAuction", "StorageAuction");
+        storage.Visible.Add("storageAuction");
+        storage.Enabled.Add("storageAuction");
         State(auctions, "auctionSell", "AuctionSell").Show.Add("auctionSell");
         auctions.Triggers["exit"] = "Hidden";
 

@@ -39,6 +39,7 @@ namespace UnityEngine
         private static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
         private static SceneTable sceneTable;
         private static string pendingScene;
+        private static LoadSceneMode pendingMode;
         private static bool building;
 
         /// <summary>The active scene's name.</summary>
@@ -438,7 +439,7 @@ namespace UnityEngine
             {
                 string scene = pendingScene;
                 pendingScene = null;
-                LoadScene(scene);
+                LoadScene(scene, pendingMode);
             }
         }
 
@@ -455,24 +456,32 @@ namespace UnityEngine
         // ---- scenes ----
 
         /// <summary>SceneManager.LoadScene: the load happens at the end of this frame.</summary>
-        internal static void RequestScene(string name) => pendingScene = name;
+        internal static void RequestScene(string name, LoadSceneMode mode)
+        {
+            pendingScene = name;
+            pendingMode = mode;
+        }
 
         /// <summary>
         /// Destroys what is not DontDestroyOnLoad, builds the scene from its table (references filled
         /// before any Awake), then Awake and OnEnable, then sceneLoaded. Start comes with the next frame.
+        /// Additive: nothing is destroyed and the active scene stays.
         /// </summary>
-        public static void LoadScene(string name)
+        public static void LoadScene(string name, LoadSceneMode mode = LoadSceneMode.Single)
         {
             if (name == null || !HostTables.Scenes.TryGetValue(name, out SceneTable table))
             {
                 Debug.LogError($"Scene '{name}' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
                 return;
             }
-            foreach (GameObject root in Roots())
-                if (!root.dontDestroyOnLoad)
-                    DestroyNow(root);
-            ProcessDestroys();
-            SceneName = name;
+            if (mode == LoadSceneMode.Single)
+            {
+                foreach (GameObject root in Roots())
+                    if (!root.dontDestroyOnLoad)
+                        DestroyNow(root);
+                ProcessDestroys();
+                SceneName = name;
+            }
             sceneTable = table;
             sceneRoots.Clear();
             building = true;
@@ -492,7 +501,7 @@ namespace UnityEngine
             }
             Awaken(TakeCreated());
             ProcessDestroys();
-            SceneManager.RaiseSceneLoaded(SceneManager.GetActiveScene(), LoadSceneMode.Single);
+            SceneManager.RaiseSceneLoaded(new Scene(name, HostTables.Scenes.Keys.ToList().IndexOf(name)), mode);
         }
 
         /// <summary>A new root object in the scene with that component; the values are set before Awake.</summary>
@@ -537,8 +546,8 @@ namespace UnityEngine
         }
 
         /// <summary>Creates the component on the object with what its prefab holds beside it: required
-        /// components, companions, and an Animator when its type has a controller table.</summary>
-        private static Component Attach(GameObject go, Type type)
+        /// components, companions (not a companion's own), and an Animator when its type has a controller table.</summary>
+        private static Component Attach(GameObject go, Type type, bool withCompanions = true)
         {
             foreach (RequireComponent a in type.GetCustomAttributes(typeof(RequireComponent), true))
                 if (go.GetComponent(a.m_Type0) == null)
@@ -550,10 +559,10 @@ namespace UnityEngine
             go.components.Add(c);
             created.Add(c);
             toFill.Enqueue(c);
-            if (Lookup(HostTables.Companions, type, out List<Type> companions))
+            if (withCompanions && Lookup(HostTables.Companions, type, out List<Type> companions))
                 foreach (Type t in companions)
                     if (go.GetComponent(t) == null)
-                        Attach(go, t);
+                        Attach(go, t, false);
             if (Lookup(HostTables.Animators, type, out AnimatorTable table))
             {
                 var animator = go.GetComponent<Animator>() ?? (Animator)Attach(go, typeof(Animator));
@@ -757,6 +766,7 @@ namespace UnityEngine
                         Safe(() => ObjectAt(c, path.Split('.')).SetActiveQuiet(false));
                     foreach (string path in Shown(table, table.DefaultState, false, s => s.Visible))
                         Safe(() => ObjectAt(c, path.Split('.')).transform.localScale = Vector3.zero);
+                    SetSwitches(c, table, table.DefaultState);
                 }
             }
         }
@@ -785,6 +795,31 @@ namespace UnityEngine
                 Safe(() => ObjectAt(owner, path.Split('.')).transform.localScale = Vector3.zero);
             foreach (string path in Shown(table, state, true, s => s.Visible))
                 Safe(() => ObjectAt(owner, path.Split('.')).transform.localScale = Vector3.one);
+            SetSwitches(owner, table, state);
+        }
+
+        /// <summary>
+        /// The Selectables and components the state's clip switches on are interactable and enabled,
+        /// those other states switch on are not.
+        /// </summary>
+        private static void SetSwitches(Component owner, AnimatorTable table, string state)
+        {
+            foreach (bool on in new[] { false, true })
+            {
+                foreach (string path in Shown(table, state, on, s => s.Interactable))
+                    Safe(() => ((UI.Selectable)ComponentAt(owner, path)).interactable = on);
+                foreach (string path in Shown(table, state, on, s => s.Enabled))
+                    Safe(() => ((Behaviour)ComponentAt(owner, path)).enabled = on);
+            }
+        }
+
+        /// <summary>The component held by the path's last field, on the object the rest of the path leads to.</summary>
+        private static Component ComponentAt(Component owner, string path)
+        {
+            string[] steps = path.Split('.');
+            string field = steps[steps.Length - 1];
+            Component holder = Holder(owner, ObjectAt(owner, steps.Take(steps.Length - 1)), field);
+            return (Component)FindField(holder.GetType(), field).GetValue(holder);
         }
 
         private static FieldInfo FindField(Type type, string name)
@@ -801,6 +836,8 @@ namespace UnityEngine
             GameObject go = owner.gameObject;
             if (Lookup(HostTables.Prefabs, owner.GetType(), field, out Type prefabType))
                 return Part(Prefab(owner.GetType(), field, prefabType), ft);
+            if (Lookup(HostTables.Shared, owner.GetType(), field, out string other))
+                return Part(Panel(go.components.FirstOrDefault(k => k != owner && FindField(k.GetType(), other) != null) ?? owner, other), ft);
             if (ft != typeof(GameObject) && !typeof(Transform).IsAssignableFrom(ft) && !IsBase(ft))
             {
                 Component found = persistent.FirstOrDefault(ft.IsInstanceOfType);
@@ -820,7 +857,7 @@ namespace UnityEngine
                 ft = typeof(UI.Image);
             if (ft.IsAbstract || ft.IsInterface || IsBase(ft) || Depth(go) >= MaxFillDepth)
                 return null;
-            GameObject child = NewChild(go, field);
+            GameObject child = NewChild(Lookup(HostTables.Panels, owner.GetType(), field, out string panel) ? Panel(owner, panel) : go, field);
             object part = ft == typeof(GameObject) ? child
                 : typeof(Transform).IsAssignableFrom(ft) ? child.transform
                 : (object)Attach(child, ft);
@@ -860,6 +897,21 @@ namespace UnityEngine
             child.transform._parent = parent.transform;
             parent.transform.children.Add(child.transform);
             return child;
+        }
+
+        /// <summary>
+        /// The object held by the field of that name (of the owner or a component beside it; filled
+        /// now if empty), else the child of that name, made if missing.
+        /// </summary>
+        private static GameObject Panel(Component owner, string name)
+        {
+            GameObject go = owner.gameObject;
+            Component holder = Holder(owner, go, name);
+            FieldInfo f = holder == null ? null : FindField(holder.GetType(), name);
+            if (f != null && !Alive(f.GetValue(holder) as Object))
+                f.SetValue(holder, Reference(holder, name, f.FieldType));
+            return f?.GetValue(holder) switch { GameObject g => g, Component k => k.gameObject, _ => null }
+                ?? go.transform.children.FirstOrDefault(t => t.gameObject.name == name)?.gameObject ?? NewChild(go, name);
         }
 
         /// <summary>An inactive object outside the scene holding the component, kept for Instantiate.</summary>

@@ -66,6 +66,16 @@ namespace UnityEngine
         /// by any state's Visible is scaled to zero in the others, as a popup's clip does.
         /// </summary>
         public List<string> Visible = new List<string>();
+        /// <summary>
+        /// Paths of the Selectables (the last step a field holding one) the clip makes interactable;
+        /// every one named by any state's Interactable is non-interactable in the others.
+        /// </summary>
+        public List<string> Interactable = new List<string>();
+        /// <summary>
+        /// Paths of the components (the last step a field holding one) the clip enables; every one
+        /// named by any state's Enabled is disabled in the others.
+        /// </summary>
+        public List<string> Enabled = new List<string>();
     }
 
     public sealed class AnimationEventTable
@@ -91,7 +101,7 @@ namespace UnityEngine
 
         /// <summary>
         /// Component type → the other components its prefab holds on the same GameObject (a
-        /// ChoiceButton's Button, say); they are added with it.
+        /// ChoiceButton's Button, say); they are added with it, without their own companions.
         /// </summary>
         public static Dictionary<Type, List<Type>> Companions = new Dictionary<Type, List<Type>>();
 
@@ -118,6 +128,19 @@ namespace UnityEngine
         /// </summary>
         public static Dictionary<(Type, string), string> Listeners = new Dictionary<(Type, string), string>();
 
+        /// <summary>
+        /// (component type, field name) → the panel under which the new object filling that field
+        /// goes, instead of the component's object: the object another field of that name (of the
+        /// component or one beside it) holds, else a child of that name, made if missing.
+        /// </summary>
+        public static Dictionary<(Type, string), string> Panels = new Dictionary<(Type, string), string>();
+
+        /// <summary>
+        /// (component type, field name) → another field of that component or of one beside it: both
+        /// hold the same object, as the inspector wired them.
+        /// </summary>
+        public static Dictionary<(Type, string), string> Shared = new Dictionary<(Type, string), string>();
+
         /// <summary>Component type → the tag of the object it is added to (its prefab's tag).</summary>
         public static Dictionary<Type, string> Tags = new Dictionary<Type, string>();
 
@@ -131,6 +154,8 @@ namespace UnityEngine
             Prefabs.Clear();
             FieldComponents.Clear();
             Tags.Clear();
+            Panels.Clear();
+            Shared.Clear();
             Listeners.Clear();
         }
     }

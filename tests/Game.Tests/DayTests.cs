@@ -89,6 +89,18 @@ public class DayTests
     }
 
     [Fact]
+    public void BackFromCharacterCreationReopensTheSlotPicker()
+    {
+        using var s = new GameSession();
+        Assert.DoesNotContain("SaveSlotWindow._newGameButton", s.Screen());
+        s.Do("click MainMenuCanvas.startGameButton\nclick SaveSlotWindow._newGameButton");
+        Assert.NotNull(s.Find<CharacterCreationCanvas>());
+        s.Do("click CharCreationDynamicCanvas.BackButton\nwait 1");
+        Assert.Null(s.Find<CharacterCreationCanvas>());
+        Assert.Contains("[button SaveSlotWindow._newGameButton]", s.Screen());
+    }
+
+    [Fact]
     public void CheatNicknameIdkfaGivesCashShopAndSkills()
     {
         using var s = new GameSession().NewGame("idkfa");
@@ -277,6 +289,27 @@ public class DayTests
         s.Do("click MainGameCanvas.NoDealButton\nwait 2");
         Assert.Equal(cash, GM.Game.Cash);
         Assert.True(s.In<MainGameCanvas>("Speech"));
+    }
+
+    [Fact]
+    public void TheOfferKeysWorkInEachTradeAndNotBetween()
+    {
+        using var s = NewGame();
+        s.Do("click StartDayCanvas.OpenButton\nwait 2");
+        CounterOfferDisplay display = s.Find<CounterOfferDisplay>();
+        for (int i = 0; i < 2; i++)
+        {
+            CallNext(s, Regular(CustomerType.SELLER));
+            long offer = display.CounterOffer;
+            s.Do("key PageUp");
+            Assert.Equal(offer, display.CounterOffer);
+            s.Do("key Alpha1\nclick TabletCanvas.CloseTablet\nkey Alpha1");
+            offer = display.CounterOffer;
+            s.Do("key PageUp");
+            Assert.True(display.CounterOffer > offer);
+            s.Do("key Delete\nwait 2");
+            Assert.True(In<MainGameCanvas>(s, "Speech"));
+        }
     }
 
     [Fact]
