@@ -294,7 +294,7 @@ public class DayTests
     [Fact]
     public void TheOfferKeysWorkInEachTradeAndNotBetween()
     {
-        using var s = NewGame();
+        using var s = new GameSession().NewGame();
         s.Do("click StartDayCanvas.OpenButton\nwait 2");
         CounterOfferDisplay display = s.Find<CounterOfferDisplay>();
         for (int i = 0; i < 2; i++)
@@ -308,7 +308,7 @@ public class DayTests
             s.Do("key PageUp");
             Assert.True(display.CounterOffer > offer);
             s.Do("key Delete\nwait 2");
-            Assert.True(In<MainGameCanvas>(s, "Speech"));
+            Assert.True(s.In<MainGameCanvas>("Speech"));
         }
     }
 
