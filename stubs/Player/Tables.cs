@@ -29,6 +29,8 @@ static class Tables
             typeof(MainMenuCanvas), typeof(MainMenuDynamicCanvas), typeof(ForceLetterboxing));
         Elements(menu, typeof(SaveSlotsCanvas), "_slotsWindows", typeof(SaveSlotWindow), 3);
         Elements(menu, typeof(AllWindowsCanvas), null, typeof(GDPRWindow), 1);
+        // The consent window's two buttons (yes, no).
+        Elements(menu, typeof(GDPRWindow), null, typeof(Button), typeof(Button));
         // Shown by CreditsButton after the fade.
         menu.Inactive.Add((typeof(MainMenuCanvas), "creditsCanvas"));
 
@@ -59,6 +61,8 @@ static class Tables
         Elements(game, typeof(AuctionStorage), "itemsOnAuctionBlock", typeof(ItemAsset), 4);
         // Shown by EndDayCanvas at the end of the game.
         game.Inactive.Add((typeof(EndGameCanvas), null));
+        // Its buttons: game statistics, new game, main menu.
+        Elements(game, typeof(EndGameCanvas), "endGameButtonsBlock", typeof(Button), 3);
         // Shown by TabletEmployeesSection while the employee has a task.
         game.Inactive.Add((typeof(TabletEmployeesSection), "runningTaskBlock"));
         game.Values[(typeof(CounterOfferArrowPointerListener), "isButtonActive")] = "true";
@@ -142,8 +146,26 @@ static class Tables
             (typeof(MyHomeUpgradesUI), "buySellButton", "BuySellButton"), (typeof(MyHomeUpgradesUI), "chooseButton", "ChooseButton"),
             (typeof(MyHomeFullscreenOptionsWindow), "showAvatarToggle", "ShowAvatarToggle"), (typeof(MyHomeFullscreenOptionsWindow), "showCashToggle", "ShowCashToggle"),
             (typeof(Auction), "bidButton", "BidButton"), (typeof(Auction), "leaveAuctionButton", "LeaveAuctionButton"),
-            (typeof(AuctionStorage), "storageDoorButton", "StorageDoorButton"), (typeof(AuctionSell), "startAuctionButton", "BidButton") })
+            (typeof(AuctionStorage), "storageDoorButton", "StorageDoorButton"), (typeof(AuctionSell), "startAuctionButton", "BidButton"),
+            (typeof(MainMenuCanvas), "optionsButton", "OptionsButton"), (typeof(MainMenuCanvas), "gameServicesButton", "GameServicesButton"),
+            (typeof(MainMenuCanvas), "creditsButton", "CreditsButton"), (typeof(MainMenuCanvas), "newsButton", "NewsButton"),
+            (typeof(MainMenuCanvas), "itemsCatalogueButton", "ItemsCatalogueButton"), (typeof(MainMenuCanvas), "extraMenuButton", "ExtraMenuButton"),
+            (typeof(MainMenuCanvas), "crossPromoGameButton", "CrossPromoGameButton"), (typeof(MainMenuCanvas), "mainMenuButton", "MainMenuButton"),
+            (typeof(GDPRWindow), "Button[0]", "ConsentButton true"), (typeof(GDPRWindow), "Button[1]", "ConsentButton false"),
+            (typeof(ItemCatalogueCanvas), "prevCategoryButton", "ScrollCategoryButton false"), (typeof(ItemCatalogueCanvas), "nextCategoryButton", "ScrollCategoryButton true"),
+            (typeof(ItemCatalogueCanvas), "prevPageButton", "ScrollItemsButton false"), (typeof(ItemCatalogueCanvas), "nextPageButton", "ScrollItemsButton true"),
+            (typeof(ItemCategoryButton), null, "ButtonPressed"), (typeof(ItemAssetCatalogue), null, "ButtonPressed"),
+            (typeof(ItemAssetButton), null, "ButtonPressed"), (typeof(NewspaperAd), null, "ArticleButton"),
+            (typeof(TabletCanvas), "itemsSection.backButton", "BackButton"),
+            (typeof(TabletPlayerSection), "competenceBlock.skillButton", "IncrementCompetenceButton"), (typeof(TabletPlayerSection), "charismaBlock.skillButton", "IncrementCharismaButton"),
+            (typeof(TabletPlayerSection), "insightBlock.skillButton", "IncrementInsightButton"), (typeof(TabletPlayerSection), "luckBlock.skillButton", "IncrementLuckButton"),
+            (typeof(EndGameCanvas), "justOneMoreDayButton", "JustOneMoreDayButton"), (typeof(EndGameCanvas), "endGameButtonsBlock.endGameButtonsBlock[0]", "GameStatisticsButton"),
+            (typeof(EndGameCanvas), "endGameButtonsBlock.endGameButtonsBlock[1]", "NewGameButton"), (typeof(EndGameCanvas), "endGameButtonsBlock.endGameButtonsBlock[2]", "MainMenuButton") })
             HostTables.Listeners[(type, field)] = call;
+        // Each inventory cell (its button and its item) picks the item at its position.
+        for (int i = 0; i < 8; i++)
+            foreach (string part in new[] { "itemButton", "itemAsset" })
+                HostTables.Listeners[(typeof(TabletItemsSection), $"inventoryItemAssetList.inventoryItemAssetList[{i}].{part}")] = "ItemAssetButton " + i;
 
         // The objects that get CloseByKey from AllWindowsCanvas's close-key watcher while they show.
         HostTables.Tags[typeof(CreditsCanvas)] = "Closable";
@@ -176,6 +198,7 @@ static class Tables
         On(typeof(AuctionSell), "startAuctionButton", typeof(Button));
         On(typeof(MyHomeFullscreenMode), "avatar", typeof(Image));
         On(typeof(EndGameCanvas), new[] { "avatar", "avatarDirt" }, typeof(Image));
+        On(typeof(EndGameCanvas), "justOneMoreDayButton", typeof(Button));
         On(typeof(NewspaperAd), new[] { "circle", "check" }, typeof(Image));
         On(typeof(CustomerSkillSlider), "unknownValue", typeof(TextMeshProUGUI));
         On(typeof(CustomerSkillToggle), "unknownValue", typeof(TextMeshProUGUI));

@@ -1,5 +1,5 @@
-// Stand-in for Unity's engine: UnityEngine.EventSystems. No pointer or keyboard events are sent
-// here (the start calls the game's handlers itself); the EventSystem keeps the selected object.
+// Stand-in for Unity's engine: UnityEngine.EventSystems. No events are sent from here (the start
+// sends a pressed object's pointer down and up itself); the EventSystem keeps the selected object.
 namespace UnityEngine.EventSystems
 {
     /// <summary>The base of every UI component.</summary>

@@ -1,5 +1,5 @@
 // Stand-in for Unity's engine: UnityEngine.Events. A UnityEvent keeps the listeners added at run
-// time and calls them in order.
+// time and calls them in order, and names the calls the inspector set.
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
@@ -10,6 +10,9 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         protected readonly List<System.Delegate> listeners = new List<System.Delegate>();
+
+        /// <summary>The calls set in the inspector (HostTables.Listeners): the target and "Method [argument]".</summary>
+        public readonly List<(Object target, string call)> PersistentCalls = new List<(Object, string)>();
 
         public void RemoveAllListeners() => listeners.Clear();
 

@@ -498,14 +498,17 @@ namespace UnityEngine
         /// <summary>A new root object in the scene with that component; the values are set before Awake.</summary>
         public static Component AddRoot(Type type, IDictionary<string, string> values)
         {
+            // Every value is read first, so one that can't be set puts nothing in the scene.
+            var read = values.Select(v => (field: FindField(type, v.Key) ?? throw new ArgumentException($"{type.Name} has no field '{v.Key}'"), text: v.Value))
+                .Select(v => (v.field, value: Parse(v.text, v.field.FieldType))).ToList();
             building = true;
             Component c;
             try
             {
                 c = Attach(new GameObject(type.Name), type);
                 FillPending();
-                foreach (KeyValuePair<string, string> v in values)
-                    SetValue(c, v.Key, v.Value);
+                foreach ((FieldInfo field, object value) in read)
+                    field.SetValue(c, value);
             }
             finally
             {
@@ -720,7 +723,7 @@ namespace UnityEngine
             foreach (Component c in filled)
                 foreach (KeyValuePair<(Type, string), string> l in HostTables.Listeners)
                     if (Alive(c) && l.Key.Item1.IsInstanceOfType(c))
-                        Safe(() => Listen(c, ObjectAt(c, l.Key.Item2.Split('.')), l.Value));
+                        Safe(() => Listen(c, ObjectAt(c, l.Key.Item2?.Split('.') ?? new string[0]), l.Value));
         }
 
         private static void Listen(Component owner, GameObject go, string call)
@@ -731,7 +734,10 @@ namespace UnityEngine
             Type p = m.GetParameters().FirstOrDefault()?.ParameterType;
             object[] Args(object value) => p == null ? null : new[] { words.Length > 1 ? Parse(words[1], p) : Convert(value, p) };
             if (go.GetComponent<UI.Button>() is UI.Button button)
+            {
                 button.onClick.AddListener(() => Safe(() => m.Invoke(owner, Args(null))));
+                button.onClick.PersistentCalls.Add((owner, call));
+            }
             else if (go.GetComponent<UI.Toggle>() is UI.Toggle toggle)
                 toggle.onValueChanged.AddListener(v => Safe(() => m.Invoke(owner, Args(v))));
             else if (go.GetComponent<UI.Slider>() is UI.Slider slider)
@@ -934,14 +940,41 @@ namespace UnityEngine
             f.SetValue(target, Parse(text, f.FieldType));
         }
 
-        /// <summary>Text to a value of the type: bool, int, long, float, double, string or enum.</summary>
+        /// <summary>
+        /// Text to a value of the type: bool, int, long, float, double, string or enum; a data object
+        /// as JSON (JsonUtility's rules); a List as its elements separated by commas.
+        /// </summary>
         public static object Parse(string text, Type type)
         {
             if (type == typeof(string))
                 return text;
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                var list = (IList)Activator.CreateInstance(type);
+                foreach (string item in SplitTopLevel(text))
+                    list.Add(Parse(item, type.GetGenericArguments()[0]));
+                return list;
+            }
+            if (text.StartsWith("{"))
+                return typeof(JsonUtility).GetMethod(nameof(JsonUtility.FromJson)).MakeGenericMethod(type).Invoke(null, new object[] { text });
             if (type.IsEnum)
                 return Enum.Parse(type, text, true);
             return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>The parts of a list's text between the commas that are outside braces.</summary>
+        private static IEnumerable<string> SplitTopLevel(string text)
+        {
+            int depth = 0, start = 0;
+            for (int i = 0; i <= text.Length; i++)
+                if (i == text.Length || text[i] == ',' && depth == 0)
+                {
+                    if (i > start)
+                        yield return text.Substring(start, i - start);
+                    start = i + 1;
+                }
+                else
+                    depth += text[i] == '{' ? 1 : text[i] == '}' ? -1 : 0;
         }
 
         // ---- instantiate ----

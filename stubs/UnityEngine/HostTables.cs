@@ -112,7 +112,7 @@ namespace UnityEngine
         public static Dictionary<(Type, string), List<Type>> FieldComponents = new Dictionary<(Type, string), List<Type>>();
 
         /// <summary>
-        /// (component type, path as in SceneTable.Values) → the inspector's persistent call: the public
+        /// (component type, path as in SceneTable.Values, or null for its own object) → the inspector's persistent call: the public
         /// method of the component (with an argument after a space, else the event's value if it takes
         /// one) that the Button's onClick, Toggle's or Slider's onValueChanged on that object calls.
         /// </summary>

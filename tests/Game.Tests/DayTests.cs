@@ -123,20 +123,20 @@ public class DayTests
     public void ContinueResumesAtTheSavedPhase()
     {
         using var s = NewGame();
-        s.Do("click OptionsWindow.MainMenuButton\nwait 1\nclick MainMenuCanvas.startGameButton\nclick SaveSlotWindow._startGameButton\nwait 2");
+        s.Do("click TabletCanvas.OptionsButton\nclick OptionsWindow.MainMenuButton\nwait 1\nclick MainMenuCanvas.startGameButton\nclick SaveSlotWindow._startGameButton\nwait 2");
         Assert.Equal((1, GamePhase.StartDay), (GM.Game.Day, GM.Game.GamePhase));
         Assert.True(In<MainGameDirector>(s, "StartDay"));
 
         s.Do("click StartDayCanvas.OpenButton\nwait 2");
         string first = s.Find<MainGameCanvas>().CurrentCustomer.Generality.GetFullName();
         int queue = GM.Game.Customers.Count;
-        s.Do("click OptionsWindow.MainMenuButton\nwait 1\nclick MainMenuCanvas.startGameButton\nclick SaveSlotWindow._startGameButton\nwait 2");
+        s.Do("click TabletCanvas.OptionsButton\nclick OptionsWindow.MainMenuButton\nwait 1\nclick MainMenuCanvas.startGameButton\nclick SaveSlotWindow._startGameButton\nwait 2");
         Assert.Equal((1, GamePhase.MainGame, queue), (GM.Game.Day, GM.Game.GamePhase, GM.Game.Customers.Count));
         Assert.Equal(first, s.Find<MainGameCanvas>().CurrentCustomer.Generality.GetFullName());
         Assert.Contains(first, Speech(s));
 
         CloseTheShop(s);
-        s.Do("click OptionsWindow.MainMenuButton\nwait 1\nclick MainMenuCanvas.startGameButton\nclick SaveSlotWindow._startGameButton\nwait 2");
+        s.Do("click TabletCanvas.OptionsButton\nclick OptionsWindow.MainMenuButton\nwait 1\nclick MainMenuCanvas.startGameButton\nclick SaveSlotWindow._startGameButton\nwait 2");
         Assert.Equal((1, GamePhase.EndDay), (GM.Game.Day, GM.Game.GamePhase));
         Assert.True(In<TabletCanvas>(s, "EndDayStatistics"));
         s.Do("click TabletCanvas.CloseTablet\nwait 3");
@@ -222,11 +222,11 @@ public class DayTests
     public void HireAnEmployeeFromTheNewspaper()
     {
         using var s = NewGame();
-        NewspaperAd ad = Object.FindObjectsOfType<NewspaperAd>().First(a => ((TMPro.TextMeshProUGUI)Field(a, "title")).text.Contains("looking for work"));
-        ad.ArticleButton();
-        s.Do("click HireEmployeeAdWindow.HireEmployeeButton");
+        // The last employee ad that the screen lists, pressed by its index.
+        string ad = System.Text.RegularExpressions.Regex.Matches(s.Screen(), @"\[button (NewspaperAd\[\d\]).ArticleButton\]\n\s+title ""[^""]*looking for work""").Last().Groups[1].Value;
+        s.Do($"click {ad}.ArticleButton\nclick HireEmployeeAdWindow.HireEmployeeButton");
         Assert.Single(GM.Game.Shop.Employees);
-        Assert.False(ad.GetComponent<UnityEngine.UI.Button>().interactable);
+        Assert.DoesNotContain($"[button {ad}.ArticleButton]", s.Screen());
     }
 
     [Fact]
@@ -389,8 +389,10 @@ public class DayTests
         }
         Assert.Equal(EndGameType.WIN_CASH, GM.Game.GameEnding);
         Assert.Contains("5,000,000,000", s.Screen());
+        foreach (string button in new[] { "GameStatisticsButton", "NewGameButton", "MainMenuButton" })
+            Assert.Contains($"[button EndGameCanvas.{button}]", s.Screen());
 
-        s.Do("click EndGameCanvas.JustOneMoreDayButton\nwait 3");
+        s.Do("click EndGameCanvas.justOneMoreDayButton\nwait 3");
         Assert.True(GM.Game.InfiniteMode);
         Assert.Equal((4, GamePhase.StartDay, EndGameType.NONE), (GM.Game.Day, GM.Game.GamePhase, GM.Game.GameEnding));
     }

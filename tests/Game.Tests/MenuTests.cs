@@ -38,17 +38,19 @@ public class MenuTests
     {
         using (var game = new GameSession())
         {
-            game.Do("click MainMenuCanvas.ExtraMenuButton");
+            game.Do("click MainMenuCanvas.extraMenuButton");
             string extra = game.Screen();
             Assert.Contains("[button MainMenuCanvas.trophyHallButton]", extra);
             Assert.DoesNotContain("[button MainMenuCanvas.startGameButton]", extra);
             Assert.DoesNotContain("gameServicesButton", extra);
-            game.Do("click MainMenuCanvas.MainMenuButton");
+            game.Do("click MainMenuCanvas.mainMenuButton");
             Assert.Contains("[button MainMenuCanvas.startGameButton]", game.Screen());
             Assert.Empty(game.Errors);
         }
         using var mobile = new GameSession(platform: "Android");
-        mobile.Do("click GDPRWindow.ConsentButton true\nclick MainMenuCanvas.ExtraMenuButton");
+        Assert.Contains("[button GDPRWindow.ConsentButton false]", mobile.Screen());
+        mobile.Do("click GDPRWindow.ConsentButton true\nclick MainMenuCanvas.extraMenuButton");
+        Assert.DoesNotContain("GDPRWindow", mobile.Screen());
         Assert.Contains("[button MainMenuCanvas.gameServicesButton]", mobile.Screen());
     }
 
@@ -60,16 +62,16 @@ public class MenuTests
         Assert.True(SaveService.SaveGame(SaveSlotNumber.ONE, StartGame(), false));
         game.Do("click MainMenuCanvas.startGameButton");
         Assert.Contains("\"Tester\"", game.Screen());
-        Assert.Contains("[button SaveSlotWindow._startGameButton]", game.Screen());
+        Assert.Contains("[button SaveSlotWindow[0]._startGameButton]", game.Screen());
         game.Do("click SaveSlotsCanvas._backButton");
         File.WriteAllText(Directory.GetFiles(game.DataPath, "savegame*").Single(), "broken");
         game.Do("click MainMenuCanvas.startGameButton");
         Assert.Equal(LoadResult.FAILURE, SaveService.LoadSaveSlot(SaveSlotNumber.ONE).LoadResult);
-        Assert.Contains("[button SaveSlotWindow._corruptedLoadWindow]", game.Screen());
+        Assert.Contains("[button SaveSlotWindow[0]._corruptedLoadWindow]", game.Screen());
         Assert.DoesNotContain("SaveSlotWindow._newGameButton", game.Screen());
         game.Do("click SaveSlotWindow._corruptedLoadWindow");
         Assert.DoesNotContain("_corruptedLoadWindow", game.Screen());
-        Assert.Contains("[button SaveSlotWindow._newGameButton]", game.Screen());
+        Assert.Contains("[button SaveSlotWindow[0]._newGameButton]", game.Screen());
     }
 
     /// <summary>B6, C8: credits show after the fade and the close key closes them.</summary>

@@ -50,6 +50,9 @@ public class TabletTests
         s.Do("click TabletCanvas.ShowMainMenu\nclick TabletSectionSelection.OnBankButtonPressed");
         s.Do("click TabletBankSection._loansButton\nclick BankApplyButton._button\nclick GenericWindow.button1");
         Assert.Single(GM.Game.Loans);
+        // The window is closed: its OK is no longer pressed.
+        Assert.Throws<System.ArgumentException>(() => s.Do("click GenericWindow.button1"));
+        Assert.Single(GM.Game.Loans);
         long loan = GM.Game.Cash - cash;
         Assert.True(loan >= 5000);
         Assert.Contains(LocalizationManager.Instance.GetLocalizedStringForCurrency(GM.Game.Loans[0].GetRemainingAmount(GM.Game.Day)), s.Screen());
