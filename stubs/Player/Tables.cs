@@ -29,8 +29,9 @@ static class Tables
             typeof(MainMenuCanvas), typeof(MainMenuDynamicCanvas), typeof(ForceLetterboxing));
         Elements(menu, typeof(SaveSlotsCanvas), "_slotsWindows", typeof(SaveSlotWindow), 3);
         Elements(menu, typeof(AllWindowsCanvas), null, typeof(GDPRWindow), 1);
-        // The consent window's two buttons (yes, no).
+        // The consent window's two buttons (yes, no), each volume regulator's two (down, up).
         Elements(menu, typeof(GDPRWindow), null, typeof(Button), typeof(Button));
+        Elements(menu, typeof(VolumeRegulator), null, typeof(Button), typeof(Button));
         // Shown by CreditsButton after the fade.
         menu.Inactive.Add((typeof(MainMenuCanvas), "creditsCanvas"));
 
@@ -48,6 +49,8 @@ static class Tables
         Elements(game, typeof(TabletCanvas), null, typeof(TabletSectionSelection), typeof(TabletOnTheTable),
             typeof(TabletPlayerSection), typeof(TabletShopSection), typeof(TabletStatisticsSection),
             typeof(TabletWorldSection), typeof(TabletBankSection), typeof(TabletMyHomeSection), typeof(ClosableTablet));
+        // The open tablet's close button.
+        Elements(game, typeof(ClosableTablet), null, typeof(Button));
         Elements(game, typeof(TabletItemsSection), "inventoryItemAssetList", typeof(InventoryItemAsset), 8);
         Elements(game, typeof(TabletMyHomeSection), null, typeof(MyHomeUpgradesUI));
         Elements(game, typeof(TabletBankSection), null, typeof(BankOverviewInfoPanel), typeof(BankLoansInfoPanel), typeof(BankInvestmentsInfoPanel));
@@ -151,12 +154,15 @@ static class Tables
             (typeof(MainMenuCanvas), "creditsButton", "CreditsButton"), (typeof(MainMenuCanvas), "newsButton", "NewsButton"),
             (typeof(MainMenuCanvas), "itemsCatalogueButton", "ItemsCatalogueButton"), (typeof(MainMenuCanvas), "extraMenuButton", "ExtraMenuButton"),
             (typeof(MainMenuCanvas), "crossPromoGameButton", "CrossPromoGameButton"), (typeof(MainMenuCanvas), "mainMenuButton", "MainMenuButton"),
+            (typeof(GameServicesWindow), "loginLogoutButton", "LoginLogoutButton"), (typeof(GameServicesWindow), "achievementsButton", "AchievementsButton"),
+            (typeof(GameServicesWindow), "uploadCloudButton", "CloudOperationButton true"), (typeof(GameServicesWindow), "downloadCloudButton", "CloudOperationButton false"),
             (typeof(GDPRWindow), "Button[0]", "ConsentButton true"), (typeof(GDPRWindow), "Button[1]", "ConsentButton false"),
+            (typeof(VolumeRegulator), "Button[0]", "ChangeVolumeButton false"), (typeof(VolumeRegulator), "Button[1]", "ChangeVolumeButton true"),
             (typeof(ItemCatalogueCanvas), "prevCategoryButton", "ScrollCategoryButton false"), (typeof(ItemCatalogueCanvas), "nextCategoryButton", "ScrollCategoryButton true"),
             (typeof(ItemCatalogueCanvas), "prevPageButton", "ScrollItemsButton false"), (typeof(ItemCatalogueCanvas), "nextPageButton", "ScrollItemsButton true"),
             (typeof(ItemCategoryButton), null, "ButtonPressed"), (typeof(ItemAssetCatalogue), null, "ButtonPressed"),
             (typeof(ItemAssetButton), null, "ButtonPressed"), (typeof(NewspaperAd), null, "ArticleButton"),
-            (typeof(TabletCanvas), "itemsSection.backButton", "BackButton"),
+            (typeof(TabletCanvas), "itemsSection.backButton", "BackButton"), (typeof(TabletCanvas), "ClosableTablet[8].Button[0]", "CloseTablet"),
             (typeof(TabletPlayerSection), "competenceBlock.skillButton", "IncrementCompetenceButton"), (typeof(TabletPlayerSection), "charismaBlock.skillButton", "IncrementCharismaButton"),
             (typeof(TabletPlayerSection), "insightBlock.skillButton", "IncrementInsightButton"), (typeof(TabletPlayerSection), "luckBlock.skillButton", "IncrementLuckButton"),
             (typeof(EndGameCanvas), "justOneMoreDayButton", "JustOneMoreDayButton"), (typeof(EndGameCanvas), "endGameButtonsBlock.endGameButtonsBlock[0]", "GameStatisticsButton"),

@@ -101,7 +101,7 @@ public class ManagerTests
         using var s = new GameSession();
         AudioSource music = MusicManager.Instance.GetComponentInChildren<AudioSource>();
         Assert.Equal("MainMenu", music.clip.name);
-        s.Do("click MainMenuCanvas.CreditsButton\nwait 1");
+        s.Do("click MainMenuCanvas.extraMenuButton\nclick MainMenuCanvas.CreditsButton\nwait 1");
         Assert.Equal("Credits", music.clip.name);
         s.Do("click CreditsCanvas.CloseButton\nwait 1");
         Assert.Equal("MainMenu", music.clip.name);

@@ -151,8 +151,10 @@ public class MenuTests
     public void CatalogueShowsItemDetails()
     {
         using var game = new GameSession();
-        game.Do("click MainMenuCanvas.ItemsCatalogueButton\nwait 1\nclick ItemCatalogueCanvas.CategoryTabButton APPAREL\nclick ItemAssetCatalogue.ButtonPressed");
         BaseItem shown = DatabaseManager.Instance.DataService.GetBaseItemByCategoryOrderById(ItemCategory.APPAREL).First();
+        // Unlocked, as a purchase does: a locked item's cell can't be pressed.
+        TabletTests.Field<System.Collections.Generic.List<int>>(GameManager.Instance.LifetimeStats, "unlockedBaseItemList").Add(shown.Id);
+        game.Do("click MainMenuCanvas.extraMenuButton\nclick MainMenuCanvas.ItemsCatalogueButton\nwait 1\nclick ItemCatalogueCanvas.CategoryTabButton APPAREL\nclick ItemAssetCatalogue.ButtonPressed");
         Assert.Contains("title \"" + shown.Name + "\"", game.Screen());
         Assert.Empty(game.Errors);
     }
@@ -165,7 +167,11 @@ public class MenuTests
         game.Wait(2);
         Assert.Contains("OpenURL: " + RemoteConfigManager.Instance.MainMenuNewsURL, Printed(game, "click MainMenuCanvas.NewsButton"));
         Assert.Contains("OpenURL: " + GlobalConstants.STEAM_DEVELOPER_PAGE_URL, Printed(game, "click MainMenuDynamicCanvas.SteamButton"));
-        game.Do("click MainMenuCanvas.CrossPromoGameButton");
+        // The cross-promo button shows once the promoted game is announced (its window already seen).
+        OptionsService.IsCrossPromoWindowDismissedForAnnounce = true;
+        typeof(RemoteConfigManager).GetField("dllReleaseStatus", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .SetValue(RemoteConfigManager.Instance, TelleFen.DLLReleaseStatus.ANNOUNCED);
+        game.Do("wait 1\nclick MainMenuCanvas.crossPromoGameButton");
         Assert.Contains("crossPromoWindow", game.Screen());
         Assert.Contains("OpenURL: " + GlobalConstants.DLLStoreURL, Printed(game, "click CrossPromoWindow.CrossPromoButton"));
         Assert.DoesNotContain("crossPromoWindow", game.Screen());

@@ -67,7 +67,7 @@ public class ServicesTests
         LevelManager.Instance.LoadMainMenu();
         s.Wait(1);
 
-        s.Do("click MainMenuCanvas.GameServicesButton");
+        s.Do("click MainMenuCanvas.extraMenuButton\nclick MainMenuCanvas.GameServicesButton");
         GameServicesWindow window = s.Find<GameServicesWindow>();
         TextMeshProUGUI loginLabel = window.GetComponentsInChildren<Button>().First(b => b.name == "loginLogoutButton").GetComponentInChildren<TextMeshProUGUI>();
         // Signed in at start, as the social login option is on by default.

@@ -188,7 +188,7 @@ public class TabletTests
     [Fact]
     public void SkillPointBought()
     {
-        using GameSession s = NewGame();
+        using GameSession s = NewGame("Bob");
         int luck = GM.Game.Player.GetSkillValue(PlayerSkill.LUCK);
         long cash = GM.Game.Cash, price = GM.Game.Player.GetSkillIncrementPrice(PlayerSkill.LUCK);
         s.Do("click TabletCanvas.ShowMainMenu\nclick TabletSectionSelection.PlayerSectionButton\nclick TabletPlayerSection.IncrementLuckButton");
