@@ -92,12 +92,12 @@ public class DayTests
     public void BackFromCharacterCreationReopensTheSlotPicker()
     {
         using var s = new GameSession();
-        Assert.DoesNotContain("SaveSlotWindow._newGameButton", s.Screen());
+        Assert.DoesNotContain("_newGameButton", s.Screen());
         s.Do("click MainMenuCanvas.startGameButton\nclick SaveSlotWindow._newGameButton");
         Assert.NotNull(s.Find<CharacterCreationCanvas>());
         s.Do("click CharCreationDynamicCanvas.BackButton\nwait 1");
         Assert.Null(s.Find<CharacterCreationCanvas>());
-        Assert.Contains("[button SaveSlotWindow._newGameButton]", s.Screen());
+        Assert.Contains("[button SaveSlotWindow[0]._newGameButton]", s.Screen());
     }
 
     [Fact]
@@ -114,20 +114,20 @@ public class DayTests
     public void ContinueResumesAtTheSavedPhase()
     {
         using var s = new GameSession().NewGame();
-        s.Do("click OptionsWindow.MainMenuButton\nwait 1\nclick MainMenuCanvas.startGameButton\nclick SaveSlotWindow._startGameButton\nwait 2");
+        s.Do("click TabletCanvas.OptionsButton\nclick OptionsWindow.MainMenuButton\nwait 1\nclick MainMenuCanvas.startGameButton\nclick SaveSlotWindow._startGameButton\nwait 2");
         Assert.Equal((1, GamePhase.StartDay), (GM.Game.Day, GM.Game.GamePhase));
         Assert.True(s.In<MainGameDirector>("StartDay"));
 
         s.Do("click StartDayCanvas.OpenButton\nwait 2");
         string first = s.Find<MainGameCanvas>().CurrentCustomer.Generality.GetFullName();
         int queue = GM.Game.Customers.Count;
-        s.Do("click OptionsWindow.MainMenuButton\nwait 1\nclick MainMenuCanvas.startGameButton\nclick SaveSlotWindow._startGameButton\nwait 2");
+        s.Do("click TabletCanvas.OptionsButton\nclick OptionsWindow.MainMenuButton\nwait 1\nclick MainMenuCanvas.startGameButton\nclick SaveSlotWindow._startGameButton\nwait 2");
         Assert.Equal((1, GamePhase.MainGame, queue), (GM.Game.Day, GM.Game.GamePhase, GM.Game.Customers.Count));
         Assert.Equal(first, s.Find<MainGameCanvas>().CurrentCustomer.Generality.GetFullName());
         Assert.Contains(first, Speech(s));
 
         CloseTheShop(s);
-        s.Do("click OptionsWindow.MainMenuButton\nwait 1\nclick MainMenuCanvas.startGameButton\nclick SaveSlotWindow._startGameButton\nwait 2");
+        s.Do("click TabletCanvas.OptionsButton\nclick OptionsWindow.MainMenuButton\nwait 1\nclick MainMenuCanvas.startGameButton\nclick SaveSlotWindow._startGameButton\nwait 2");
         Assert.Equal((1, GamePhase.EndDay), (GM.Game.Day, GM.Game.GamePhase));
         Assert.True(s.In<TabletCanvas>("EndDayStatistics"));
         s.Do("click TabletCanvas.CloseTablet\nwait 3");
@@ -213,11 +213,11 @@ public class DayTests
     public void HireAnEmployeeFromTheNewspaper()
     {
         using var s = new GameSession().NewGame();
-        NewspaperAd ad = Object.FindObjectsOfType<NewspaperAd>().First(a => Field<TMPro.TextMeshProUGUI>(a, "title").text.Contains("looking for work"));
-        ad.ArticleButton();
-        s.Do("click HireEmployeeAdWindow.HireEmployeeButton");
+        // The last employee ad that the screen lists, pressed by its index.
+        string ad = System.Text.RegularExpressions.Regex.Matches(s.Screen(), @"\[button (NewspaperAd\[\d\]).ArticleButton\]\n\s+title ""[^""]*looking for work""").Last().Groups[1].Value;
+        s.Do($"click {ad}.ArticleButton\nclick HireEmployeeAdWindow.HireEmployeeButton");
         Assert.Single(GM.Game.Shop.Employees);
-        Assert.False(ad.GetComponent<UnityEngine.UI.Button>().interactable);
+        Assert.DoesNotContain($"[button {ad}.ArticleButton]", s.Screen());
     }
 
     [Fact]
@@ -401,8 +401,10 @@ public class DayTests
         }
         Assert.Equal(EndGameType.WIN_CASH, GM.Game.GameEnding);
         Assert.Contains("5,000,000,000", s.Screen());
+        foreach (string button in new[] { "GameStatisticsButton", "NewGameButton", "MainMenuButton" })
+            Assert.Contains($"[button EndGameCanvas.{button}]", s.Screen());
 
-        s.Do("click EndGameCanvas.JustOneMoreDayButton\nwait 3");
+        s.Do("click EndGameCanvas.justOneMoreDayButton\nwait 3");
         Assert.True(GM.Game.InfiniteMode);
         Assert.Equal((4, GamePhase.StartDay, EndGameType.NONE), (GM.Game.Day, GM.Game.GamePhase, GM.Game.GameEnding));
     }

@@ -31,17 +31,19 @@ public class MenuTests
     {
         using (var game = new GameSession())
         {
-            game.Do("click MainMenuCanvas.ExtraMenuButton");
+            game.Do("click MainMenuCanvas.extraMenuButton");
             string extra = game.Screen();
             Assert.Contains("[button MainMenuCanvas.trophyHallButton]", extra);
             Assert.DoesNotContain("[button MainMenuCanvas.startGameButton]", extra);
             Assert.DoesNotContain("gameServicesButton", extra);
-            game.Do("click MainMenuCanvas.MainMenuButton");
+            game.Do("click MainMenuCanvas.mainMenuButton");
             Assert.Contains("[button MainMenuCanvas.startGameButton]", game.Screen());
             Assert.Empty(game.Errors);
         }
         using var mobile = new GameSession(platform: "Android");
-        mobile.Do("click GDPRWindow.ConsentButton true\nclick MainMenuCanvas.ExtraMenuButton");
+        Assert.Contains("[button GDPRWindow.ConsentButton false]", mobile.Screen());
+        mobile.Do("click GDPRWindow.ConsentButton true\nclick MainMenuCanvas.extraMenuButton");
+        Assert.DoesNotContain("GDPRWindow", mobile.Screen());
         Assert.Contains("[button MainMenuCanvas.gameServicesButton]", mobile.Screen());
     }
 
@@ -53,16 +55,16 @@ public class MenuTests
         Assert.True(SaveService.SaveGame(SaveSlotNumber.ONE, StartGame(), false));
         game.Do("click MainMenuCanvas.startGameButton");
         Assert.Contains("\"Tester\"", game.Screen());
-        Assert.Contains("[button SaveSlotWindow._startGameButton]", game.Screen());
+        Assert.Contains("[button SaveSlotWindow[0]._startGameButton]", game.Screen());
         game.Do("click SaveSlotsCanvas._backButton");
         File.WriteAllText(Directory.GetFiles(game.DataPath, "savegame*").Single(), "broken");
         game.Do("click MainMenuCanvas.startGameButton");
         Assert.Equal(LoadResult.FAILURE, SaveService.LoadSaveSlot(SaveSlotNumber.ONE).LoadResult);
-        Assert.Contains("[button SaveSlotWindow._corruptedLoadWindow]", game.Screen());
+        Assert.Contains("[button SaveSlotWindow[0]._corruptedLoadWindow]", game.Screen());
         Assert.DoesNotContain("SaveSlotWindow._newGameButton", game.Screen());
         game.Do("click SaveSlotWindow._corruptedLoadWindow");
         Assert.DoesNotContain("_corruptedLoadWindow", game.Screen());
-        Assert.Contains("[button SaveSlotWindow._newGameButton]", game.Screen());
+        Assert.Contains("[button SaveSlotWindow[0]._newGameButton]", game.Screen());
     }
 
     /// <summary>B6, C8: credits show after the fade and the close key closes them.</summary>
@@ -102,7 +104,7 @@ public class MenuTests
         game.Do("key Escape");
         Assert.Contains("optionsWindow", game.Screen());
         game.Do("click VolumeRegulator.ChangeVolumeButton false\nkey Escape\nkey Escape");
-        Assert.Contains("fxVolumeRegulator\n      volumeSlider [slider 0.65]", game.Screen());
+        Assert.Contains("volumeSlider [slider 0.65]", game.Screen());
         Assert.Empty(game.Errors);
     }
 
@@ -144,8 +146,10 @@ public class MenuTests
     public void CatalogueShowsItemDetails()
     {
         using var game = new GameSession();
-        game.Do("click MainMenuCanvas.ItemsCatalogueButton\nwait 1\nclick ItemCatalogueCanvas.CategoryTabButton APPAREL\nclick ItemAssetCatalogue.ButtonPressed");
         BaseItem shown = DatabaseManager.Instance.DataService.GetBaseItemByCategoryOrderById(ItemCategory.APPAREL).First();
+        // Unlocked, as a purchase does: a locked item's cell can't be pressed.
+        Field<System.Collections.Generic.List<int>>(GameManager.Instance.LifetimeStats, "unlockedBaseItemList").Add(shown.Id);
+        game.Do("click MainMenuCanvas.extraMenuButton\nclick MainMenuCanvas.ItemsCatalogueButton\nwait 1\nclick ItemCatalogueCanvas.CategoryTabButton APPAREL\nclick ItemAssetCatalogue.ButtonPressed");
         Assert.Contains("title \"" + shown.Name + "\"", game.Screen());
         Assert.Empty(game.Errors);
     }
@@ -160,7 +164,11 @@ public class MenuTests
         Assert.Contains("[button MainMenuCanvas.newsButton]", game.Screen());
         Assert.Contains("OpenURL: " + RemoteConfigManager.Instance.MainMenuNewsURL, Printed(game, "click MainMenuCanvas.NewsButton"));
         Assert.Contains("OpenURL: " + GlobalConstants.STEAM_DEVELOPER_PAGE_URL, Printed(game, "click MainMenuDynamicCanvas.SteamButton"));
-        game.Do("click MainMenuCanvas.CrossPromoGameButton");
+        // The cross-promo button shows once the promoted game is announced (its window already seen).
+        OptionsService.IsCrossPromoWindowDismissedForAnnounce = true;
+        typeof(RemoteConfigManager).GetField("dllReleaseStatus", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .SetValue(RemoteConfigManager.Instance, TelleFen.DLLReleaseStatus.ANNOUNCED);
+        game.Do("wait 1\nclick MainMenuCanvas.crossPromoGameButton");
         Assert.Contains("crossPromoWindow", game.Screen());
         Assert.Contains("OpenURL: " + GlobalConstants.DLLStoreURL, Printed(game, "click CrossPromoWindow.CrossPromoButton"));
         Assert.DoesNotContain("crossPromoWindow", game.Screen());

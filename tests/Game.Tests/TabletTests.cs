@@ -28,6 +28,9 @@ public class TabletTests
         s.Do("click TabletCanvas.ShowMainMenu\nclick TabletSectionSelection.OnBankButtonPressed");
         s.Do("click TabletBankSection._loansButton\nclick BankApplyButton._button\nclick GenericWindow.button1");
         Assert.Single(GM.Game.Loans);
+        // The window is closed: its OK is no longer pressed.
+        Assert.Throws<System.ArgumentException>(() => s.Do("click GenericWindow.button1"));
+        Assert.Single(GM.Game.Loans);
         long loan = GM.Game.Cash - cash;
         Assert.True(loan >= 5000);
         Assert.Contains(LocalizationManager.Instance.GetLocalizedStringForCurrency(GM.Game.Loans[0].GetRemainingAmount(GM.Game.Day)), s.Screen());
@@ -171,7 +174,7 @@ public class TabletTests
     [Fact]
     public void SkillPointBought()
     {
-        using GameSession s = new GameSession().NewGame(GlobalConstants.TEST_NICK_TWO);
+        using GameSession s = new GameSession().NewGame();
         int luck = GM.Game.Player.GetSkillValue(PlayerSkill.LUCK);
         long cash = GM.Game.Cash, price = GM.Game.Player.GetSkillIncrementPrice(PlayerSkill.LUCK);
         s.Do("click TabletCanvas.ShowMainMenu\nclick TabletSectionSelection.PlayerSectionButton\nclick TabletPlayerSection.IncrementLuckButton");
