@@ -362,9 +362,17 @@ static class Tables
         AnimatorTable save = Controller(typeof(SaveAnimationCanvas), "Idle");
         State(save, "executeAnimation", "SaveAnimation", "Idle", 1f);
 
-        AnimatorTable trophyHall = Controller(typeof(TrophyHallCanvas), "Tab");
-        State(trophyHall, "PrevTab", "PrevTab");
-        State(trophyHall, "NextTab", "NextTab");
+        // One window per tab, in TrophyHallTab's order; the tab buttons step as ActiveTab does.
+        AnimatorTable trophyHall = Controller(typeof(TrophyHallCanvas), "BestSold");
+        State(trophyHall, null, "BestPurchased");
+        State(trophyHall, null, "PersonalCollection");
+        trophyHall.Triggers["BestSold:NextTab"] = "BestPurchased";
+        trophyHall.Triggers["BestPurchased:PrevTab"] = "BestSold";
+        trophyHall.Triggers["BestPurchased:NextTab"] = "PersonalCollection";
+        trophyHall.Triggers["PersonalCollection:PrevTab"] = "BestPurchased";
+        trophyHall.States["BestSold"].Visible.Add("BestItemsWindow[0]");
+        trophyHall.States["BestPurchased"].Visible.Add("BestItemsWindow[1]");
+        trophyHall.States["PersonalCollection"].Visible.Add("PersonalCollectionWindow[2]");
     }
 
     static SceneTable Scene(LevelManager.SceneNames name, params Type[] roots)

@@ -95,6 +95,27 @@ public class MenuTests
         Assert.NotNull(game.Find<MainMenuCanvas>());
     }
 
+    /// <summary>B7: the tab buttons step through the best sold, the best purchased and the personal collection, one window at a time.</summary>
+    [Fact]
+    public void TrophyHallShowsOneTabAtATime()
+    {
+        using var game = new GameSession();
+        // The starting inventory counts as purchased.
+        Game started = StartGame();
+        GameManager.Instance.LifetimeStats.TrophyHallSold.Add(started.Shop.Inventory[0]);
+        GameManager.Instance.LifetimeStats.AddTrophyHallPersonalCollectionInventoryItem(started.Shop.Inventory[1]);
+        game.Do("click MainMenuCanvas.OnTrophyHallButtonPressed\nwait 2");
+        string[] windows = { "BestItemsWindow[0]", "BestItemsWindow[1]", "PersonalCollectionWindow[2]" };
+        foreach (string step in new[] { "", "_nextTabButton", "_nextTabButton", "_prevTabButton", "_prevTabButton" })
+        {
+            if (step != "")
+                game.Do("click TrophyHallCanvas." + step + "\nwait 1");
+            string shown = windows[(int)game.Find<TrophyHallCanvas>().ActiveTab - 1];
+            Assert.All(windows, w => Assert.Equal(w == shown, game.Screen().Contains(w)));
+        }
+        Assert.Empty(game.Errors);
+    }
+
     /// <summary>C1, C2, C8: Esc with nothing open shows the options; a volume step is kept for the next time they open.</summary>
     [Fact]
     public void OptionsOpenByKey()
@@ -132,7 +153,8 @@ public class MenuTests
         using var game = new GameSession();
         InventoryItem item = StartGame().Shop.Inventory[0];
         Assert.True(GameManager.Instance.LifetimeStats.AddTrophyHallPersonalCollectionInventoryItem(item));
-        game.Do("click MainMenuCanvas.OnTrophyHallButtonPressed\nwait 2\nclick PersonalCollectionWindow._itemsAssets[0]");
+        game.Do("click MainMenuCanvas.OnTrophyHallButtonPressed\nwait 2\nclick TrophyHallCanvas._nextTabButton\n" +
+            "click TrophyHallCanvas._nextTabButton\nclick PersonalCollectionWindow._itemsAssets[0]");
         Assert.Contains("title \"" + item.Item.BaseItem.Name + "\"", game.Screen());
         game.Do("click TrophyHallItemDetailsWindow._trashButton\nclick TrophyHallItemDetailsWindow._deleteConfirmationWindowOkButton");
         Assert.Empty(GameManager.Instance.LifetimeStats.TrophyHallPersonalCollection);
