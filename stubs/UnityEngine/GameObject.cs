@@ -155,8 +155,11 @@ namespace UnityEngine
             return received;
         }
 
-        /// <summary>The tagged objects that are drawn (Host.IsShown): the window clips here hide by scale, not by deactivation.</summary>
+        /// <summary>
+        /// The tagged objects that are drawn (Host.IsShown: the window clips here hide by scale, not by
+        /// deactivation), in hierarchy order, so the last is the one drawn on top.
+        /// </summary>
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
-            Host.LiveObjects().Where(go => go.tag == tag && Host.IsShown(go)).ToArray();
+            Host.Hierarchy().Where(go => go.tag == tag && Host.IsShown(go)).ToArray();
     }
 }

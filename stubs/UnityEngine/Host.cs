@@ -93,6 +93,13 @@ namespace UnityEngine
         /// <summary>The root objects of the scene and of DontDestroyOnLoad, prefabs left out.</summary>
         public static GameObject[] Roots() => objects.Where(go => go.transform.parent == null && !go.isPrefab).ToArray();
 
+        /// <summary>
+        /// Every object in the hierarchy window's order, as the canvases draw them back to front:
+        /// the loaded scenes' roots, then the DontDestroyOnLoad scene's (listed last, drawn above),
+        /// each object before its children.
+        /// </summary>
+        internal static IEnumerable<GameObject> Hierarchy() => Roots().OrderBy(go => go.dontDestroyOnLoad).SelectMany(go => Subtree(go, false));
+
         /// <summary>Components of that type on active objects, in creation order.</summary>
         public static List<Component> ActiveComponents(Type type) =>
             objects.ToArray().Where(go => go.activeInHierarchy).SelectMany(go => go.components.ToArray()).Where(type.IsInstanceOfType).ToList();

@@ -213,6 +213,10 @@ public class TabletTests
         Assert.Contains(GM.Game.Player.Nickname, s.Screen());
         s.Do("click TabletSectionSelection.PlayerSectionButton");
         Assert.True(s.In<TabletCanvas>("Player"));
+        // A window over the tablet closes first.
+        s.Do("click TabletPlayerSection.FameLevelInfoButton\nkey Escape");
+        Assert.DoesNotContain("genericWindow", s.Screen());
+        Assert.True(s.In<TabletCanvas>("Player"));
         s.Do("key Escape");
         Assert.True(s.In<TabletCanvas>("MainMenu"));
         s.Do("key Escape");
