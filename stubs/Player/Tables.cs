@@ -39,7 +39,13 @@ static class Tables
 
         SceneTable creation = Scene(LevelManager.SceneNames.AB_CharacterCreation,
             typeof(CharacterCreationCanvas), typeof(CharCreationDynamicCanvas), typeof(ForceLetterboxing));
-        Elements(creation, typeof(CharacterCreationCanvas), null, typeof(PlayerAttributesInfoButton), typeof(SkillValuesTutorialButtons));
+        // The attributes' and skills' info buttons, then the start button and the previous / next avatar
+        // arrows; the back button, each skill's info button, the difficulty's info button.
+        Elements(creation, typeof(CharacterCreationCanvas), null, typeof(PlayerAttributesInfoButton), typeof(SkillValuesTutorialButtons),
+            typeof(Button), typeof(Button), typeof(Button));
+        Elements(creation, typeof(CharCreationDynamicCanvas), null, typeof(Button));
+        Elements(creation, typeof(SkillValuesTutorialButtons), null, typeof(Button), typeof(Button), typeof(Button), typeof(Button));
+        Elements(creation, typeof(DifficultyButtons), null, typeof(Button));
 
         SceneTable game = Scene(LevelManager.SceneNames.AC_MainGame,
             typeof(MainGameDirector), typeof(MainGameCanvas), typeof(StartDayCanvas), typeof(EndDayCanvas),
@@ -47,14 +53,20 @@ static class Tables
             typeof(ShopCalendar), typeof(ShopCash), typeof(ForceLetterboxing));
         Elements(game, typeof(NewspaperAdList), null, typeof(NewspaperAd), NewspaperAdList.TOTAL_NEWSPAPER_SLOTS);
         Elements(game, typeof(ItemsOnShelves), null, typeof(ItemAsset), 6);
-        // Child 1 is the tablet on the table (TabletCanvas.IsTabletButtonUsable, AuctionCanvas).
+        // The newspaper's open button.
+        Elements(game, typeof(StartDayCanvas), null, typeof(Button));
+        // Child 1 is the tablet on the table (TabletCanvas.IsTabletButtonUsable, AuctionCanvas); the
+        // last, the options button, which shows whether the tablet is open or not.
         Elements(game, typeof(TabletCanvas), null, typeof(TabletSectionSelection), typeof(TabletOnTheTable),
             typeof(TabletPlayerSection), typeof(TabletShopSection), typeof(TabletStatisticsSection),
-            typeof(TabletWorldSection), typeof(TabletBankSection), typeof(TabletMyHomeSection), typeof(ClosableTablet));
-        // The open tablet's close button.
+            typeof(TabletWorldSection), typeof(TabletBankSection), typeof(TabletMyHomeSection), typeof(ClosableTablet), typeof(Button));
+        // The open tablet's close button, its home screen's section buttons, the home section's
+        // fullscreen, upgrades and info buttons, the fullscreen view's own close and options.
         Elements(game, typeof(ClosableTablet), null, typeof(Button));
+        Elements(game, typeof(TabletSectionSelection), null, typeof(Button), 8);
+        Elements(game, typeof(MyHomeFullscreenMode), "dedicatedTopUI", typeof(Button), typeof(Button));
         Elements(game, typeof(TabletItemsSection), "inventoryItemAssetList", typeof(InventoryItemAsset), 8);
-        Elements(game, typeof(TabletMyHomeSection), null, typeof(MyHomeUpgradesUI));
+        Elements(game, typeof(TabletMyHomeSection), null, typeof(MyHomeUpgradesUI), typeof(Button), typeof(Button), typeof(Button));
         Elements(game, typeof(TabletBankSection), null, typeof(BankOverviewInfoPanel), typeof(BankLoansInfoPanel), typeof(BankInvestmentsInfoPanel));
         Elements(game, typeof(BankLoansInfoPanel), "_scrollviewElements", typeof(BankLoansScrollviewElement), 5);
         Elements(game, typeof(BankLoansInfoPanel), "_bankOfferButtons", typeof(BankOfferButton), 2);
@@ -95,6 +107,8 @@ static class Tables
             typeof(ItemCatalogueCanvas), typeof(ForceLetterboxing));
         Elements(catalogue, typeof(ItemCatalogueCanvas), "categoryTabs", typeof(ItemCategoryButton), 4);
         Elements(catalogue, typeof(ItemCatalogueCanvas), "itemsGrid", typeof(ItemAssetCatalogue), 6);
+        // Its back and info buttons.
+        Elements(catalogue, typeof(ItemCatalogueCanvas), null, typeof(Button), typeof(Button));
 
         // A value keyed "a.b" goes to field b of a component on the object that field (or child) a holds.
         foreach (SceneTable scene in HostTables.Scenes.Values)
@@ -111,7 +125,8 @@ static class Tables
     {
         Companions(typeof(Button), typeof(ItemButton), typeof(SelectableButton), typeof(TabletButton),
             typeof(BankInvestmentRiskButton), typeof(BankOfferButton), typeof(NewspaperAd), typeof(ItemStamp),
-            typeof(CounterOfferArrowPointerListener), typeof(SingleButtonInfoWindow), typeof(AuctionDoor), typeof(ChoiceButton));
+            typeof(CounterOfferArrowPointerListener), typeof(SingleButtonInfoWindow), typeof(AuctionDoor), typeof(ChoiceButton),
+            typeof(TabletOnTheTable), typeof(PlayerAttributesInfoButton));
         Companions(typeof(Image), typeof(TabletOnTheTable), typeof(TradeDetailsAddonForStamp));
         Companions(typeof(Canvas), typeof(AllWindowsCanvas), typeof(SaveSlotsCanvas));
         Companions(typeof(ShareManager), typeof(MainMenuDynamicCanvas), typeof(TabletScanItem), typeof(TabletScanCustomer),
@@ -174,7 +189,24 @@ static class Tables
             (typeof(TabletPlayerSection), "competenceBlock.skillButton", "IncrementCompetenceButton"), (typeof(TabletPlayerSection), "charismaBlock.skillButton", "IncrementCharismaButton"),
             (typeof(TabletPlayerSection), "insightBlock.skillButton", "IncrementInsightButton"), (typeof(TabletPlayerSection), "luckBlock.skillButton", "IncrementLuckButton"),
             (typeof(EndGameCanvas), "justOneMoreDayButton", "JustOneMoreDayButton"), (typeof(EndGameCanvas), "endGameButtonsBlock.endGameButtonsBlock[0]", "GameStatisticsButton"),
-            (typeof(EndGameCanvas), "endGameButtonsBlock.endGameButtonsBlock[1]", "NewGameButton"), (typeof(EndGameCanvas), "endGameButtonsBlock.endGameButtonsBlock[2]", "MainMenuButton") })
+            (typeof(EndGameCanvas), "endGameButtonsBlock.endGameButtonsBlock[1]", "NewGameButton"), (typeof(EndGameCanvas), "endGameButtonsBlock.endGameButtonsBlock[2]", "MainMenuButton"),
+            (typeof(MainGameCanvas), "counterOfferDisplay.dealButton", "DealButton true"), (typeof(MainGameCanvas), "counterOfferDisplay.nopeButton", "NoDealButton"),
+            (typeof(CharacterCreationCanvas), "Button[2]", "StartButton"), (typeof(CharacterCreationCanvas), "Button[3]", "ChangeAvatarButton false"),
+            (typeof(CharacterCreationCanvas), "Button[4]", "ChangeAvatarButton true"), (typeof(CharCreationDynamicCanvas), "Button[0]", "BackButton"),
+            (typeof(PlayerAttributesInfoButton), null, "InfoButton"), (typeof(SkillValuesTutorialButtons), "Button[0]", "CompetenceTutorialButton"),
+            (typeof(SkillValuesTutorialButtons), "Button[1]", "CharismaTutorialButton"), (typeof(SkillValuesTutorialButtons), "Button[2]", "InsightTutorialButton"),
+            (typeof(SkillValuesTutorialButtons), "Button[3]", "LuckTutorialButton"), (typeof(DifficultyButtons), "easyButton", "DifficultyButtonPressed 1"),
+            (typeof(DifficultyButtons), "normalButton", "DifficultyButtonPressed 2"), (typeof(DifficultyButtons), "hardButton", "DifficultyButtonPressed 3"),
+            (typeof(DifficultyButtons), "Button[0]", "DifficultyInfoButton"), (typeof(ItemCatalogueCanvas), "Button[0]", "MainMenuButton"),
+            (typeof(ItemCatalogueCanvas), "Button[1]", "InfoButton"), (typeof(StartDayCanvas), "Button[0]", "OpenButton"),
+            (typeof(TabletCanvas), "TabletOnTheTable[1]", "ShowMainMenu"), (typeof(TabletCanvas), "Button[9]", "OptionsButton"),
+            (typeof(TabletSectionSelection), "Button[0]", "PlayerSectionButton"), (typeof(TabletSectionSelection), "Button[1]", "EmployeesSectionButton"),
+            (typeof(TabletSectionSelection), "Button[2]", "ItemsSectionButton"), (typeof(TabletSectionSelection), "Button[3]", "ShopSectionButton"),
+            (typeof(TabletSectionSelection), "Button[4]", "StatisticsSectionButton"), (typeof(TabletSectionSelection), "Button[5]", "WorldSectionButton"),
+            (typeof(TabletSectionSelection), "Button[6]", "OnBankButtonPressed"), (typeof(TabletSectionSelection), "Button[7]", "MyHomeSectionButton"),
+            (typeof(TabletMyHomeSection), "Button[1]", "FullscreenButton"), (typeof(TabletMyHomeSection), "Button[2]", "UpgradesButton"),
+            (typeof(TabletMyHomeSection), "Button[3]", "InfoButton"), (typeof(MyHomeFullscreenMode), "dedicatedTopUI.dedicatedTopUI[0]", "CloseButton"),
+            (typeof(MyHomeFullscreenMode), "dedicatedTopUI.dedicatedTopUI[1]", "OptionButton") })
             HostTables.Listeners[(type, field)] = call;
         // Each inventory cell (its button and its item) picks the item at its position.
         for (int i = 0; i < 8; i++)
@@ -209,12 +241,13 @@ static class Tables
         On(typeof(TabletShopSection), new[] { "prevShopButton", "nextShopButton" }, typeof(Button));
         On(typeof(TabletShopSection), "upgradeShopButton", typeof(TabletButton), typeof(TextMeshProUGUI));
         On(typeof(TabletOnTheTable), "inventoryStatusBlock", typeof(TextMeshProUGUI));
-        On(typeof(CounterOfferDisplay), new[] { "arrowButtonUp", "arrowButtonDown" }, typeof(CounterOfferArrowPointerListener));
-        On(typeof(ShopTable), new[] { "vButton", "xButton", "arrowUpButton", "arrowDownButton" }, typeof(Image), typeof(Button));
+        On(typeof(CounterOfferDisplay), new[] { "arrowButtonUp", "arrowButtonDown" }, typeof(CounterOfferArrowPointerListener), typeof(Image));
+        On(typeof(CounterOfferDisplay), new[] { "nopeButton", "dealButton" }, typeof(Image));
         On(typeof(AuctionSell), "startAuctionButton", typeof(Button));
         On(typeof(MyHomeFullscreenMode), "avatar", typeof(Image));
         On(typeof(EndGameCanvas), new[] { "avatar", "avatarDirt" }, typeof(Image));
         On(typeof(EndGameCanvas), "justOneMoreDayButton", typeof(Button));
+        On(typeof(DifficultyButtons), new[] { "easyButton", "normalButton", "hardButton" }, typeof(Button));
         On(typeof(NewspaperAd), new[] { "circle", "check" }, typeof(Image));
         On(typeof(CustomerSkillSlider), "unknownValue", typeof(TextMeshProUGUI));
         On(typeof(CustomerSkillToggle), "unknownValue", typeof(TextMeshProUGUI));
@@ -235,6 +268,10 @@ static class Tables
         foreach ((string field, string auction) in new[] { ("chooseItemButton", "sellOnAuctionButton"), ("infoButton", "infoButton"),
             ("itemDescriptionText", "itemDescriptionText"), ("stampsContainer", "stampsContainer") })
             HostTables.Shared[(typeof(InfoPanelItemForEncounter), field)] = auction;
+        // The counter's buttons, which the shop table skins, are the offer display's.
+        foreach ((string field, string button) in new[] { ("vButton", "dealButton"), ("xButton", "nopeButton"),
+            ("arrowUpButton", "arrowButtonUp"), ("arrowDownButton", "arrowButtonDown") })
+            HostTables.Shared[(typeof(ShopTable), field)] = "MainGameCanvas.counterOfferDisplay." + button;
     }
 
     static void FillAnimators()
@@ -247,7 +284,7 @@ static class Tables
         AnimatorTable startDay = Controller(typeof(StartDayCanvas), "Hidden");
         State(startDay, "ShowNewspaper", "ShowNewspaper", null, 0.5f, E(0.5f, "ExecuteStartDay"));
         State(startDay, "HideNewspaper", "HideNewspaper", "Hidden", 0.5f, E(0.4f, "OpenShop"));
-        startDay.States["ShowNewspaper"].Visible.Add("newspaperAdList");
+        startDay.States["ShowNewspaper"].Visible.AddRange(new[] { "newspaperAdList", "Button[0]" });
 
         // DialogueManager shares this Animator and reads Speech, WhatUDo, EndTradeByCustomer, LastCall.
         AnimatorTable counter = Controller(typeof(MainGameCanvas), "Closed");
@@ -327,6 +364,8 @@ static class Tables
         foreach ((string state, string section) in new[] { ("Items", "itemsSection"), ("ChooseItemForAuction", "itemsSection"),
             ("ChooseItemForEncounter", "itemsSection"), ("Employees", "employeeSection"), ("ScanItem", "scanItem"), ("ScanCustomer", "scanCustomer") })
             tablet.States[state].Visible.Add(section);
+        // The home section's own buttons are covered by its upgrades view.
+        tablet.States["MyHome"].Visible.AddRange(new[] { "TabletMyHomeSection[7].Button[1]", "TabletMyHomeSection[7].Button[2]", "TabletMyHomeSection[7].Button[3]" });
         // Back from the home's fullscreen and upgrades views goes to the home section, from an
         // inventory item's scan to the items.
         tablet.Triggers["MyHomeFullscreen:goBack"] = "MyHome";

@@ -100,11 +100,12 @@ namespace UnityEngine
         /// <summary>
         /// What the renderer draws: active in the hierarchy, not in a scene that an additive load
         /// covers, with no zero scale and no disabled canvas on it or above it (hidden windows stay
-        /// active, scaled to zero).
+        /// active, scaled to zero), and not a button whose image the code turned off.
         /// </summary>
         public static bool IsShown(GameObject go)
         {
-            if (!go.activeInHierarchy || covered.Contains(RootOf(go)))
+            if (!go.activeInHierarchy || covered.Contains(RootOf(go))
+                || go.GetComponent<UI.Button>() != null && go.GetComponent<UI.Image>() is UI.Image image && !image.enabled)
                 return false;
             for (Transform t = go.transform; t != null; t = t.parent)
                 if (t.localScale == Vector3.zero || t.gameObject.GetComponent<Canvas>() is Canvas canvas && !canvas.enabled)
@@ -850,7 +851,7 @@ namespace UnityEngine
             if (Lookup(HostTables.Prefabs, owner.GetType(), field, out Type prefabType))
                 return Part(Prefab(owner.GetType(), field, prefabType), ft);
             if (Lookup(HostTables.Shared, owner.GetType(), field, out string other))
-                return Part(Panel(go.components.FirstOrDefault(k => k != owner && FindField(k.GetType(), other) != null) ?? owner, other), ft);
+                return Part(SharedObject(owner, other.Split('.')), ft);
             if (ft != typeof(GameObject) && !typeof(Transform).IsAssignableFrom(ft) && !IsBase(ft))
             {
                 Component found = persistent.FirstOrDefault(ft.IsInstanceOfType);
@@ -880,6 +881,21 @@ namespace UnityEngine
                         Attach(child, t);
             AddElements(owner, field, child);
             return part;
+        }
+
+        /// <summary>
+        /// The object another field holds (of the owner or one beside it), or for "Type.a.b" the one
+        /// at that path from the component of that type on the way up; filled now if empty.
+        /// </summary>
+        private static GameObject SharedObject(Component owner, string[] path)
+        {
+            if (path.Length == 1)
+                return Panel(owner.gameObject.components.FirstOrDefault(k => k != owner && FindField(k.GetType(), path[0]) != null) ?? owner, path[0]);
+            Component top = null;
+            for (Transform t = owner.transform; top == null && t != null; t = t.parent)
+                top = t.gameObject.components.FirstOrDefault(k => k.GetType().Name == path[0]);
+            GameObject go = ObjectAt(top ?? throw new ArgumentException($"{owner.GetType().Name}: no {path[0]} above"), path.Skip(1).Take(path.Length - 2));
+            return Panel(Holder(top, go, path[path.Length - 1]), path[path.Length - 1]);
         }
 
         /// <summary>The scene table's elements for a non-list field (or none): new children of that object.</summary>

@@ -137,7 +137,8 @@ namespace UnityEngine
 
         /// <summary>
         /// (component type, field name) → another field of that component or of one beside it: both
-        /// hold the same object, as the inspector wired them.
+        /// hold the same object, as the inspector wired them. "Type.a.b": the object at that path (as
+        /// in SceneTable.Values) from the component of that type on the way up.
         /// </summary>
         public static Dictionary<(Type, string), string> Shared = new Dictionary<(Type, string), string>();
 

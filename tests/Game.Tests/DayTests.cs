@@ -41,7 +41,7 @@ public class DayTests
         for (int i = 0; i < 10 && (s.In<MainGameCanvas>("Trade") || s.In<MainGameCanvas>("LastCall")); i++)
         {
             long asked = Field<Trade>(counter, "trade").CustomerOffer;
-            s.Do("click MainGameCanvas.UpdatePlayerOfferValue " + (asked > 0 ? asked : counter.CurrentCustomer.EstimatedPrice) + "\nclick MainGameCanvas.DealButton");
+            s.Do("click MainGameCanvas.UpdatePlayerOfferValue " + (asked > 0 ? asked : counter.CurrentCustomer.EstimatedPrice) + "\nclick CounterOfferDisplay.dealButton");
             if (s.In<AllWindowsCanvas>("GenericWindow"))
                 s.Do("click GenericWindow.button1");
         }
@@ -286,7 +286,8 @@ public class DayTests
         if (trade.LastCall && !trade.NoDeal)
             Assert.Contains("Brainwash", string.Join("|", Choices(s)));
 
-        s.Do("click MainGameCanvas.NoDealButton\nwait 2");
+        // No deal, or the customer's "continue" twice once he has closed the trade.
+        s.Do(trade.NoDeal ? "key Alpha1\nkey Alpha1\nwait 2" : "click CounterOfferDisplay.nopeButton\nwait 2");
         Assert.Equal(cash, GM.Game.Cash);
         Assert.True(s.In<MainGameCanvas>("Speech"));
     }
