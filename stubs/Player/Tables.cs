@@ -32,6 +32,12 @@ static class Tables
         // The consent window's two buttons (yes, no), each volume regulator's two (down, up).
         Elements(menu, typeof(GDPRWindow), null, typeof(Button), typeof(Button));
         Elements(menu, typeof(VolumeRegulator), null, typeof(Button), typeof(Button));
+        // The options' language and currency arrows (previous, next), the game services' cancel, the
+        // menu's links (Discord, Facebook, Twitter, the studio's site).
+        Elements(menu, typeof(OptionsWindow), "languageSelector", typeof(Button), typeof(Button));
+        Elements(menu, typeof(OptionsWindow), "currencySelector", typeof(Button), typeof(Button));
+        Elements(menu, typeof(GameServicesWindow), null, typeof(Button));
+        Elements(menu, typeof(MainMenuDynamicCanvas), null, typeof(Button), 4);
         // Shown by CreditsButton after the fade.
         menu.Inactive.Add((typeof(MainMenuCanvas), "creditsCanvas"));
         // Shown by the game services window's cloud and login operations.
@@ -46,6 +52,7 @@ static class Tables
         Elements(creation, typeof(CharCreationDynamicCanvas), null, typeof(Button));
         Elements(creation, typeof(SkillValuesTutorialButtons), null, typeof(Button), typeof(Button), typeof(Button), typeof(Button));
         Elements(creation, typeof(DifficultyButtons), null, typeof(Button));
+        Elements(creation, typeof(PlayerReputationDisplay), null, typeof(Button));
 
         SceneTable game = Scene(LevelManager.SceneNames.AC_MainGame,
             typeof(MainGameDirector), typeof(MainGameCanvas), typeof(StartDayCanvas), typeof(EndDayCanvas),
@@ -80,6 +87,19 @@ static class Tables
         game.Inactive.Add((typeof(EndGameCanvas), null));
         // Its buttons: game statistics, new game, main menu.
         Elements(game, typeof(EndGameCanvas), "endGameButtonsBlock", typeof(Button), 3);
+        // The info buttons: the end-game screen's store page, the scans', the inventory's (and its
+        // item's scan, among the item's buttons), the fame level's and reputation's; the auctions' exit.
+        Elements(game, typeof(EndGameCanvas), null, typeof(Button));
+        Elements(game, typeof(TabletScanItem), null, typeof(Button));
+        Elements(game, typeof(TabletScanCustomer), null, typeof(Button), 5);
+        Elements(game, typeof(InfoPanelInventory), null, typeof(Button));
+        Elements(game, typeof(InfoPanelInventory), "buttonsBlock", typeof(Button));
+        Elements(game, typeof(TabletPlayerSection), null, typeof(Button));
+        Elements(game, typeof(PlayerReputationDisplay), null, typeof(Button));
+        Elements(game, typeof(AuctionCanvas), "auctionBuyAndStorageDynamicCanvas", typeof(Button));
+        // Shown by AuctionCanvas in the auctions.
+        game.Inactive.Add((typeof(AuctionCanvas), "auctionBuyAndStorageDynamicCanvas"));
+        game.Inactive.Add((typeof(AuctionCanvas), "auctionSellDynamicCanvas"));
         // Shown by TabletEmployeesSection while the employee has a task.
         game.Inactive.Add((typeof(TabletEmployeesSection), "runningTaskBlock"));
         game.Values[(typeof(CounterOfferArrowPointerListener), "isButtonActive")] = "true";
@@ -206,7 +226,21 @@ static class Tables
             (typeof(TabletSectionSelection), "Button[6]", "OnBankButtonPressed"), (typeof(TabletSectionSelection), "Button[7]", "MyHomeSectionButton"),
             (typeof(TabletMyHomeSection), "Button[1]", "FullscreenButton"), (typeof(TabletMyHomeSection), "Button[2]", "UpgradesButton"),
             (typeof(TabletMyHomeSection), "Button[3]", "InfoButton"), (typeof(MyHomeFullscreenMode), "dedicatedTopUI.dedicatedTopUI[0]", "CloseButton"),
-            (typeof(MyHomeFullscreenMode), "dedicatedTopUI.dedicatedTopUI[1]", "OptionButton") })
+            (typeof(MyHomeFullscreenMode), "dedicatedTopUI.dedicatedTopUI[1]", "OptionButton"), (typeof(MyHomeFullscreenMode), "shareButton", "ShareButton"),
+            (typeof(OptionsWindow), "languageSelector.languageSelector[0]", "ChangeLanguageButton false"), (typeof(OptionsWindow), "languageSelector.languageSelector[1]", "ChangeLanguageButton true"),
+            (typeof(OptionsWindow), "currencySelector.currencySelector[0]", "ChangeCurrencyButton false"), (typeof(OptionsWindow), "currencySelector.currencySelector[1]", "ChangeCurrencyButton true"),
+            (typeof(GameServicesWindow), "Button[0]", "CancelButton"), (typeof(MainMenuDynamicCanvas), "steamButton", "SteamButton"),
+            (typeof(MainMenuDynamicCanvas), "shareButton", "ShareButton"), (typeof(MainMenuDynamicCanvas), "Button[0]", "DiscordButton"),
+            (typeof(MainMenuDynamicCanvas), "Button[1]", "FacebookButton"), (typeof(MainMenuDynamicCanvas), "Button[2]", "TwitterButton"),
+            (typeof(MainMenuDynamicCanvas), "Button[3]", "DrabelorButton"), (typeof(PlayerReputationDisplay), "Button[0]", "ReputationInfoButton"),
+            (typeof(EndGameCanvas), "Button[0]", "GoToSteamButton"), (typeof(TabletScanItem), "Button[0]", "InfoButton"),
+            (typeof(TabletScanItem), "quickEstimateBlock", "QuickEstimateButton"), (typeof(TabletScanItem), "shareButton", "ShareButton"),
+            (typeof(TabletScanCustomer), "Button[0]", "InfoButton"), (typeof(TabletScanCustomer), "Button[1]", "CompetenceInfoButton"),
+            (typeof(TabletScanCustomer), "Button[2]", "GreedInfoButton"), (typeof(TabletScanCustomer), "Button[3]", "CollectorInfoButton"),
+            (typeof(TabletScanCustomer), "Button[4]", "ImpatientInfoButton"), (typeof(TabletScanCustomer), "shareButton", "ShareButton"),
+            (typeof(InfoPanelInventory), "Button[0]", "InfoButton"), (typeof(InfoPanelInventory), "buttonsBlock.buttonsBlock[0]", "ScanItemButton"),
+            (typeof(TabletPlayerSection), "Button[0]", "FameLevelInfoButton"),
+            (typeof(AuctionCanvas), "auctionBuyAndStorageDynamicCanvas.auctionBuyAndStorageDynamicCanvas[0]", "AuctionExitButton") })
             HostTables.Listeners[(type, field)] = call;
         // Each inventory cell (its button and its item) picks the item at its position.
         for (int i = 0; i < 8; i++)
@@ -248,6 +282,9 @@ static class Tables
         On(typeof(EndGameCanvas), new[] { "avatar", "avatarDirt" }, typeof(Image));
         On(typeof(EndGameCanvas), "justOneMoreDayButton", typeof(Button));
         On(typeof(DifficultyButtons), new[] { "easyButton", "normalButton", "hardButton" }, typeof(Button));
+        On(typeof(MainMenuDynamicCanvas), new[] { "steamButton", "shareButton" }, typeof(Button));
+        foreach (Type type in new[] { typeof(MyHomeFullscreenMode), typeof(TabletScanItem), typeof(TabletScanCustomer) })
+            On(type, "shareButton", typeof(Button));
         On(typeof(NewspaperAd), new[] { "circle", "check" }, typeof(Image));
         On(typeof(CustomerSkillSlider), "unknownValue", typeof(TextMeshProUGUI));
         On(typeof(CustomerSkillToggle), "unknownValue", typeof(TextMeshProUGUI));
