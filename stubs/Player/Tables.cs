@@ -88,7 +88,8 @@ static class Tables
         // Its buttons: game statistics, new game, main menu.
         Elements(game, typeof(EndGameCanvas), "endGameButtonsBlock", typeof(Button), 3);
         // The info buttons: the end-game screen's store page, the scans', the inventory's (and its
-        // item's scan, among the item's buttons), the fame level's and reputation's; the auctions' exit.
+        // item's scan, among the item's buttons), the fame level's and reputation's; the auctions'
+        // exit; the employee's and the home upgrades' info.
         Elements(game, typeof(EndGameCanvas), null, typeof(Button));
         Elements(game, typeof(TabletScanItem), null, typeof(Button));
         Elements(game, typeof(TabletScanCustomer), null, typeof(Button), 5);
@@ -97,6 +98,8 @@ static class Tables
         Elements(game, typeof(TabletPlayerSection), null, typeof(Button));
         Elements(game, typeof(PlayerReputationDisplay), null, typeof(Button));
         Elements(game, typeof(AuctionCanvas), "auctionBuyAndStorageDynamicCanvas", typeof(Button));
+        Elements(game, typeof(TabletEmployeesSection), "employeeInfoBlock", typeof(Button));
+        Elements(game, typeof(MyHomeUpgradesUI), null, typeof(Button));
         // Shown by AuctionCanvas in the auctions.
         game.Inactive.Add((typeof(AuctionCanvas), "auctionBuyAndStorageDynamicCanvas"));
         game.Inactive.Add((typeof(AuctionCanvas), "auctionSellDynamicCanvas"));
@@ -239,7 +242,8 @@ static class Tables
             (typeof(TabletScanCustomer), "Button[2]", "GreedInfoButton"), (typeof(TabletScanCustomer), "Button[3]", "CollectorInfoButton"),
             (typeof(TabletScanCustomer), "Button[4]", "ImpatientInfoButton"), (typeof(TabletScanCustomer), "shareButton", "ShareButton"),
             (typeof(InfoPanelInventory), "Button[0]", "InfoButton"), (typeof(InfoPanelInventory), "buttonsBlock.buttonsBlock[0]", "ScanItemButton"),
-            (typeof(TabletPlayerSection), "Button[0]", "FameLevelInfoButton"),
+            (typeof(TabletPlayerSection), "Button[0]", "FameLevelInfoButton"), (typeof(MyHomeUpgradesUI), "Button[0]", "InfoButton"),
+            (typeof(TabletEmployeesSection), "employeeInfoBlock.employeeInfoBlock[0]", "InfoButton"),
             (typeof(AuctionCanvas), "auctionBuyAndStorageDynamicCanvas.auctionBuyAndStorageDynamicCanvas[0]", "AuctionExitButton") })
             HostTables.Listeners[(type, field)] = call;
         // Each inventory cell (its button and its item) picks the item at its position.
