@@ -214,6 +214,8 @@ static class Tables
             (typeof(EndGameCanvas), "justOneMoreDayButton", "JustOneMoreDayButton"), (typeof(EndGameCanvas), "endGameButtonsBlock.endGameButtonsBlock[0]", "GameStatisticsButton"),
             (typeof(EndGameCanvas), "endGameButtonsBlock.endGameButtonsBlock[1]", "NewGameButton"), (typeof(EndGameCanvas), "endGameButtonsBlock.endGameButtonsBlock[2]", "MainMenuButton"),
             (typeof(MainGameCanvas), "counterOfferDisplay.dealButton", "DealButton true"), (typeof(MainGameCanvas), "counterOfferDisplay.nopeButton", "NoDealButton"),
+            (typeof(CounterOfferDisplay), "inputField.onSelect", "OnInputFieldSelect"), (typeof(CounterOfferDisplay), "inputField.onValueChanged", "OnInputFieldValueChanged"),
+            (typeof(CounterOfferDisplay), "inputField.onDeselect", "OnInputFieldDeselect"),
             (typeof(CharacterCreationCanvas), "Button[2]", "StartButton"), (typeof(CharacterCreationCanvas), "Button[3]", "ChangeAvatarButton false"),
             (typeof(CharacterCreationCanvas), "Button[4]", "ChangeAvatarButton true"), (typeof(CharCreationDynamicCanvas), "Button[0]", "BackButton"),
             (typeof(PlayerAttributesInfoButton), null, "InfoButton"), (typeof(SkillValuesTutorialButtons), "Button[0]", "CompetenceTutorialButton"),

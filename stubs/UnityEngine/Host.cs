@@ -747,17 +747,25 @@ namespace UnityEngine
             foreach (Component c in filled)
                 foreach (KeyValuePair<(Type, string), string> l in HostTables.Listeners)
                     if (Alive(c) && l.Key.Item1.IsInstanceOfType(c))
-                        Safe(() => Listen(c, ObjectAt(c, l.Key.Item2?.Split('.') ?? new string[0]), l.Value));
+                    {
+                        // "field.onSelect" (onValueChanged, onDeselect): that event of the input field there.
+                        string[] path = l.Key.Item2?.Split('.') ?? new string[0];
+                        string inputEvent = path.Length > 0 && path[^1] is "onSelect" or "onValueChanged" or "onDeselect" ? path[^1] : null;
+                        Safe(() => Listen(c, ObjectAt(c, inputEvent == null ? path : path[..^1]), l.Value, inputEvent));
+                    }
         }
 
-        private static void Listen(Component owner, GameObject go, string call)
+        private static void Listen(Component owner, GameObject go, string call, string inputEvent)
         {
             string[] words = call.Split(' ', 2);
             MethodInfo m = owner.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public).FirstOrDefault(x => x.Name == words[0])
                 ?? throw new ArgumentException($"{owner.GetType().Name} has no public method {words[0]}");
             Type p = m.GetParameters().FirstOrDefault()?.ParameterType;
             object[] Args(object value) => p == null ? null : new[] { words.Length > 1 ? Parse(words[1], p) : Convert(value, p) };
-            if (go.GetComponent<UI.Button>() is UI.Button button)
+            if (inputEvent != null)
+                ((Events.UnityEvent<string>)typeof(TMPro.TMP_InputField).GetProperty(inputEvent).GetValue(go.GetComponent<TMPro.TMP_InputField>()))
+                    .AddListener(v => Safe(() => m.Invoke(owner, Args(v))));
+            else if (go.GetComponent<UI.Button>() is UI.Button button)
             {
                 button.onClick.AddListener(() => Safe(() => m.Invoke(owner, Args(null))));
                 button.onClick.PersistentCalls.Add((owner, call));

@@ -41,7 +41,7 @@ public class DayTests
         for (int i = 0; i < 10 && (s.In<MainGameCanvas>("Trade") || s.In<MainGameCanvas>("LastCall")); i++)
         {
             long asked = Field<Trade>(counter, "trade").CustomerOffer;
-            s.Do("click MainGameCanvas.UpdatePlayerOfferValue " + (asked > 0 ? asked : counter.CurrentCustomer.EstimatedPrice) + "\nclick CounterOfferDisplay.dealButton");
+            s.Do("type CounterOfferDisplay.inputField " + (asked > 0 ? asked : counter.CurrentCustomer.EstimatedPrice) + "\nclick CounterOfferDisplay.dealButton");
             if (s.In<AllWindowsCanvas>("GenericWindow"))
                 s.Do("click GenericWindow.button1");
         }

@@ -57,7 +57,13 @@ namespace TMPro
 
         private string _text = "";
 
+        public class SelectionEvent : UnityEvent<string> { }
+
         public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
+
+        /// <summary>Raised by the start when the user clicks into the field and when the user leaves it.</summary>
+        public SelectionEvent onSelect { get; set; } = new SelectionEvent();
+        public SelectionEvent onDeselect { get; set; } = new SelectionEvent();
 
         public TouchScreenKeyboardType keyboardType { get; set; }
 
