@@ -73,8 +73,8 @@ static class Tables
         Elements(game, typeof(TabletSectionSelection), null, typeof(Button), 8);
         Elements(game, typeof(MyHomeFullscreenMode), "dedicatedTopUI", typeof(Button), typeof(Button));
         Elements(game, typeof(TabletItemsSection), "inventoryItemAssetList", typeof(InventoryItemAsset), 8);
-        Elements(game, typeof(TabletMyHomeSection), null, typeof(MyHomeUpgradesUI), typeof(Button), typeof(Button), typeof(Button));
-        Elements(game, typeof(TabletBankSection), null, typeof(BankOverviewInfoPanel), typeof(BankLoansInfoPanel), typeof(BankInvestmentsInfoPanel));
+        Elements(game, typeof(TabletMyHomeSection), null, typeof(MyHomeUpgradesUI), typeof(Button), typeof(Button), typeof(Button), typeof(Button));
+        Elements(game, typeof(TabletBankSection), null, typeof(BankOverviewInfoPanel), typeof(BankLoansInfoPanel), typeof(BankInvestmentsInfoPanel), typeof(Button));
         Elements(game, typeof(BankLoansInfoPanel), "_scrollviewElements", typeof(BankLoansScrollviewElement), 5);
         Elements(game, typeof(BankLoansInfoPanel), "_bankOfferButtons", typeof(BankOfferButton), 2);
         Elements(game, typeof(BankInvestmentsInfoPanel), "_scrollviewElements", typeof(BankInvestmentsScrollviewElement), 5);
@@ -95,7 +95,10 @@ static class Tables
         Elements(game, typeof(TabletScanCustomer), null, typeof(Button), 5);
         Elements(game, typeof(InfoPanelInventory), null, typeof(Button));
         Elements(game, typeof(InfoPanelInventory), "buttonsBlock", typeof(Button));
-        Elements(game, typeof(TabletPlayerSection), null, typeof(Button));
+        // The sections' own back buttons (the items' and statistics' are their fields).
+        Elements(game, typeof(TabletPlayerSection), null, typeof(Button), typeof(Button));
+        foreach (Type section in new[] { typeof(TabletEmployeesSection), typeof(TabletShopSection), typeof(TabletWorldSection) })
+            Elements(game, section, null, typeof(Button));
         Elements(game, typeof(PlayerReputationDisplay), null, typeof(Button));
         Elements(game, typeof(AuctionCanvas), "auctionBuyAndStorageDynamicCanvas", typeof(Button));
         Elements(game, typeof(TabletEmployeesSection), "employeeInfoBlock", typeof(Button));
@@ -107,6 +110,8 @@ static class Tables
         game.Inactive.Add((typeof(TabletEmployeesSection), "runningTaskBlock"));
         game.Values[(typeof(CounterOfferArrowPointerListener), "isButtonActive")] = "true";
         game.Values[(typeof(CounterOfferDisplay), "arrowButtonUp.isIncrementButton")] = "true";
+        for (int i = 0; i < 8; i++)
+            game.Values[(typeof(TabletItemsSection), $"inventoryItemAssetList.inventoryItemAssetList[{i}].itemAsset._interactable")] = "false";
         game.Values[(typeof(BankLoansInfoPanel), "_bankOfferButtons[0]._isRightButton")] = "false";
         game.Values[(typeof(BankInvestmentsInfoPanel), "_bankOfferButtons[0]._isRightButton")] = "false";
         foreach (InvestmentRisk risk in new[] { InvestmentRisk.LOW, InvestmentRisk.MID, InvestmentRisk.HIGH })
@@ -208,7 +213,11 @@ static class Tables
             (typeof(ItemCatalogueCanvas), "prevPageButton", "ScrollItemsButton false"), (typeof(ItemCatalogueCanvas), "nextPageButton", "ScrollItemsButton true"),
             (typeof(ItemCategoryButton), null, "ButtonPressed"), (typeof(ItemAssetCatalogue), null, "ButtonPressed"),
             (typeof(ItemAssetButton), null, "ButtonPressed"), (typeof(NewspaperAd), null, "ArticleButton"),
-            (typeof(TabletCanvas), "itemsSection.backButton", "BackButton"), (typeof(TabletCanvas), "ClosableTablet[8].Button[0]", "CloseTablet"),
+            (typeof(TabletCanvas), "itemsSection.backButton", "BackButton"), (typeof(TabletCanvas), "scanItem.goBackButtonBlock", "BackButton"),
+            (typeof(TabletCanvas), "TabletPlayerSection[2].Button[1]", "BackButton"), (typeof(TabletCanvas), "employeeSection.Button[0]", "BackButton"),
+            (typeof(TabletCanvas), "TabletShopSection[3].Button[0]", "BackButton"), (typeof(TabletCanvas), "TabletStatisticsSection[4].backButton", "BackButton"),
+            (typeof(TabletCanvas), "TabletWorldSection[5].Button[0]", "BackButton"), (typeof(TabletCanvas), "TabletBankSection[6].Button[3]", "BackButton"),
+            (typeof(TabletCanvas), "TabletMyHomeSection[7].Button[4]", "BackButton"), (typeof(TabletCanvas), "ClosableTablet[8].Button[0]", "CloseTablet"),
             (typeof(TabletPlayerSection), "competenceBlock.skillButton", "IncrementCompetenceButton"), (typeof(TabletPlayerSection), "charismaBlock.skillButton", "IncrementCharismaButton"),
             (typeof(TabletPlayerSection), "insightBlock.skillButton", "IncrementInsightButton"), (typeof(TabletPlayerSection), "luckBlock.skillButton", "IncrementLuckButton"),
             (typeof(EndGameCanvas), "justOneMoreDayButton", "JustOneMoreDayButton"), (typeof(EndGameCanvas), "endGameButtonsBlock.endGameButtonsBlock[0]", "GameStatisticsButton"),
@@ -248,10 +257,9 @@ static class Tables
             (typeof(TabletEmployeesSection), "employeeInfoBlock.employeeInfoBlock[0]", "InfoButton"),
             (typeof(AuctionCanvas), "auctionBuyAndStorageDynamicCanvas.auctionBuyAndStorageDynamicCanvas[0]", "AuctionExitButton") })
             HostTables.Listeners[(type, field)] = call;
-        // Each inventory cell (its button and its item) picks the item at its position.
+        // Each inventory cell's button picks the item at its position; the item's picture on it takes no click.
         for (int i = 0; i < 8; i++)
-            foreach (string part in new[] { "itemButton", "itemAsset" })
-                HostTables.Listeners[(typeof(TabletItemsSection), $"inventoryItemAssetList.inventoryItemAssetList[{i}].{part}")] = "ItemAssetButton " + i;
+            HostTables.Listeners[(typeof(TabletItemsSection), $"inventoryItemAssetList.inventoryItemAssetList[{i}].itemButton")] = "ItemAssetButton " + i;
 
         // The objects that get CloseByKey from AllWindowsCanvas's close-key watcher while they show.
         foreach (Type type in new[] { typeof(CreditsCanvas), typeof(ClosableTablet), typeof(GenericWindow), typeof(EndTradeWindow),
@@ -279,6 +287,8 @@ static class Tables
         On(typeof(TabletWorldSection), "specialCharacterBlock", typeof(SpecialCharacterBlock));
         On(typeof(TabletScanItem), "quickEstimateBlock", typeof(ItemButton), typeof(TextMeshProUGUI));
         On(typeof(TabletShopSection), new[] { "prevShopButton", "nextShopButton" }, typeof(Button));
+        On(typeof(TabletStatisticsSection), "backButton", typeof(Button));
+        On(typeof(TabletScanItem), "goBackButtonBlock", typeof(Button));
         On(typeof(TabletShopSection), "upgradeShopButton", typeof(TabletButton), typeof(TextMeshProUGUI));
         On(typeof(TabletOnTheTable), "inventoryStatusBlock", typeof(TextMeshProUGUI));
         On(typeof(CounterOfferDisplay), new[] { "arrowButtonUp", "arrowButtonDown" }, typeof(CounterOfferArrowPointerListener), typeof(Image));
