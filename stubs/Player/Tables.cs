@@ -110,8 +110,10 @@ static class Tables
         game.Inactive.Add((typeof(TabletEmployeesSection), "runningTaskBlock"));
         game.Values[(typeof(CounterOfferArrowPointerListener), "isButtonActive")] = "true";
         game.Values[(typeof(CounterOfferDisplay), "arrowButtonUp.isIncrementButton")] = "true";
+        // The item pictures in the inventory's cells and the scan take no click.
         for (int i = 0; i < 8; i++)
             game.Values[(typeof(TabletItemsSection), $"inventoryItemAssetList.inventoryItemAssetList[{i}].itemAsset._interactable")] = "false";
+        game.Values[(typeof(TabletScanItem), "itemAsset._interactable")] = "false";
         game.Values[(typeof(BankLoansInfoPanel), "_bankOfferButtons[0]._isRightButton")] = "false";
         game.Values[(typeof(BankInvestmentsInfoPanel), "_bankOfferButtons[0]._isRightButton")] = "false";
         foreach (InvestmentRisk risk in new[] { InvestmentRisk.LOW, InvestmentRisk.MID, InvestmentRisk.HIGH })
