@@ -114,6 +114,7 @@ static class Tables
         for (int i = 0; i < 8; i++)
             game.Values[(typeof(TabletItemsSection), $"inventoryItemAssetList.inventoryItemAssetList[{i}].itemAsset._interactable")] = "false";
         game.Values[(typeof(TabletScanItem), "itemAsset._interactable")] = "false";
+        game.Values[(typeof(TabletWorldSection), "noEntriesText.key")] = "nothingToShow";
         game.Values[(typeof(BankLoansInfoPanel), "_bankOfferButtons[0]._isRightButton")] = "false";
         game.Values[(typeof(BankInvestmentsInfoPanel), "_bankOfferButtons[0]._isRightButton")] = "false";
         foreach (InvestmentRisk risk in new[] { InvestmentRisk.LOW, InvestmentRisk.MID, InvestmentRisk.HIGH })
@@ -287,6 +288,7 @@ static class Tables
         On(typeof(TabletEmployeesSection), "noEmployeesTextBlock", typeof(TextMeshProUGUI));
         On(typeof(InfoPanelInventory), "sliderBlock", typeof(RunningTask));
         On(typeof(TabletWorldSection), "specialCharacterBlock", typeof(SpecialCharacterBlock));
+        On(typeof(TabletWorldSection), "noEntriesText", typeof(TextMeshProUGUI), typeof(UILocalization));
         On(typeof(TabletScanItem), "quickEstimateBlock", typeof(ItemButton), typeof(TextMeshProUGUI));
         On(typeof(TabletShopSection), new[] { "prevShopButton", "nextShopButton" }, typeof(Button));
         On(typeof(TabletStatisticsSection), "backButton", typeof(Button));
