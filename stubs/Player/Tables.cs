@@ -71,7 +71,7 @@ static class Tables
         // fullscreen, upgrades and info buttons, the fullscreen view's own close and options.
         Elements(game, typeof(ClosableTablet), null, typeof(Button));
         Elements(game, typeof(TabletSectionSelection), null, typeof(Button), 8);
-        Elements(game, typeof(MyHomeFullscreenMode), "dedicatedTopUI", typeof(Button), typeof(Button));
+        Elements(game, typeof(MyHomeFullscreenMode), null, typeof(Button), typeof(Button));
         Elements(game, typeof(TabletItemsSection), "inventoryItemAssetList", typeof(InventoryItemAsset), 8);
         Elements(game, typeof(TabletMyHomeSection), null, typeof(MyHomeUpgradesUI), typeof(Button), typeof(Button), typeof(Button), typeof(Button));
         Elements(game, typeof(TabletBankSection), null, typeof(BankOverviewInfoPanel), typeof(BankLoansInfoPanel), typeof(BankInvestmentsInfoPanel), typeof(Button));
@@ -242,8 +242,8 @@ static class Tables
             (typeof(TabletSectionSelection), "Button[4]", "StatisticsSectionButton"), (typeof(TabletSectionSelection), "Button[5]", "WorldSectionButton"),
             (typeof(TabletSectionSelection), "Button[6]", "OnBankButtonPressed"), (typeof(TabletSectionSelection), "Button[7]", "MyHomeSectionButton"),
             (typeof(TabletMyHomeSection), "Button[1]", "FullscreenButton"), (typeof(TabletMyHomeSection), "Button[2]", "UpgradesButton"),
-            (typeof(TabletMyHomeSection), "Button[3]", "InfoButton"), (typeof(MyHomeFullscreenMode), "dedicatedTopUI.dedicatedTopUI[0]", "CloseButton"),
-            (typeof(MyHomeFullscreenMode), "dedicatedTopUI.dedicatedTopUI[1]", "OptionButton"), (typeof(MyHomeFullscreenMode), "shareButton", "ShareButton"),
+            (typeof(TabletMyHomeSection), "Button[3]", "InfoButton"), (typeof(MyHomeFullscreenMode), "Button[0]", "CloseButton"),
+            (typeof(MyHomeFullscreenMode), "Button[1]", "OptionButton"), (typeof(MyHomeFullscreenMode), "shareButton", "ShareButton"),
             (typeof(OptionsWindow), "languageSelector.languageSelector[0]", "ChangeLanguageButton false"), (typeof(OptionsWindow), "languageSelector.languageSelector[1]", "ChangeLanguageButton true"),
             (typeof(OptionsWindow), "currencySelector.currencySelector[0]", "ChangeCurrencyButton false"), (typeof(OptionsWindow), "currencySelector.currencySelector[1]", "ChangeCurrencyButton true"),
             (typeof(GameServicesWindow), "Button[0]", "CancelButton"), (typeof(MainMenuDynamicCanvas), "steamButton", "SteamButton"),
@@ -299,6 +299,8 @@ static class Tables
         On(typeof(CounterOfferDisplay), new[] { "nopeButton", "dealButton" }, typeof(Image));
         On(typeof(AuctionSell), "startAuctionButton", typeof(Button));
         On(typeof(MyHomeFullscreenMode), "avatar", typeof(Image));
+        // The fullscreen view's own cash display, which its options show or hide.
+        On(typeof(MyHomeFullscreenMode), "dedicatedTopUI", typeof(ShopCash));
         On(typeof(EndGameCanvas), new[] { "avatar", "avatarDirt" }, typeof(Image));
         On(typeof(EndGameCanvas), "justOneMoreDayButton", typeof(Button));
         On(typeof(DifficultyButtons), new[] { "easyButton", "normalButton", "hardButton" }, typeof(Button));
@@ -406,7 +408,7 @@ static class Tables
         foreach ((string section, string[] shown) in new[] { ("MainMenu", new[] { "TabletSectionSelection[0]" }), ("Player", new[] { "TabletPlayerSection[2]" }),
             ("Employees", new string[0]), ("Items", new string[0]), ("Shop", new[] { "TabletShopSection[3]" }),
             ("Statistics", new[] { "TabletStatisticsSection[4]" }), ("World", new[] { "TabletWorldSection[5]" }), ("Bank", new[] { "TabletBankSection[6]" }),
-            ("MyHome", new[] { "TabletMyHomeSection[7]" }), ("MyHomeFullscreen", new[] { "myHomeFullscreen" }),
+            ("MyHome", new[] { "TabletMyHomeSection[7]" }), ("MyHomeFullscreen", new[] { "TabletMyHomeSection[7]", "myHomeFullscreen" }),
             ("MyHomeUpgrades", new[] { "TabletMyHomeSection[7]", "TabletMyHomeSection[7].MyHomeUpgradesUI[0]" }), ("ScanItem", new string[0]),
             ("ScanCustomer", new string[0]), ("ChooseItemForAuction", new string[0]), ("ChooseItemForEncounter", new string[0]),
             ("EndDayStatistics", new[] { "TabletStatisticsSection[4]" }) })
@@ -421,8 +423,11 @@ static class Tables
         foreach ((string state, string section) in new[] { ("Items", "itemsSection"), ("ChooseItemForAuction", "itemsSection"),
             ("ChooseItemForEncounter", "itemsSection"), ("Employees", "employeeSection"), ("ScanItem", "scanItem"), ("ScanCustomer", "scanCustomer") })
             tablet.States[state].Visible.Add(section);
-        // The home section's own buttons are covered by its upgrades view.
-        tablet.States["MyHome"].Visible.AddRange(new[] { "TabletMyHomeSection[7].Button[1]", "TabletMyHomeSection[7].Button[2]", "TabletMyHomeSection[7].Button[3]" });
+        // The home section's own buttons are covered by its upgrades view; the fullscreen view shows
+        // the home without them or the back button.
+        tablet.States["MyHome"].Visible.AddRange(new[] { "TabletMyHomeSection[7].Button[1]", "TabletMyHomeSection[7].Button[2]",
+            "TabletMyHomeSection[7].Button[3]", "TabletMyHomeSection[7].Button[4]" });
+        tablet.States["MyHomeUpgrades"].Visible.Add("TabletMyHomeSection[7].Button[4]");
         // Back from the home's fullscreen and upgrades views goes to the home section, from an
         // inventory item's scan to the items.
         tablet.Triggers["MyHomeFullscreen:goBack"] = "MyHome";
