@@ -118,7 +118,10 @@ static class Tables
         game.Values[(typeof(BankLoansInfoPanel), "_bankOfferButtons[0]._isRightButton")] = "false";
         game.Values[(typeof(BankInvestmentsInfoPanel), "_bankOfferButtons[0]._isRightButton")] = "false";
         foreach (InvestmentRisk risk in new[] { InvestmentRisk.LOW, InvestmentRisk.MID, InvestmentRisk.HIGH })
+        {
             game.Values[(typeof(BankInvestmentsInfoPanel), $"_riskButtonsManager._riskButtonsManager[{(int)risk - 1}]._investmentRiskLevel")] = risk.ToString();
+            game.Values[(typeof(BankInvestmentsInfoPanel), $"_riskButtonsManager._riskButtonsManager[{(int)risk - 1}]._buttonLabel.key")] = risk.ToString().ToLower() + "Risk";
+        }
 
         SceneTable trophyHall = Scene(LevelManager.SceneNames.AD_TrophyHall,
             typeof(TrophyHallCanvas), typeof(TrophyHallDynamicCanvas), typeof(ForceLetterboxing));
@@ -289,6 +292,7 @@ static class Tables
         On(typeof(InfoPanelInventory), "sliderBlock", typeof(RunningTask));
         On(typeof(TabletWorldSection), "specialCharacterBlock", typeof(SpecialCharacterBlock));
         On(typeof(TabletWorldSection), "noEntriesText", typeof(TextMeshProUGUI), typeof(UILocalization));
+        On(typeof(BankInvestmentRiskButton), "_buttonLabel", typeof(UILocalization));
         On(typeof(TabletScanItem), "quickEstimateBlock", typeof(ItemButton), typeof(TextMeshProUGUI));
         On(typeof(TabletShopSection), new[] { "prevShopButton", "nextShopButton" }, typeof(Button));
         On(typeof(TabletStatisticsSection), "backButton", typeof(Button));
