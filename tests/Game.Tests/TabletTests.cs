@@ -225,6 +225,24 @@ public class TabletTests
     }
 
     [Fact]
+    public void SectionsLeftByTheirBackButtons()
+    {
+        using GameSession s = new GameSession().NewGame(GlobalConstants.TEST_NICK_TWO);
+        s.Do("key Tab");
+        foreach (string section in new[] { "Player", "Employees", "Items", "Shop", "Statistics", "World", "MyHome" })
+        {
+            s.Do($"click TabletSectionSelection.{section}SectionButton\nclick TabletCanvas.BackButton");
+            Assert.True(s.In<TabletCanvas>("MainMenu"));
+        }
+        s.Do("click TabletSectionSelection.OnBankButtonPressed\nclick TabletCanvas.BackButton");
+        Assert.True(s.In<TabletCanvas>("MainMenu"));
+        s.Do("click TabletSectionSelection.ItemsSectionButton\nclick InfoPanelInventory.ScanItemButton\nclick TabletCanvas.BackButton");
+        Assert.True(s.In<TabletCanvas>("Items"));
+        s.Do("click TabletCanvas.BackButton\nclick TabletSectionSelection.MyHomeSectionButton\nclick TabletMyHomeSection.UpgradesButton\nclick TabletCanvas.BackButton");
+        Assert.True(s.In<TabletCanvas>("MyHome"));
+    }
+
+    [Fact]
     public void WorldEventsAndCharactersShown()
     {
         using GameSession s = new GameSession().NewGame(GlobalConstants.TEST_NICK_TWO);
@@ -294,6 +312,7 @@ public class TabletTests
         s.Do("click MyHomeFullscreenOptionsWindow.showAvatarToggle");
         Assert.Equal(!shown, OptionsService.MyHomeShowAvatar);
         Assert.Equal(!shown, Field<GameObject>(fullscreen, "avatar").activeSelf);
+        s.Do("click MyHomeFullscreenOptionsWindow.showCashToggle");
         Ok(s, "myHomeFullscreenOptionsWindow");
         s.Do("click MyHomeFullscreenMode.CloseButton\nwait 1");
         Assert.True(s.In<TabletCanvas>("MyHome"));
