@@ -71,10 +71,10 @@ static class Tables
         // fullscreen, upgrades and info buttons, the fullscreen view's own close and options.
         Elements(game, typeof(ClosableTablet), null, typeof(Button));
         Elements(game, typeof(TabletSectionSelection), null, typeof(Button), 8);
-        Elements(game, typeof(MyHomeFullscreenMode), "dedicatedTopUI", typeof(Button), typeof(Button));
+        Elements(game, typeof(MyHomeFullscreenMode), null, typeof(Button), typeof(Button));
         Elements(game, typeof(TabletItemsSection), "inventoryItemAssetList", typeof(InventoryItemAsset), 8);
-        Elements(game, typeof(TabletMyHomeSection), null, typeof(MyHomeUpgradesUI), typeof(Button), typeof(Button), typeof(Button));
-        Elements(game, typeof(TabletBankSection), null, typeof(BankOverviewInfoPanel), typeof(BankLoansInfoPanel), typeof(BankInvestmentsInfoPanel));
+        Elements(game, typeof(TabletMyHomeSection), null, typeof(MyHomeUpgradesUI), typeof(Button), typeof(Button), typeof(Button), typeof(Button));
+        Elements(game, typeof(TabletBankSection), null, typeof(BankOverviewInfoPanel), typeof(BankLoansInfoPanel), typeof(BankInvestmentsInfoPanel), typeof(Button));
         Elements(game, typeof(BankLoansInfoPanel), "_scrollviewElements", typeof(BankLoansScrollviewElement), 5);
         Elements(game, typeof(BankLoansInfoPanel), "_bankOfferButtons", typeof(BankOfferButton), 2);
         Elements(game, typeof(BankInvestmentsInfoPanel), "_scrollviewElements", typeof(BankInvestmentsScrollviewElement), 5);
@@ -95,7 +95,10 @@ static class Tables
         Elements(game, typeof(TabletScanCustomer), null, typeof(Button), 5);
         Elements(game, typeof(InfoPanelInventory), null, typeof(Button));
         Elements(game, typeof(InfoPanelInventory), "buttonsBlock", typeof(Button));
-        Elements(game, typeof(TabletPlayerSection), null, typeof(Button));
+        // The sections' own back buttons (the items' and statistics' are their fields).
+        Elements(game, typeof(TabletPlayerSection), null, typeof(Button), typeof(Button));
+        foreach (Type section in new[] { typeof(TabletEmployeesSection), typeof(TabletShopSection), typeof(TabletWorldSection) })
+            Elements(game, section, null, typeof(Button));
         Elements(game, typeof(PlayerReputationDisplay), null, typeof(Button));
         Elements(game, typeof(AuctionCanvas), "auctionBuyAndStorageDynamicCanvas", typeof(Button));
         Elements(game, typeof(TabletEmployeesSection), "employeeInfoBlock", typeof(Button));
@@ -107,10 +110,18 @@ static class Tables
         game.Inactive.Add((typeof(TabletEmployeesSection), "runningTaskBlock"));
         game.Values[(typeof(CounterOfferArrowPointerListener), "isButtonActive")] = "true";
         game.Values[(typeof(CounterOfferDisplay), "arrowButtonUp.isIncrementButton")] = "true";
+        // The item pictures in the inventory's cells and the scan take no click.
+        for (int i = 0; i < 8; i++)
+            game.Values[(typeof(TabletItemsSection), $"inventoryItemAssetList.inventoryItemAssetList[{i}].itemAsset._interactable")] = "false";
+        game.Values[(typeof(TabletScanItem), "itemAsset._interactable")] = "false";
+        game.Values[(typeof(TabletWorldSection), "noEntriesText.key")] = "nothingToShow";
         game.Values[(typeof(BankLoansInfoPanel), "_bankOfferButtons[0]._isRightButton")] = "false";
         game.Values[(typeof(BankInvestmentsInfoPanel), "_bankOfferButtons[0]._isRightButton")] = "false";
         foreach (InvestmentRisk risk in new[] { InvestmentRisk.LOW, InvestmentRisk.MID, InvestmentRisk.HIGH })
+        {
             game.Values[(typeof(BankInvestmentsInfoPanel), $"_riskButtonsManager._riskButtonsManager[{(int)risk - 1}]._investmentRiskLevel")] = risk.ToString();
+            game.Values[(typeof(BankInvestmentsInfoPanel), $"_riskButtonsManager._riskButtonsManager[{(int)risk - 1}]._buttonLabel.key")] = risk.ToString().ToLower() + "Risk";
+        }
 
         SceneTable trophyHall = Scene(LevelManager.SceneNames.AD_TrophyHall,
             typeof(TrophyHallCanvas), typeof(TrophyHallDynamicCanvas), typeof(ForceLetterboxing));
@@ -208,7 +219,11 @@ static class Tables
             (typeof(ItemCatalogueCanvas), "prevPageButton", "ScrollItemsButton false"), (typeof(ItemCatalogueCanvas), "nextPageButton", "ScrollItemsButton true"),
             (typeof(ItemCategoryButton), null, "ButtonPressed"), (typeof(ItemAssetCatalogue), null, "ButtonPressed"),
             (typeof(ItemAssetButton), null, "ButtonPressed"), (typeof(NewspaperAd), null, "ArticleButton"),
-            (typeof(TabletCanvas), "itemsSection.backButton", "BackButton"), (typeof(TabletCanvas), "ClosableTablet[8].Button[0]", "CloseTablet"),
+            (typeof(TabletCanvas), "itemsSection.backButton", "BackButton"), (typeof(TabletCanvas), "scanItem.goBackButtonBlock", "BackButton"),
+            (typeof(TabletCanvas), "TabletPlayerSection[2].Button[1]", "BackButton"), (typeof(TabletCanvas), "employeeSection.Button[0]", "BackButton"),
+            (typeof(TabletCanvas), "TabletShopSection[3].Button[0]", "BackButton"), (typeof(TabletCanvas), "TabletStatisticsSection[4].backButton", "BackButton"),
+            (typeof(TabletCanvas), "TabletWorldSection[5].Button[0]", "BackButton"), (typeof(TabletCanvas), "TabletBankSection[6].Button[3]", "BackButton"),
+            (typeof(TabletCanvas), "TabletMyHomeSection[7].Button[4]", "BackButton"), (typeof(TabletCanvas), "ClosableTablet[8].Button[0]", "CloseTablet"),
             (typeof(TabletPlayerSection), "competenceBlock.skillButton", "IncrementCompetenceButton"), (typeof(TabletPlayerSection), "charismaBlock.skillButton", "IncrementCharismaButton"),
             (typeof(TabletPlayerSection), "insightBlock.skillButton", "IncrementInsightButton"), (typeof(TabletPlayerSection), "luckBlock.skillButton", "IncrementLuckButton"),
             (typeof(EndGameCanvas), "justOneMoreDayButton", "JustOneMoreDayButton"), (typeof(EndGameCanvas), "endGameButtonsBlock.endGameButtonsBlock[0]", "GameStatisticsButton"),
@@ -230,8 +245,8 @@ static class Tables
             (typeof(TabletSectionSelection), "Button[4]", "StatisticsSectionButton"), (typeof(TabletSectionSelection), "Button[5]", "WorldSectionButton"),
             (typeof(TabletSectionSelection), "Button[6]", "OnBankButtonPressed"), (typeof(TabletSectionSelection), "Button[7]", "MyHomeSectionButton"),
             (typeof(TabletMyHomeSection), "Button[1]", "FullscreenButton"), (typeof(TabletMyHomeSection), "Button[2]", "UpgradesButton"),
-            (typeof(TabletMyHomeSection), "Button[3]", "InfoButton"), (typeof(MyHomeFullscreenMode), "dedicatedTopUI.dedicatedTopUI[0]", "CloseButton"),
-            (typeof(MyHomeFullscreenMode), "dedicatedTopUI.dedicatedTopUI[1]", "OptionButton"), (typeof(MyHomeFullscreenMode), "shareButton", "ShareButton"),
+            (typeof(TabletMyHomeSection), "Button[3]", "InfoButton"), (typeof(MyHomeFullscreenMode), "Button[0]", "CloseButton"),
+            (typeof(MyHomeFullscreenMode), "Button[1]", "OptionButton"), (typeof(MyHomeFullscreenMode), "shareButton", "ShareButton"),
             (typeof(OptionsWindow), "languageSelector.languageSelector[0]", "ChangeLanguageButton false"), (typeof(OptionsWindow), "languageSelector.languageSelector[1]", "ChangeLanguageButton true"),
             (typeof(OptionsWindow), "currencySelector.currencySelector[0]", "ChangeCurrencyButton false"), (typeof(OptionsWindow), "currencySelector.currencySelector[1]", "ChangeCurrencyButton true"),
             (typeof(GameServicesWindow), "Button[0]", "CancelButton"), (typeof(MainMenuDynamicCanvas), "steamButton", "SteamButton"),
@@ -248,10 +263,9 @@ static class Tables
             (typeof(TabletEmployeesSection), "employeeInfoBlock.employeeInfoBlock[0]", "InfoButton"),
             (typeof(AuctionCanvas), "auctionBuyAndStorageDynamicCanvas.auctionBuyAndStorageDynamicCanvas[0]", "AuctionExitButton") })
             HostTables.Listeners[(type, field)] = call;
-        // Each inventory cell (its button and its item) picks the item at its position.
+        // Each inventory cell's button picks the item at its position; the item's picture on it takes no click.
         for (int i = 0; i < 8; i++)
-            foreach (string part in new[] { "itemButton", "itemAsset" })
-                HostTables.Listeners[(typeof(TabletItemsSection), $"inventoryItemAssetList.inventoryItemAssetList[{i}].{part}")] = "ItemAssetButton " + i;
+            HostTables.Listeners[(typeof(TabletItemsSection), $"inventoryItemAssetList.inventoryItemAssetList[{i}].itemButton")] = "ItemAssetButton " + i;
 
         // The objects that get CloseByKey from AllWindowsCanvas's close-key watcher while they show.
         foreach (Type type in new[] { typeof(CreditsCanvas), typeof(ClosableTablet), typeof(GenericWindow), typeof(EndTradeWindow),
@@ -277,14 +291,20 @@ static class Tables
         On(typeof(TabletEmployeesSection), "noEmployeesTextBlock", typeof(TextMeshProUGUI));
         On(typeof(InfoPanelInventory), "sliderBlock", typeof(RunningTask));
         On(typeof(TabletWorldSection), "specialCharacterBlock", typeof(SpecialCharacterBlock));
+        On(typeof(TabletWorldSection), "noEntriesText", typeof(TextMeshProUGUI), typeof(UILocalization));
+        On(typeof(BankInvestmentRiskButton), "_buttonLabel", typeof(UILocalization));
         On(typeof(TabletScanItem), "quickEstimateBlock", typeof(ItemButton), typeof(TextMeshProUGUI));
         On(typeof(TabletShopSection), new[] { "prevShopButton", "nextShopButton" }, typeof(Button));
+        On(typeof(TabletStatisticsSection), "backButton", typeof(Button));
+        On(typeof(TabletScanItem), "goBackButtonBlock", typeof(Button));
         On(typeof(TabletShopSection), "upgradeShopButton", typeof(TabletButton), typeof(TextMeshProUGUI));
         On(typeof(TabletOnTheTable), "inventoryStatusBlock", typeof(TextMeshProUGUI));
         On(typeof(CounterOfferDisplay), new[] { "arrowButtonUp", "arrowButtonDown" }, typeof(CounterOfferArrowPointerListener), typeof(Image));
         On(typeof(CounterOfferDisplay), new[] { "nopeButton", "dealButton" }, typeof(Image));
         On(typeof(AuctionSell), "startAuctionButton", typeof(Button));
         On(typeof(MyHomeFullscreenMode), "avatar", typeof(Image));
+        // The fullscreen view's own cash display, which its options show or hide.
+        On(typeof(MyHomeFullscreenMode), "dedicatedTopUI", typeof(ShopCash));
         On(typeof(EndGameCanvas), new[] { "avatar", "avatarDirt" }, typeof(Image));
         On(typeof(EndGameCanvas), "justOneMoreDayButton", typeof(Button));
         On(typeof(DifficultyButtons), new[] { "easyButton", "normalButton", "hardButton" }, typeof(Button));
@@ -392,7 +412,7 @@ static class Tables
         foreach ((string section, string[] shown) in new[] { ("MainMenu", new[] { "TabletSectionSelection[0]" }), ("Player", new[] { "TabletPlayerSection[2]" }),
             ("Employees", new string[0]), ("Items", new string[0]), ("Shop", new[] { "TabletShopSection[3]" }),
             ("Statistics", new[] { "TabletStatisticsSection[4]" }), ("World", new[] { "TabletWorldSection[5]" }), ("Bank", new[] { "TabletBankSection[6]" }),
-            ("MyHome", new[] { "TabletMyHomeSection[7]" }), ("MyHomeFullscreen", new[] { "myHomeFullscreen" }),
+            ("MyHome", new[] { "TabletMyHomeSection[7]" }), ("MyHomeFullscreen", new[] { "TabletMyHomeSection[7]", "myHomeFullscreen" }),
             ("MyHomeUpgrades", new[] { "TabletMyHomeSection[7]", "TabletMyHomeSection[7].MyHomeUpgradesUI[0]" }), ("ScanItem", new string[0]),
             ("ScanCustomer", new string[0]), ("ChooseItemForAuction", new string[0]), ("ChooseItemForEncounter", new string[0]),
             ("EndDayStatistics", new[] { "TabletStatisticsSection[4]" }) })
@@ -407,8 +427,11 @@ static class Tables
         foreach ((string state, string section) in new[] { ("Items", "itemsSection"), ("ChooseItemForAuction", "itemsSection"),
             ("ChooseItemForEncounter", "itemsSection"), ("Employees", "employeeSection"), ("ScanItem", "scanItem"), ("ScanCustomer", "scanCustomer") })
             tablet.States[state].Visible.Add(section);
-        // The home section's own buttons are covered by its upgrades view.
-        tablet.States["MyHome"].Visible.AddRange(new[] { "TabletMyHomeSection[7].Button[1]", "TabletMyHomeSection[7].Button[2]", "TabletMyHomeSection[7].Button[3]" });
+        // The home section's own buttons are covered by its upgrades view; the fullscreen view shows
+        // the home without them or the back button.
+        tablet.States["MyHome"].Visible.AddRange(new[] { "TabletMyHomeSection[7].Button[1]", "TabletMyHomeSection[7].Button[2]",
+            "TabletMyHomeSection[7].Button[3]", "TabletMyHomeSection[7].Button[4]" });
+        tablet.States["MyHomeUpgrades"].Visible.Add("TabletMyHomeSection[7].Button[4]");
         // Back from the home's fullscreen and upgrades views goes to the home section, from an
         // inventory item's scan to the items.
         tablet.Triggers["MyHomeFullscreen:goBack"] = "MyHome";
