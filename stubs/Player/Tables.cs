@@ -38,8 +38,9 @@ static class Tables
         Elements(menu, typeof(OptionsWindow), "currencySelector", typeof(Button), typeof(Button));
         Elements(menu, typeof(GameServicesWindow), null, typeof(Button));
         Elements(menu, typeof(MainMenuDynamicCanvas), null, typeof(Button), 4);
-        // Shown by CreditsButton after the fade.
+        // Shown by CreditsButton after the fade; its close button.
         menu.Inactive.Add((typeof(MainMenuCanvas), "creditsCanvas"));
+        Elements(menu, typeof(CreditsCanvas), null, typeof(Button));
         // Shown by the game services window's cloud and login operations.
         menu.Inactive.Add((typeof(AllWindowsCanvas), "gameServicesWindow.operationWindow"));
 
@@ -83,6 +84,7 @@ static class Tables
         Elements(game, typeof(BankInvestmentsInfoPanel), "_riskButtonsManager", typeof(BankInvestmentRiskButton), 3);
         Elements(game, typeof(AuctionBuySelection), "auctionDoorsGroup", typeof(AuctionDoor), 4);
         Elements(game, typeof(AuctionStorage), "itemsOnAuctionBlock", typeof(ItemAsset), 4);
+        Elements(game, typeof(CustomerBaloon), null, typeof(Button));
         // Shown by EndDayCanvas at the end of the game.
         game.Inactive.Add((typeof(EndGameCanvas), null));
         // Its buttons: game statistics, new game, main menu.
@@ -253,6 +255,13 @@ static class Tables
             foreach (string part in new[] { "itemButton", "itemAsset" })
                 HostTables.Listeners[(typeof(TabletItemsSection), $"inventoryItemAssetList.inventoryItemAssetList[{i}].{part}")] = "ItemAssetButton " + i;
 
+        HostTables.Listeners[(typeof(CreditsCanvas), "Button[0]")] = nameof(CreditsCanvas.CloseButton);
+        // The customer at the counter: pressing them scans them.
+        HostTables.Listeners[(typeof(MainGameCanvas), "customerBaloon.Button[0]")] = nameof(MainGameCanvas.ScanCustomer);
+        // A personal collection item's delete confirmation holds its OK and Cancel.
+        foreach (string field in new[] { "_deleteConfirmationWindowOkButton", "_deleteConfirmationWindowCancelButton" })
+            HostTables.Panels[(typeof(TrophyHallItemDetailsWindow), field)] = "_deleteConfirmationWindow";
+
         // The objects that get CloseByKey from AllWindowsCanvas's close-key watcher while they show.
         foreach (Type type in new[] { typeof(CreditsCanvas), typeof(ClosableTablet), typeof(GenericWindow), typeof(EndTradeWindow),
             typeof(ResolveEffectWindow), typeof(StartDayWindow), typeof(EndAuctionWindow), typeof(AuctionSellFakeItemWindow),
@@ -346,6 +355,9 @@ static class Tables
         State(counter, "EndTrade", "EndTrade", null, 0.5f, E(0f, "EndTrade"));
         State(counter, "NextPlease", "NextPlease", null, 0.5f, E(0.5f, "NextCustomer"));
         counter.Triggers["NoMoreCustomers"] = "Closed";
+        // The customer stands at the counter from their first words to their last.
+        foreach (string talk in new[] { "Speech", "LetsSee", "WhatUDo", "Trade", "LastCall", "Brainwash", "EndTradeByCustomer" })
+            counter.States[talk].Visible.Add("customerBaloon.Button[0]");
         // The trade details and the offer display slide in for the haggling. The display's Deal and
         // No deal buttons (and their keys) work while haggling, its arrows until the last call.
         foreach (string trade in new[] { "Trade", "LastCall", "Brainwash", "EndTradeByCustomer" })
@@ -403,6 +415,8 @@ static class Tables
         foreach (AnimatorStateTable open in tablet.States.Values)
             if (open != tablet.States["TabletHidden"])
                 open.Show.Add("ClosableTablet[8]");
+        // The open tablet covers the customer's balloon choices.
+        tablet.States["TabletHidden"].Visible.Add("mainGameCanvas.customerBaloon.dialogueChoiceButtonsBlock");
         // The sections kept active are scaled up by their states only, so the screen shows the current one.
         foreach ((string state, string section) in new[] { ("Items", "itemsSection"), ("ChooseItemForAuction", "itemsSection"),
             ("ChooseItemForEncounter", "itemsSection"), ("Employees", "employeeSection"), ("ScanItem", "scanItem"), ("ScanCustomer", "scanCustomer") })
