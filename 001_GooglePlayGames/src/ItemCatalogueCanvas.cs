@@ -97,6 +97,7 @@ public class ItemCatalogueCanvas : MonoBehaviour
             else
             {
                 itemAsset.GetComponent<ItemAsset>().Invisibilize();
+                itemAsset.GetComponent<Button>().interactable = false;
             }
         }
 
