@@ -304,6 +304,11 @@ static class Tables
         On(typeof(CustomerSkillSlider), "unknownValue", typeof(TextMeshProUGUI));
         On(typeof(CustomerSkillToggle), "unknownValue", typeof(TextMeshProUGUI));
 
+        // An item's images and panels sit in its normal or large block, whichever the code shows.
+        foreach (string part in new[] { "Image", "ConditionLayer", "HighlightPanel", "DarkenPanel" })
+            HostTables.Panels[(typeof(ItemAsset), "normalItem" + part)] = "normalItemBlock";
+        foreach (string part in new[] { "Image", "ConditionLayer", "HighlightPanel1", "HighlightPanel2", "HighlightPanel3", "DarkenPanel1", "DarkenPanel2", "DarkenPanel3" })
+            HostTables.Panels[(typeof(ItemAsset), "largeItem" + part)] = "largeItemBlock";
         // The best items' total has its own panel, which BestItemsWindow hides on the purchased tab.
         HostTables.Panels[(typeof(BestItemsWindow), "_totalValueTMP")] = "totalValuePanel";
         // A save-slot card shows either the saved game's details or the new game button.
