@@ -105,6 +105,12 @@ static class Tables
         game.Inactive.Add((typeof(AuctionCanvas), "auctionSellDynamicCanvas"));
         // Shown by TabletEmployeesSection while the employee has a task.
         game.Inactive.Add((typeof(TabletEmployeesSection), "runningTaskBlock"));
+        // The auction screens fill the screen over the shop and the newspaper.
+        foreach (Type under in new[] { typeof(MainGameCanvas), typeof(StartDayCanvas) })
+            HostTables.CoveredBy[under] = new List<(Type, string)> { (typeof(AuctionCanvas), "auctionBuySelection"),
+                (typeof(AuctionCanvas), "auctionBuy"), (typeof(AuctionCanvas), "storageAuction"), (typeof(AuctionCanvas), "auctionSell") };
+        // The storage auction's bid button waits for the door to open (EnableBidButton).
+        game.Values[(typeof(AuctionStorage), "bidButton._interactable")] = "false";
         game.Values[(typeof(CounterOfferArrowPointerListener), "isButtonActive")] = "true";
         game.Values[(typeof(CounterOfferDisplay), "arrowButtonUp.isIncrementButton")] = "true";
         game.Values[(typeof(BankLoansInfoPanel), "_bankOfferButtons[0]._isRightButton")] = "false";
@@ -195,7 +201,8 @@ static class Tables
             (typeof(MyHomeUpgradesUI), "buySellButton", "BuySellButton"), (typeof(MyHomeUpgradesUI), "chooseButton", "ChooseButton"),
             (typeof(MyHomeFullscreenOptionsWindow), "showAvatarToggle", "ShowAvatarToggle"), (typeof(MyHomeFullscreenOptionsWindow), "showCashToggle", "ShowCashToggle"),
             (typeof(Auction), "bidButton", "BidButton"), (typeof(Auction), "leaveAuctionButton", "LeaveAuctionButton"),
-            (typeof(AuctionStorage), "storageDoorButton", "StorageDoorButton"), (typeof(AuctionSell), "startAuctionButton", "BidButton"),
+            (typeof(AuctionStorage), "storageDoorButton", "StorageDoorButton"), (typeof(AuctionBuy), "itemAsset", "ScanButton"),
+            (typeof(AuctionSell), "itemAsset", "ScanButton"),
             (typeof(MainMenuCanvas), "optionsButton", "OptionsButton"), (typeof(MainMenuCanvas), "gameServicesButton", "GameServicesButton"),
             (typeof(MainMenuCanvas), "creditsButton", "CreditsButton"), (typeof(MainMenuCanvas), "newsButton", "NewsButton"),
             (typeof(MainMenuCanvas), "itemsCatalogueButton", "ItemsCatalogueButton"), (typeof(MainMenuCanvas), "extraMenuButton", "ExtraMenuButton"),
@@ -252,6 +259,9 @@ static class Tables
         for (int i = 0; i < 8; i++)
             foreach (string part in new[] { "itemButton", "itemAsset" })
                 HostTables.Listeners[(typeof(TabletItemsSection), $"inventoryItemAssetList.inventoryItemAssetList[{i}].{part}")] = "ItemAssetButton " + i;
+        // Each item of the storage unit scans that item.
+        for (int i = 0; i < 4; i++)
+            HostTables.Listeners[(typeof(AuctionStorage), $"itemsOnAuctionBlock.itemsOnAuctionBlock[{i}]")] = "ScanItem " + i;
 
         // The objects that get CloseByKey from AllWindowsCanvas's close-key watcher while they show.
         foreach (Type type in new[] { typeof(CreditsCanvas), typeof(ClosableTablet), typeof(GenericWindow), typeof(EndTradeWindow),
@@ -284,6 +294,8 @@ static class Tables
         On(typeof(CounterOfferDisplay), new[] { "arrowButtonUp", "arrowButtonDown" }, typeof(CounterOfferArrowPointerListener), typeof(Image));
         On(typeof(CounterOfferDisplay), new[] { "nopeButton", "dealButton" }, typeof(Image));
         On(typeof(AuctionSell), "startAuctionButton", typeof(Button));
+        // The sell auction's bid button is its start button, which hides once the auction starts.
+        HostTables.Shared[(typeof(AuctionSell), "bidButton")] = "startAuctionButton";
         On(typeof(MyHomeFullscreenMode), "avatar", typeof(Image));
         On(typeof(EndGameCanvas), new[] { "avatar", "avatarDirt" }, typeof(Image));
         On(typeof(EndGameCanvas), "justOneMoreDayButton", typeof(Button));

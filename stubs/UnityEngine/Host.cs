@@ -114,6 +114,10 @@ namespace UnityEngine
             if (!go.activeInHierarchy || covered.Contains(RootOf(go))
                 || go.GetComponent<UI.Button>() != null && go.GetComponent<UI.Image>() is UI.Image image && !image.enabled)
                 return false;
+            foreach (Component under in RootOf(go).components)
+                if (HostTables.CoveredBy.TryGetValue(under.GetType(), out List<(Type, string)> over)
+                    && over.Any(o => sceneRoots.TryGetValue(o.Item1, out Component top) && Alive(top) && IsShown(ObjectAt(top, o.Item2.Split('.')))))
+                    return false;
             for (Transform t = go.transform; t != null; t = t.parent)
                 if (t.localScale == Vector3.zero || t.gameObject.GetComponent<Canvas>() is Canvas canvas && !canvas.enabled)
                     return false;

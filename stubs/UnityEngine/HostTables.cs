@@ -145,6 +145,13 @@ namespace UnityEngine
         /// <summary>Component type → the tag of the object it is added to (its prefab's tag).</summary>
         public static Dictionary<Type, string> Tags = new Dictionary<Type, string>();
 
+        /// <summary>
+        /// Root component type → the objects (component type of a scene root, path as in
+        /// SceneTable.Values) drawn over it: while one of them shows, nothing of that root is drawn or
+        /// hit, as a full-screen canvas sorted above covers the ones below.
+        /// </summary>
+        public static Dictionary<Type, List<(Type, string)>> CoveredBy = new Dictionary<Type, List<(Type, string)>>();
+
         /// <summary>Empty tables, for the start to fill again (Host.Reset).</summary>
         public static void Reset()
         {
@@ -158,6 +165,7 @@ namespace UnityEngine
             Panels.Clear();
             Shared.Clear();
             Listeners.Clear();
+            CoveredBy.Clear();
         }
     }
 }

@@ -79,6 +79,9 @@ public class AuctionTests
         int items = GM.Game.Shop.Inventory.Count;
         long cash = GM.Game.Cash;
         int lots = Field<System.Collections.IList>(s.Find<AuctionStorage>(), "itemsInStorageList").Count;
+        // The bid button waits for the door to open.
+        Assert.False(Field<Button>(s.Find<AuctionStorage>(), "bidButton").interactable);
+        s.Do("click AuctionStorage.storageDoorButton\nwait 1");
         RunAuction<AuctionStorage>(s, true);
         Assert.Equal(items + lots, GM.Game.Shop.Inventory.Count);
         Assert.True(GM.Game.Cash < cash);
