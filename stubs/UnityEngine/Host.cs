@@ -106,8 +106,9 @@ namespace UnityEngine
 
         /// <summary>
         /// What the renderer draws: active in the hierarchy, not in a scene that an additive load
-        /// covers, with no zero scale and no disabled canvas on it or above it (hidden windows stay
-        /// active, scaled to zero), and not a button whose image the code turned off.
+        /// covers nor under an object drawn over its root (HostTables.CoveredBy), with no zero scale
+        /// and no disabled canvas on it or above it (hidden windows stay active, scaled to zero), and
+        /// not a button whose image the code turned off.
         /// </summary>
         public static bool IsShown(GameObject go)
         {
