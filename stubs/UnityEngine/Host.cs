@@ -106,14 +106,19 @@ namespace UnityEngine
 
         /// <summary>
         /// What the renderer draws: active in the hierarchy, not in a scene that an additive load
-        /// covers, with no zero scale and no disabled canvas on it or above it (hidden windows stay
-        /// active, scaled to zero), and not a button whose image the code turned off.
+        /// covers nor under an object drawn over its root (HostTables.CoveredBy), with no zero scale
+        /// and no disabled canvas on it or above it (hidden windows stay active, scaled to zero), and
+        /// not a button whose image the code turned off.
         /// </summary>
         public static bool IsShown(GameObject go)
         {
             if (!go.activeInHierarchy || covered.Contains(RootOf(go))
                 || go.GetComponent<UI.Button>() != null && go.GetComponent<UI.Image>() is UI.Image image && !image.enabled)
                 return false;
+            foreach (Component under in RootOf(go).components)
+                if (HostTables.CoveredBy.TryGetValue(under.GetType(), out List<(Type, string)> over)
+                    && over.Any(o => sceneRoots.TryGetValue(o.Item1, out Component top) && Alive(top) && IsShown(ObjectAt(top, o.Item2.Split('.')))))
+                    return false;
             for (Transform t = go.transform; t != null; t = t.parent)
                 if (t.localScale == Vector3.zero || t.gameObject.GetComponent<Canvas>() is Canvas canvas && !canvas.enabled)
                     return false;
