@@ -5,6 +5,7 @@
 // no code calls).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Localization;
 using TMPro;
 using UnityEngine;
@@ -429,6 +430,15 @@ static class Tables
             ("MyHomeFullscreenOptionsWindow", "myHomeFullscreenOptionsWindow"), ("GameStatsWindow", "gameStatsWindow"),
             ("CrossPromoWindow", "crossPromoWindow"), ("GDPRWindow", "GDPRWindow[0]") })
             windows.States[state].Visible.Add(window);
+        // A window that shows covers the screens under it: its panel takes their clicks.
+        foreach (Type under in new[] { typeof(MainMenuCanvas), typeof(MainMenuDynamicCanvas), typeof(CharacterCreationCanvas), typeof(CharCreationDynamicCanvas),
+            typeof(MainGameCanvas), typeof(StartDayCanvas), typeof(EndGameCanvas), typeof(TabletCanvas), typeof(AuctionCanvas),
+            typeof(TrophyHallCanvas), typeof(TrophyHallDynamicCanvas), typeof(ItemCatalogueCanvas) })
+        {
+            if (!HostTables.CoveredBy.TryGetValue(under, out List<(Type, string)> over))
+                HostTables.CoveredBy[under] = over = new List<(Type, string)>();
+            over.AddRange(windows.States.Values.SelectMany(s => s.Visible).Select(window => (typeof(AllWindowsCanvas), window)));
+        }
 
         AnimatorTable tablet = Controller(typeof(TabletCanvas), "TabletHidden");
         tablet.Triggers["CloseTablet"] = "TabletHidden";

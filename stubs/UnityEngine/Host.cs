@@ -117,7 +117,8 @@ namespace UnityEngine
                 return false;
             foreach (Component under in RootOf(go).components)
                 if (HostTables.CoveredBy.TryGetValue(under.GetType(), out List<(Type, string)> over)
-                    && over.Any(o => sceneRoots.TryGetValue(o.Item1, out Component top) && Alive(top) && IsShown(ObjectAt(top, o.Item2.Split('.')))))
+                    && over.Any(o => (sceneRoots.TryGetValue(o.Item1, out Component top) || (top = persistent.FirstOrDefault(o.Item1.IsInstanceOfType)) != null)
+                        && Alive(top) && IsShown(ObjectAt(top, o.Item2.Split('.')))))
                     return false;
             for (Transform t = go.transform; t != null; t = t.parent)
                 if (t.localScale == Vector3.zero || t.gameObject.GetComponent<Canvas>() is Canvas canvas && !canvas.enabled)

@@ -79,8 +79,10 @@ public class DayTests
         s.Do("click MainMenuCanvas.startGameButton\nclick SaveSlotWindow._newGameButton\nclick CharacterCreationCanvas.StartButton");
         Assert.Contains("Please enter a name.", s.Screen());
         Assert.Null(s.Find<MainGameDirector>());
+        // The warning covers the screen under it until it is closed.
+        Assert.Throws<System.ArgumentException>(() => s.Do("click CharCreationDynamicCanvas.BackButton"));
 
-        s.Do("click AllWindowsCanvas.CloseButton\ntype CharacterCreationCanvas.characterName Bob\nclick CharacterCreationCanvas.StartButton\nwait 2");
+        s.Do("click GenericWindow.button1\ntype CharacterCreationCanvas.characterName Bob\nclick CharacterCreationCanvas.StartButton\nwait 2");
         Assert.NotNull(s.Find<MainGameDirector>());
         Assert.Equal(("Bob", 1, GamePhase.StartDay), (GM.Game.Player.Nickname, GM.Game.Day, GM.Game.GamePhase));
         Assert.Equal(DifficultyLevelMethods.GetStartingMoney(GM.Game.Difficulty), GM.Game.Cash);

@@ -37,7 +37,8 @@ public class ManagerTests
     {
         using var s = new GameSession(platform: "Android");
         Assert.True(ShareManager.IsShareEnabled());
-        List<string> logs = s.Logged("click MainMenuDynamicCanvas.ShareButton");
+        // The consent window comes first on mobile, over the menu.
+        List<string> logs = s.Logged("click GDPRWindow.ConsentButton true\nclick MainMenuDynamicCanvas.ShareButton");
         string screenshot = Directory.GetFiles(s.DataPath, "*_screenshot.png").Single();
         Assert.Contains(logs, l => l.StartsWith("Share sheet: files [" + screenshot + "]") && l.Contains("Look at the shop I run"));
     }

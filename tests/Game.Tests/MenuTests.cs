@@ -218,6 +218,7 @@ public class MenuTests
         using var game = new GameSession();
         game.Do("click MainMenuCanvas.OptionsButton");
         Assert.DoesNotContain("OptionsWindow.mainMenuButton", game.Screen());
+        game.Do("click OptionsWindow.cancelButton");
         StartGame();
         game.Do("click LevelManager.LoadMainGame\nwait 3\nclick TabletCanvas.OptionsButton");
         Assert.Contains("OptionsWindow.mainMenuButton", game.Screen());
