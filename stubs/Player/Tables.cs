@@ -160,7 +160,10 @@ static class Tables
             scene.Values[(typeof(ForceLetterboxing), "targetHeight")] = "1080";
             foreach ((string field, StampType stamp) in new[] { ("_estimatedStamp", StampType.ESTIMATE), ("_fakeStamp", StampType.FAKE),
                 ("_pawnedStamp", StampType.PAWNED), ("_stolenStamp", StampType.STOLEN), ("_newStamp", StampType.NEW), ("_replicaStamp", StampType.REPLICA) })
+            {
                 scene.Values[(typeof(StampsContainer), field + "._stampType")] = stamp.ToString();
+                scene.Values[(typeof(StampsContainer), field + ".m_Sprite")] = stamp.ToString();
+            }
         }
     }
 
@@ -170,7 +173,7 @@ static class Tables
             typeof(BankInvestmentRiskButton), typeof(BankOfferButton), typeof(NewspaperAd), typeof(ItemStamp),
             typeof(CounterOfferArrowPointerListener), typeof(SingleButtonInfoWindow), typeof(AuctionDoor), typeof(ChoiceButton),
             typeof(TabletOnTheTable), typeof(PlayerAttributesInfoButton));
-        Companions(typeof(Image), typeof(TabletOnTheTable), typeof(TradeDetailsAddonForStamp));
+        Companions(typeof(Image), typeof(TabletOnTheTable), typeof(TradeDetailsAddonForStamp), typeof(ItemStamp));
         Companions(typeof(Canvas), typeof(AllWindowsCanvas), typeof(SaveSlotsCanvas));
         Companions(typeof(ShareManager), typeof(MainMenuDynamicCanvas), typeof(TabletScanItem), typeof(TabletScanCustomer),
             typeof(MyHomeFullscreenMode), typeof(TrophyHallItemDetailsWindow));

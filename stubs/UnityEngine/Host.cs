@@ -1037,7 +1037,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Text to a value of the type: bool, int, long, float, double, string or enum; a data object
+        /// Text to a value of the type: bool, int, long, float, double, string, enum or a sprite's name; a data object
         /// as JSON (JsonUtility's rules); a List as its elements separated by commas.
         /// </summary>
         public static object Parse(string text, Type type)
@@ -1055,6 +1055,8 @@ namespace UnityEngine
                 return typeof(JsonUtility).GetMethod(nameof(JsonUtility.FromJson)).MakeGenericMethod(type).Invoke(null, new object[] { text });
             if (type.IsEnum)
                 return Enum.Parse(type, text, true);
+            if (type == typeof(Sprite))
+                return new Sprite { name = text };
             return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
         }
 

@@ -27,7 +27,10 @@ namespace UnityEngine.UI
     {
         private float _fillAmount = 1f;
 
-        public Sprite sprite { get; set; }
+        [SerializeField] private Sprite m_Sprite;
+
+        /// <summary>The scene's sprite (m_Sprite) until the code sets another.</summary>
+        public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
 
         /// <summary>0 to 1.</summary>
         public float fillAmount
