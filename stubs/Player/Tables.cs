@@ -434,13 +434,14 @@ static class Tables
             ("CrossPromoWindow", "crossPromoWindow"), ("GDPRWindow", "GDPRWindow[0]") })
             windows.States[state].Visible.Add(window);
         // A window that shows covers the screens under it: its panel takes their clicks.
+        var shownWindows = windows.States.Values.SelectMany(s => s.Visible).Select(window => (typeof(AllWindowsCanvas), window)).ToList();
         foreach (Type under in new[] { typeof(MainMenuCanvas), typeof(MainMenuDynamicCanvas), typeof(CharacterCreationCanvas), typeof(CharCreationDynamicCanvas),
             typeof(MainGameCanvas), typeof(StartDayCanvas), typeof(EndGameCanvas), typeof(TabletCanvas), typeof(AuctionCanvas),
             typeof(TrophyHallCanvas), typeof(TrophyHallDynamicCanvas), typeof(ItemCatalogueCanvas) })
         {
             if (!HostTables.CoveredBy.TryGetValue(under, out List<(Type, string)> over))
                 HostTables.CoveredBy[under] = over = new List<(Type, string)>();
-            over.AddRange(windows.States.Values.SelectMany(s => s.Visible).Select(window => (typeof(AllWindowsCanvas), window)));
+            over.AddRange(shownWindows);
         }
 
         AnimatorTable tablet = Controller(typeof(TabletCanvas), "TabletHidden");
