@@ -290,7 +290,6 @@ public class MassiveEncounterTest : MonoBehaviour {
         logText += "EPIC: " + epicEncounters + " (" + TestUtils.GetPercentageString(epicEncounters, numberOfIterations) + ")\n";
         logText += "POSITIVE: " + positiveEncounters + " (" + TestUtils.GetPercentageString(positiveEncounters, numberOfIterations) + ")\n";
         logText += "NEGATIVE: " + negativeEncounters + " (" + TestUtils.GetPercentageString(negativeEncounters, numberOfIterations) + ")\n";
-        logText += "NEUTRAL: " + (numberOfIterations - positiveEncounters - negativeEncounters) + " (" + TestUtils.GetPercentageString(numberOfIterations - positiveEncounters - negativeEncounters, numberOfIterations) + ")\n";
         logText += "\n";
         // Each line shows the requested value, then the value actually reached, since several
         // setup steps can fall short.

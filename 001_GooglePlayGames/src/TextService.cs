@@ -241,7 +241,7 @@ public static class TextService
     {
         string text = Text("quickEstimateSuccess")
             .ReplacePlaceholders("price", Currency(estimatedPrice))
-            .ReplacePlaceholders("previousPrice", Currency(previousEstimatedPrice));
+            .ReplacePlaceholders("previousPrice", previousEstimatedPrice > 0L ? Currency(previousEstimatedPrice) : UnkownValue());
         if (identifiedAsFake)
             text += "\n" + ColoredText(RED_TEXT_COLOR, Text("quickEstimateFake"));
         return text;

@@ -86,8 +86,9 @@ static class Tables
         Elements(game, typeof(AuctionBuySelection), "auctionDoorsGroup", typeof(AuctionDoor), 4);
         Elements(game, typeof(AuctionStorage), "itemsOnAuctionBlock", typeof(ItemAsset), 4);
         Elements(game, typeof(CustomerBaloon), null, typeof(Button));
-        // Shown by EndDayCanvas at the end of the game.
+        // Shown by EndDayCanvas at the end of the game, over the tablet.
         game.Inactive.Add((typeof(EndGameCanvas), null));
+        HostTables.CoveredBy[typeof(TabletCanvas)] = new List<(Type, string)> { (typeof(EndGameCanvas), "backgroundImage") };
         // Its buttons: game statistics, new game, main menu.
         Elements(game, typeof(EndGameCanvas), "endGameButtonsBlock", typeof(Button), 3);
         // The info buttons: the end-game screen's store page, the scans', the inventory's (and its
@@ -124,6 +125,8 @@ static class Tables
             game.Values[(typeof(TabletItemsSection), $"inventoryItemAssetList.inventoryItemAssetList[{i}].itemAsset._interactable")] = "false";
         game.Values[(typeof(TabletScanItem), "itemAsset._interactable")] = "false";
         game.Values[(typeof(TabletWorldSection), "noEntriesText.key")] = "nothingToShow";
+        game.Values[(typeof(CustomerSkillToggle), "checkV.m_Sprite")] = "Tick";
+        game.Values[(typeof(CustomerSkillToggle), "checkX.m_Sprite")] = "Cross";
         game.Values[(typeof(BankLoansInfoPanel), "_bankOfferButtons[0]._isRightButton")] = "false";
         game.Values[(typeof(BankInvestmentsInfoPanel), "_bankOfferButtons[0]._isRightButton")] = "false";
         foreach (InvestmentRisk risk in new[] { InvestmentRisk.LOW, InvestmentRisk.MID, InvestmentRisk.HIGH })
@@ -339,6 +342,7 @@ static class Tables
         On(typeof(NewspaperAd), new[] { "circle", "check" }, typeof(Image));
         On(typeof(CustomerSkillSlider), "unknownValue", typeof(TextMeshProUGUI));
         On(typeof(CustomerSkillToggle), "unknownValue", typeof(TextMeshProUGUI));
+        On(typeof(CustomerSkillToggle), new[] { "checkV", "checkX" }, typeof(Image));
 
         // An item's images and panels sit in its normal or large block, whichever the code shows.
         foreach (string part in new[] { "Image", "ConditionLayer", "HighlightPanel", "DarkenPanel" })
@@ -412,6 +416,9 @@ static class Tables
         State(endDay, "startEndDay", "ShowEndDay", null, 0.5f, E(0.5f, "ShowEndDay"));
         State(endDay, "finishEndDay", "FinishEndDay", "Hidden", 0.5f, E(0.4f, "GoToNextDay"));
         State(endDay, "endGame", "EndGame", null, 0.5f, E(0.5f, "EndGame"));
+        // The end-game clip takes the tablet on the table away; it is back when the day goes on.
+        foreach (string state in new[] { "Hidden", "ShowEndDay", "FinishEndDay" })
+            endDay.States[state].Show.Add("tabletCanvas.TabletOnTheTable[1]");
 
         AnimatorTable fader = Controller(typeof(FaderCanvas), "Idle");
         State(fader, "Fade", "Fade", "Idle", 1f, E(0.5f, "ActivateReadyToGo"), E(1f, "Deactivate"));

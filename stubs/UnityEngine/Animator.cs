@@ -9,29 +9,19 @@ namespace UnityEngine
     {
         private readonly string stateName;
 
-        internal AnimatorStateInfo(string stateName, float normalizedTime, float length)
+        internal AnimatorStateInfo(string stateName)
         {
             this.stateName = stateName;
-            this.normalizedTime = normalizedTime;
-            this.length = length;
         }
-
-        public float normalizedTime { get; }
-
-        public float length { get; }
 
         /// <summary>The state's name, or its full path on the base layer.</summary>
         public bool IsName(string name) => stateName != null && (name == stateName || name == "Base Layer." + stateName);
     }
 
-    /// <summary>A script on an animator state; the Animator calls it on entering, updating and leaving.</summary>
+    /// <summary>A script on an animator state; the Animator calls it on entering.</summary>
     public abstract class StateMachineBehaviour : ScriptableObject
     {
         public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-
-        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-
-        public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
     }
 
     public sealed class Animator : Behaviour
@@ -55,16 +45,10 @@ namespace UnityEngine
                 triggers.Add((name, Time.frameCount));
         }
 
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => Info();
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(state);
 
         private AnimatorStateTable StateTable =>
             state != null && Table != null && Table.States.TryGetValue(state, out AnimatorStateTable s) ? s : null;
-
-        private AnimatorStateInfo Info()
-        {
-            float length = StateTable?.Length ?? 1f;
-            return new AnimatorStateInfo(state, length > 0 ? stateTime / length : 1f, length);
-        }
 
         /// <summary>Back to the default state, as Unity does when the object is deactivated.</summary>
         internal void Rebind()
@@ -95,8 +79,6 @@ namespace UnityEngine
             AnimatorStateTable s = StateTable;
             if (s == null)
                 return;
-            foreach (Type type in s.Behaviours)
-                Host.Safe(() => GetBehaviour(type).OnStateUpdate(this, Info(), 0));
             stateTime += deltaTime * speed;
             string playing = state;
             while (state == playing && nextEvent < s.Events.Count && s.Events[nextEvent].Time <= stateTime)
@@ -118,10 +100,6 @@ namespace UnityEngine
 
         private void Enter(string newState)
         {
-            AnimatorStateTable old = StateTable;
-            if (old != null)
-                foreach (Type type in old.Behaviours)
-                    Host.Safe(() => GetBehaviour(type).OnStateExit(this, Info(), 0));
             state = newState;
             stateTime = 0f;
             nextEvent = 0;
@@ -129,7 +107,7 @@ namespace UnityEngine
             Host.ShowStateObjects(this, Table, newState);
             if (s != null)
                 foreach (Type type in s.Behaviours)
-                    Host.Safe(() => GetBehaviour(type).OnStateEnter(this, Info(), 0));
+                    Host.Safe(() => GetBehaviour(type).OnStateEnter(this, new AnimatorStateInfo(state), 0));
         }
 
         private StateMachineBehaviour GetBehaviour(Type type)

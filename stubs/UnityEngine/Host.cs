@@ -47,9 +47,6 @@ namespace UnityEngine
         /// <summary>The active scene's name.</summary>
         public static string SceneName { get; private set; }
 
-        /// <summary>The active scene's index in HostTables.Scenes.</summary>
-        public static int SceneIndex => HostTables.Scenes.Keys.ToList().IndexOf(SceneName);
-
         /// <summary>
         /// Back to before the first scene, as leaving play mode and reloading the scripts does: every
         /// object (DontDestroyOnLoad ones and prefabs too) destroyed, coroutines, pending destroys and
@@ -117,7 +114,7 @@ namespace UnityEngine
                 return false;
             foreach (Component under in RootOf(go).components)
                 if (HostTables.CoveredBy.TryGetValue(under.GetType(), out List<(Type, string)> over)
-                    && over.Any(o => (sceneRoots.TryGetValue(o.Item1, out Component top) || (top = persistent.FirstOrDefault(o.Item1.IsInstanceOfType)) != null)
+                    && over.Any(o => (sceneRoots.TryGetValue(o.Item1, out Component top) && Alive(top) || (top = persistent.FirstOrDefault(o.Item1.IsInstanceOfType)) != null)
                         && Alive(top) && IsShown(ObjectAt(top, o.Item2.Split('.')))))
                     return false;
             for (Transform t = go.transform; t != null; t = t.parent)
@@ -285,7 +282,7 @@ namespace UnityEngine
             Call(mb, "OnDisable");
         }
 
-        /// <summary>The object became active or inactive in the hierarchy (SetActive, SetParent).</summary>
+        /// <summary>The object became active or inactive in the hierarchy (SetActive).</summary>
         internal static void ActiveChanged(GameObject go, bool nowActive)
         {
             if (building)
@@ -522,7 +519,7 @@ namespace UnityEngine
             }
             Awaken(TakeCreated());
             ProcessDestroys();
-            SceneManager.RaiseSceneLoaded(new Scene(name, HostTables.Scenes.Keys.ToList().IndexOf(name)), mode);
+            SceneManager.RaiseSceneLoaded(new Scene(name), mode);
         }
 
         /// <summary>A new root object in the scene with that component; the values are set before Awake.</summary>
@@ -1112,8 +1109,6 @@ namespace UnityEngine
             Transform from = source.transform, to = go.transform;
             map[from] = to;
             to.localPosition = from.localPosition;
-            to.localRotation = from.localRotation;
-            to.rotation = from.rotation;
             to.localScale = from.localScale;
             if (from is RectTransform rf && to is RectTransform rt)
             {

@@ -1,6 +1,5 @@
 // Stand-in for Unity's engine: UnityEngine.SceneManagement. A scene is built by Host from its
 // table in HostTables.Scenes; the load happens at the end of the frame, as in Unity.
-using System.Linq;
 using UnityEngine.Events;
 
 namespace UnityEngine.Events
@@ -18,15 +17,12 @@ namespace UnityEngine.SceneManagement
 
     public struct Scene
     {
-        internal Scene(string name, int buildIndex)
+        internal Scene(string name)
         {
             this.name = name;
-            this.buildIndex = buildIndex;
         }
 
         public string name { get; }
-
-        public int buildIndex { get; }
 
         public bool IsValid() => name != null;
     }
@@ -36,16 +32,12 @@ namespace UnityEngine.SceneManagement
         /// <summary>Raised after the new scene's Awake and OnEnable, before its Start.</summary>
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
-        public static Scene GetActiveScene() => new Scene(Host.SceneName, Host.SceneIndex);
+        public static Scene GetActiveScene() => new Scene(Host.SceneName);
 
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
 
         /// <summary>Additive: the scene is built beside the loaded ones, and the active scene stays.</summary>
         public static void LoadScene(string sceneName, LoadSceneMode mode) => Host.RequestScene(sceneName, mode);
-
-        /// <summary>The index is the scene's place in HostTables.Scenes (the build list).</summary>
-        public static void LoadScene(int sceneBuildIndex) =>
-            LoadScene(HostTables.Scenes.Keys.ElementAtOrDefault(sceneBuildIndex));
 
         /// <summary>No listeners (Host.Reset).</summary>
         internal static void Reset() => sceneLoaded = null;

@@ -1,5 +1,5 @@
 // Stand-in for Unity's engine: Transform and RectTransform. They hold the hierarchy and plain
-// position values; nothing is drawn, so rotation and scale do not enter the positions.
+// position values; nothing is drawn, so scale does not enter the positions.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -11,8 +11,6 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
 
         public Vector3 localPosition { get; set; }
-        public Quaternion localRotation { get; set; } = Quaternion.identity;
-        public Quaternion rotation { get; set; } = Quaternion.identity;
         public Vector3 localScale { get; set; } = Vector3.one;
 
         /// <summary>The parent's position plus the local one.</summary>
@@ -22,33 +20,11 @@ namespace UnityEngine
             set => localPosition = _parent == null ? value : value - _parent.position;
         }
 
-        public Transform parent
-        {
-            get => _parent;
-            set => SetParent(value, true);
-        }
+        public Transform parent => _parent;
 
         public int childCount => children.Count;
 
         public Transform GetChild(int index) => children[index];
-
-        public void SetParent(Transform parent) => SetParent(parent, true);
-
-        /// <summary>Moves under the new parent; OnEnable/OnDisable run if that changes the active state.</summary>
-        public void SetParent(Transform parent, bool worldPositionStays)
-        {
-            if (parent == _parent)
-                return;
-            bool was = gameObject.activeInHierarchy;
-            Vector3 world = position;
-            _parent?.children.Remove(this);
-            _parent = parent;
-            parent?.children.Add(this);
-            if (worldPositionStays)
-                position = world;
-            if (gameObject.activeInHierarchy != was)
-                Host.ActiveChanged(gameObject, !was);
-        }
 
         public void Translate(Vector3 translation) => localPosition += translation;
 

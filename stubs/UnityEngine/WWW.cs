@@ -8,7 +8,6 @@ namespace UnityEngine
 {
     public class WWW : IDisposable
     {
-        public string url { get; }
         public byte[] bytes { get; }
         /// <summary>Null when the read worked, else what went wrong.</summary>
         public string error { get; }
@@ -16,7 +15,6 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            this.url = url;
             try
             {
                 bytes = Networking.LocalFile.Read(url);

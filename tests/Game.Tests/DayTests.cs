@@ -407,6 +407,8 @@ public class DayTests
         foreach (string button in new[] { "GameStatisticsButton", "NewGameButton", "MainMenuButton" })
             Assert.Contains($"[button EndGameCanvas.{button}]", s.Screen());
 
+        s.Do("key Tab\nwait 1");
+        Assert.False(s.Find<TabletCanvas>().isTabletOpened);
         s.Do("click EndGameCanvas.justOneMoreDayButton\nwait 3");
         Assert.True(GM.Game.InfiniteMode);
         Assert.Equal((4, GamePhase.StartDay, EndGameType.NONE), (GM.Game.Day, GM.Game.GamePhase, GM.Game.GameEnding));

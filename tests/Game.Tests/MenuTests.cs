@@ -204,7 +204,7 @@ public class MenuTests
         using var game = new GameSession();
         game.Do("click MainMenuCanvas.OptionsButton\nclick ScreenMode.fullscreenToggle\nwait 1");
         Assert.Equal((FullScreenMode.Windowed, 1024, 576), (Screen.fullScreenMode, Screen.width, Screen.height));
-        game.Do("click MainMenuCanvas.OptionsButton\nclick ScreenMode.nextResolutionButton\nwait 1\nclick MainMenuCanvas.OptionsButton");
+        game.Do("click ScreenMode.nextResolutionButton\nwait 1");
         GameResolution next = GameResolution.RES_1024_576 + 1;
         Assert.Equal((next.GetWidth(), next.GetHeight()), (Screen.width, Screen.height));
         Assert.Contains($"\"{next.GetWidth()} x {next.GetHeight()}\"", game.Screen());

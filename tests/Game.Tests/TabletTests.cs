@@ -312,7 +312,6 @@ public class TabletTests
         s.Do("click MyHomeFullscreenOptionsWindow.showAvatarToggle");
         Assert.Equal(!shown, OptionsService.MyHomeShowAvatar);
         Assert.Equal(!shown, Field<GameObject>(fullscreen, "avatar").activeSelf);
-        s.Do("click MyHomeFullscreenOptionsWindow.showCashToggle");
         Ok(s, "myHomeFullscreenOptionsWindow");
         s.Do("click MyHomeFullscreenMode.CloseButton\nwait 1");
         Assert.True(s.In<TabletCanvas>("MyHome"));

@@ -15,7 +15,7 @@ public class TextTests
     {
         using var session = new GameSession();
         Assert.Contains("\"Latest news\"", session.Screen());
-        session.Do("click MainMenuCanvas.OptionsButton\nclick OptionsWindow.ChangeLanguageButton true\nwait 1");
+        session.Do("click MainMenuCanvas.OptionsButton\nclick OptionsWindow.ChangeLanguageButton true\nwait 1\nclick OptionsWindow.cancelButton");
         string screen = session.Screen();
         Assert.Contains("\"Últimas noticias\"", screen);
         Assert.DoesNotContain("Latest news", screen);

@@ -70,7 +70,6 @@ namespace UnityEngine.UI
 
         private float _minValue;
         private float _maxValue = 1f;
-        private bool _wholeNumbers;
         private float _value;
 
         public SliderEvent onValueChanged { get; set; } = new SliderEvent();
@@ -88,24 +87,16 @@ namespace UnityEngine.UI
             set { if (_maxValue != value) { _maxValue = value; Set(_value); } }
         }
 
-        public bool wholeNumbers
-        {
-            get => _wholeNumbers;
-            set { if (_wholeNumbers != value) { _wholeNumbers = value; Set(_value); } }
-        }
-
-        /// <summary>Clamped to the range, rounded if wholeNumbers.</summary>
+        /// <summary>Clamped to the range.</summary>
         public virtual float value
         {
-            get => _wholeNumbers ? Mathf.Round(_value) : _value;
+            get => _value;
             set => Set(value);
         }
 
         private void Set(float input)
         {
             float newValue = Mathf.Clamp(input, _minValue, _maxValue);
-            if (_wholeNumbers)
-                newValue = Mathf.Round(newValue);
             if (_value == newValue)
                 return;
             _value = newValue;
