@@ -114,8 +114,7 @@ namespace UnityEngine
                 return false;
             foreach (Component under in RootOf(go).components)
                 if (HostTables.CoveredBy.TryGetValue(under.GetType(), out List<(Type, string)> over)
-                    && over.Any(o => (sceneRoots.TryGetValue(o.Item1, out Component top) && Alive(top) || (top = persistent.FirstOrDefault(o.Item1.IsInstanceOfType)) != null)
-                        && Alive(top) && IsShown(ObjectAt(top, o.Item2.Split('.')))))
+                    && over.Any(o => SceneObject(o.Item1, true) is Component top && Alive(top) && IsShown(ObjectAt(top, o.Item2.Split('.')))))
                     return false;
             for (Transform t = go.transform; t != null; t = t.parent)
                 if (t.localScale == Vector3.zero || t.gameObject.GetComponent<Canvas>() is Canvas canvas && !canvas.enabled)
@@ -124,6 +123,10 @@ namespace UnityEngine
         }
 
         private static bool Alive(Object o) => o != null;
+
+        /// <summary>The kept-on-load component of that type, else (if asked) the live root of the loaded scene.</summary>
+        private static Component SceneObject(Type type, bool inScene) =>
+            persistent.FirstOrDefault(type.IsInstanceOfType) ?? (inScene ? sceneRoots.Values.FirstOrDefault(r => Alive(r) && type.IsInstanceOfType(r)) : null);
 
         private static GameObject RootOf(GameObject go)
         {
@@ -872,9 +875,7 @@ namespace UnityEngine
                 return Part(SharedObject(owner, other.Split('.')), ft);
             if (ft != typeof(GameObject) && !typeof(Transform).IsAssignableFrom(ft) && !IsBase(ft))
             {
-                Component found = persistent.FirstOrDefault(ft.IsInstanceOfType);
-                if (found == null && !RootOf(go).isPrefab)
-                    found = sceneRoots.Values.FirstOrDefault(r => Alive(r) && ft.IsInstanceOfType(r));
+                Component found = SceneObject(ft, !RootOf(go).isPrefab);
                 // The game's own components are looked for on the way up; an engine part (a Canvas,
                 // Button, Image) of the field is its own new object.
                 for (Transform t = go.transform; found == null && t != null && ft.Assembly != typeof(Host).Assembly; t = t.parent)
