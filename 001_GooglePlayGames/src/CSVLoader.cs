@@ -63,8 +63,7 @@ public static class CSVLoader {
 
         var lines = GetCSVFileLines(SaveService.GetDbFilesPath(GENERALITY_CSV));
         List<Generality> generalities = new List<Generality>();
-        // Starts at 1 to skip the header line. A trailing newline in the file leaves an empty last
-        // line, which yields a single empty value and fails on lineValues[1].
+        // Starts at 1 to skip the header line.
         for (int i = 1; i < lines.Length; i++) {
             //Name,Surname,Gender
             string[] lineValues = GetLineValues(lines[i]);
@@ -431,7 +430,7 @@ public static class CSVLoader {
     public static string ReadFileToString(string filePath) {
         string retorno = null;
         if (Utils.IsAndroidPlatform()) {
-            var request = new WWW(filePath);
+            using var request = new WWW(filePath);
             // Busy-waits on the main thread until the request completes, which blocks the frame
             // for the whole read.
             while (!request.isDone) { }
@@ -455,9 +454,10 @@ public static class CSVLoader {
 
     public static string[] GetCSVFileLines(string filePath) {
         var csvText = ReadFileToString(filePath);        
-        // Splits on '\n' only, so files with Windows line endings leave a trailing '\r' on each
-        // line; GetLineValues trims it away.
-        return csvText.Split(CSV_LINE_DELIMITER);      
+        // Trailing line breaks are trimmed so that a file ending with a newline leaves no empty
+        // last line. Splits on '\n' only, so files with Windows line endings leave a trailing '\r'
+        // on each line; GetLineValues trims it away.
+        return csvText.TrimEnd().Split(CSV_LINE_DELIMITER);      
     }
 
     /// <summary>
@@ -475,9 +475,8 @@ public static class CSVLoader {
         for (int i = 0; i < tempValues.Length; i++) {
             
             // Turns an escaped "" into a single quote before the start and end checks. A field
-            // that is only "" becomes a lone quote, so it is read as a quoted value and not as an
-            // empty one.
-            string tempValue = tempValues[i].Replace('"' + "" + '"', '"' + "");
+            // that is only "" is an empty quoted value.
+            string tempValue = !groupValues && tempValues[i] == '"' + "" + '"' ? "" : tempValues[i].Replace('"' + "" + '"', '"' + "");
             if (!tempValue.StartsWith('"' + "")) {
                 if (!groupValues) {
                     finalValues.Add(tempValue);

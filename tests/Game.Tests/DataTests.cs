@@ -18,8 +18,9 @@ public class DataTests
     }
 
     /// <summary>
-    /// The editor's generation job fills every table from its CSV (a row per data line) and
-    /// copies the result to StreamingAssets; the shipped database holds the same rows.
+    /// The editor's generation job fills every table from its CSV (a row per data line, a file
+    /// ending with a newline too) and copies the result to StreamingAssets; the shipped database
+    /// holds the same rows.
     /// </summary>
     [Fact]
     public void GenerationBuildsTheTablesFromTheCsvs()
@@ -29,8 +30,11 @@ public class DataTests
         byte[] shippedBytes = File.ReadAllBytes(shipped);
         string shippedCopy = Path.GetTempFileName();
         File.WriteAllBytes(shippedCopy, shippedBytes);
+        string firstCsv = SaveService.GetDbFilesPath("Generality.csv");
+        byte[] firstCsvBytes = File.ReadAllBytes(firstCsv);
         try
         {
+            File.AppendAllText(firstCsv, "\n");
             using var session = new GameSession(true, null, "DatabaseManager.generateDatabase=true");
             Assert.Empty(session.Errors);
             string generated = Path.Combine(session.DataPath, DB);
@@ -46,6 +50,7 @@ public class DataTests
         }
         finally
         {
+            File.WriteAllBytes(firstCsv, firstCsvBytes);
             File.WriteAllBytes(shipped, shippedBytes);
             File.Delete(shippedCopy);
         }
