@@ -96,11 +96,13 @@ public class AuctionStorage : Auction
             // a bid of 300 over prices 100 and 200 gives 100 and 200, and a bid of 150 gives 50
             // and 100.
             float factor = (float)currentBid.Value / totalPrice;
+            long remainingBid = currentBid.Value;
             foreach (Customer b in itemsInStorageList)
             {
-                // Rounding each share up can make the total charged come to slightly more than the
-                // bid.
-                long itemPricePaid = Utils.RoundToLong(Mathf.Ceil(factor * b.InventoryItem.Item.FinalPrice));
+                // Each share is rounded down and the last item takes what is left, so the shares
+                // add up to the bid.
+                long itemPricePaid = b == itemsInStorageList[itemsInStorageList.Count - 1] ? remainingBid : (long)(factor * b.InventoryItem.Item.FinalPrice);
+                remainingBid -= itemPricePaid;
                 GameManager.Instance.Game.Buy(b.InventoryItem, itemPricePaid);
             }
 

@@ -85,6 +85,7 @@ public class BankOfferButton : MonoBehaviour, IPointerDownHandler, IPointerUpHan
             interval -= (interval > _minimumTickWaitTime) 
                       ? (1f + _startingTickWaitTime - interval) * _tickTimeDecreaseStep 
                       : 0f;
+            interval = Mathf.Max(interval, _minimumTickWaitTime);
             ArrowButtonPressed?.Invoke(_isRightButton);
             SoundManager.Instance.PlayMainMenuButtonSound();
             

@@ -66,10 +66,9 @@ public class CloudSaveData
   {
     try
     {
-      // Encoding.Default depends on the platform, so the bytes must be decoded with the same
-      // encoding. If ToJson returned null, GetBytes throws; the exception is logged and the method
-      // returns null.
-      return Encoding.Default.GetBytes(this.ToJson());
+      // UTF-8 on every platform, as SaveService decodes it. If ToJson returned null, GetBytes
+      // throws; the exception is logged and the method returns null.
+      return Encoding.UTF8.GetBytes(this.ToJson());
     }
     catch (Exception ex)
     {

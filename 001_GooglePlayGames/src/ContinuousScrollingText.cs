@@ -16,6 +16,7 @@ public class ContinuousScrollingText : MonoBehaviour
     private const string SPACE_BETWEEN_DUPLICATES = "          ";
 
     private RectTransform textRectTransform;
+    private Coroutine scrollCoroutine;
     public void Initialize(string text, bool scrollText)
     {
         textRectTransform = scrollingText.GetComponent<RectTransform>();
@@ -37,12 +38,12 @@ public class ContinuousScrollingText : MonoBehaviour
             scrollingText.text = text;
             scrollingTextCopy.text = scrollingText.text;
 
-            StartCoroutine(ScrollText());
+            scrollCoroutine = StartCoroutine(ScrollText());
         }
         else
         {
             fixedText.text = text;
-            StopCoroutine(ScrollText());
+            if (scrollCoroutine != null) StopCoroutine(scrollCoroutine);
         }
            
     }

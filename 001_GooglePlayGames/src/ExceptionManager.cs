@@ -47,6 +47,7 @@ public class ExceptionManager : MonoBehaviour
     {
         if (m_Writer != null)
         {
+            Application.logMessageReceived -= HandleException;
             m_Writer.Close();
 
             Debug.Log("Exception Handler file was closed");

@@ -152,8 +152,8 @@ public class MassiveAuctionStorageTest : MonoBehaviour
                         numberOfLowNumberOfBids++;
                     }
 
-                    // Every item in the lot is credited with its share of the lot's price, split as
-                    // AuctionStorage.EndAuction splits the winning bid.
+                    // Every item in the lot is credited with its share of the lot's price, in
+                    // proportion to its own price as AuctionStorage.EndAuction splits the winning bid.
                     float factor = (float)evaluatedPricePaid / averageFinalPrice;
                     foreach (Customer auctionCustomer in auctionCustomers)
                     {

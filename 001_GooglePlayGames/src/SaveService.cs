@@ -196,15 +196,14 @@ public static class SaveService
     /// </summary>
     public static string ConvertBytesFromCloudToJSON(byte[] cloudData)
     {
-        // Null or empty input returns null. Encoding.Default depends on the platform, so the bytes
-        // must match how the uploader encoded them.
+        // Null or empty input returns null. The bytes are UTF-8, as CloudSaveData encodes them.
         if (cloudData == null || cloudData.Length == 0)
         {
             Debug.LogError("Bytes empty, SaveBytesFromCloud should have not been called!");
             return null;
         }
 
-        return Encoding.Default.GetString(cloudData);
+        return Encoding.UTF8.GetString(cloudData);
     }
 
     /// <summary>

@@ -583,16 +583,16 @@ public class Shop
             }
         }
 
-        // This runs after all item tasks, so its report comes after theirs. Returned pawns are
-        // still in the inventory at this point and count toward it being full.
-        if (HasEmployeeOfType(EmployeeType.TREASURE_HUNTER) && game.IsTreasureHunterMissionEnded)
-        {
-            game.StartDayWindows.Add(ResolveTreasureHunterMission(game));
-        }
-
         foreach (var itemToBeRemoved in pawnedItemsToBeRemoved)
         {
             RemoveItem(itemToBeRemoved.Id);
+        }
+
+        // This runs after all item tasks, so its report comes after theirs. Returned pawns have
+        // left the inventory at this point and free their slots.
+        if (HasEmployeeOfType(EmployeeType.TREASURE_HUNTER) && game.IsTreasureHunterMissionEnded)
+        {
+            game.StartDayWindows.Add(ResolveTreasureHunterMission(game));
         }
     }
 

@@ -74,8 +74,8 @@ public class TabletScanItem : MonoBehaviour
     {
       AllWindowsCanvas.Instance.ShowGenericWindow(LocalizationManager.Instance.GetTextByKey("scanItemQuickEstimateTitle"), TextService.QuickEstimateFailDescription(), true);
     }
-    // Uses the stored isAPawn flag; unlike Initialize, it does not OR in IsPawned.
-    ShowItemInfo(true, ItemDescriptionType.FULL, isAPawn);
+    // The stored isAPawn flag, or the item's own pawned state, as Initialize shows it.
+    ShowItemInfo(true, ItemDescriptionType.FULL, isAPawn || currentItem.IsPawned);
   }
 
   public void InfoButton()

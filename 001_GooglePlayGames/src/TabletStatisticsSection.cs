@@ -68,7 +68,7 @@ public class TabletStatisticsSection : MonoBehaviour
 
   /// <summary>
   /// Exactly one tab is highlighted, and the scroll position resets to the top-left, because
-  /// normalizedPosition (1,1) is top-left.
+  /// normalizedPosition (0,1) is top-left.
   /// </summary>
   private void ResetInterface(SelectableButton buttonToHighlight, string title, string description, bool executeSound)
   {
@@ -76,7 +76,7 @@ public class TabletStatisticsSection : MonoBehaviour
     weeklyStatsButton.SetSelected(buttonToHighlight == weeklyStatsButton);
     monthlyStatsButton.SetSelected(buttonToHighlight == monthlyStatsButton);
     overallStatsButton.SetSelected(buttonToHighlight == overallStatsButton);
-    scrollRect.normalizedPosition = Vector2.one;
+    scrollRect.normalizedPosition = new Vector2(0, 1);
     infoBlockTitle.text = title;
     infoBlockDescription.text = description;
     if (executeSound) { SoundManager.Instance.PlayTabletButtonSound(); }
