@@ -171,7 +171,7 @@ public static class AchievementTypeMethods
         // Parses the encounter id from the name. It returns 0 until the encounter is completed and
         // the id afterwards, which then equals the threshold exactly.
         int encounterId = int.Parse(achievementType.ToString().Split('_')[1]);
-        return !gameManager.Game.CompletedEncounters.Contains(encounterId) ? 0L : (long) encounterId;
+        return !gameManager.Game.CompletedEncounters.Contains(encounterId) ? 0L : encounterId;
       case AchievementType.ENCOUNTERCHOICE_2072_MAFIA_TAX_4_3:
       case AchievementType.ENCOUNTERCHOICE_2085_MAFIA_BOSS_TAX_7_1:
       case AchievementType.ENCOUNTERCHOICE_2021_POLICE_PROTECTION_3_1:
@@ -179,11 +179,11 @@ public static class AchievementTypeMethods
       case AchievementType.ENCOUNTERCHOICE_3093_SHOP_4_3_2_4:
         // Same rule for encounter choices, checked against the completed-choice set.
         int encounterChoiceId = int.Parse(achievementType.ToString().Split('_')[1]);
-        return !gameManager.Game.CompletedEncounterChoices.Contains(encounterChoiceId) ? 0L : (long) encounterChoiceId;
+        return !gameManager.Game.CompletedEncounterChoices.Contains(encounterChoiceId) ? 0L : encounterChoiceId;
       default:
         // Unknown achievements log an error and report 0, so they never count as reached instead
         // of throwing.
-        Debug.LogError((object) ("GetCurrentValue: can't get value for this achievementType " + achievementType.ToString()));
+        Debug.LogError("GetCurrentValue: can't get value for this achievementType " + achievementType.ToString());
         return 0;
     }
   }
@@ -267,7 +267,7 @@ public static class AchievementTypeMethods
       case AchievementType.ENCOUNTER_2036_QUEST_3_2_SUCCESS: return "GOOGLE_PLAY_ACHIEVEMENT_ID_50";
       case AchievementType.ENCOUNTER_1003_WELCOME_RAPPER: return "GOOGLE_PLAY_ACHIEVEMENT_ID_51";
       default:
-        Debug.LogError((object) ("Don't know the GooglePlayGamesId for AchievementType " + achievementType.ToString()));
+        Debug.LogError("Don't know the GooglePlayGamesId for AchievementType " + achievementType.ToString());
         // Unmapped achievements, such as the WIN_* ones not listed, get an empty id after logging.
         return "";
     }

@@ -26,6 +26,6 @@ public class AuctionEvent
 
   public override string ToString()
   {
-    return string.Format("[AuctionEvent: ItemsNumber={0}, AuctionType={1}]", (object) this.itemsNumber, (object) this.auctionType);
+    return string.Format("[AuctionEvent: ItemsNumber={0}, AuctionType={1}]", this.itemsNumber, this.auctionType);
   }
 }

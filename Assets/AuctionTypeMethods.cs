@@ -25,7 +25,7 @@ public static class AuctionTypeMethods
 			return FameLevel.BEGINNER;
 		default:
 		{
-			Debug.LogError((object) ("GetFameLevelNeededByAuctionType: AuctionType " + auctionType.ToString() + " non previsto"));
+			Debug.LogError("GetFameLevelNeededByAuctionType: AuctionType " + auctionType.ToString() + " non previsto");
 			throw new UnityException();
 		}
 		}
@@ -48,7 +48,7 @@ public static class AuctionTypeMethods
 			return Rarity.RARE;
 		default:
 		{
-			Debug.LogError((object) ("GetMinimumItemRarity: AuctionType " + auctionType.ToString() + " non previsto"));
+			Debug.LogError("GetMinimumItemRarity: AuctionType " + auctionType.ToString() + " non previsto");
 			throw new UnityException();
 		}
 		}

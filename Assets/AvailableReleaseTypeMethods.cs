@@ -13,7 +13,7 @@ public static class AvailableReleaseTypeMethods
       return "";
     if (availableReleaseType == AvailableReleaseType.PRODUCTION)
       return MonoSingleton<LocalizationManager>.Instance.GetTextByKey("availableReleaseProduction");
-    Debug.LogError((object) ("GetMessage - Unknown availableReleaseType:" + availableReleaseType.ToString()));
+    Debug.LogError("GetMessage - Unknown availableReleaseType:" + availableReleaseType.ToString());
     return "";
   }
 }

@@ -74,6 +74,6 @@ public class Avatar
 
   public override string ToString()
   {
-    return string.Format("[Avatar: Id={0}, Charisma={1}, Competence={2}, Insight={3}, Luck={4}, Reputation={5}, ViewingOrder={6}]", (object) this.id, (object) this.charisma, (object) this.competence, (object) this.insight, (object) this.luck, (object) this.reputation, (object) this.viewingOrder);
+    return string.Format("[Avatar: Id={0}, Charisma={1}, Competence={2}, Insight={3}, Luck={4}, Reputation={5}, ViewingOrder={6}]", this.id, this.charisma, this.competence, this.insight, this.luck, this.reputation, this.viewingOrder);
   }
 }

@@ -113,6 +113,6 @@ public class BaseItem
 
   public override string ToString()
   {
-    return string.Format("[BaseItem: Id={0}, Price={1}, Rarity={2}, YearMin={3}, YearMax={4}, IsLarge={5}, Category={6}, SpriteName={7}, FlavorTextKey={8}]", (object) this.id, (object) this.price, (object) this.rarity, (object) this.yearMin, (object) this.yearMax, (object) this.isLarge, (object) this.category.ToString(), (object) this.spriteName, (object) this.flavorTextKey);
+    return string.Format("[BaseItem: Id={0}, Price={1}, Rarity={2}, YearMin={3}, YearMax={4}, IsLarge={5}, Category={6}, SpriteName={7}, FlavorTextKey={8}]", this.id, this.price, this.rarity, this.yearMin, this.yearMax, this.isLarge, this.category.ToString(), this.spriteName, this.flavorTextKey);
   }
 }

@@ -109,6 +109,6 @@ public class BaseShop
 
   public override string ToString()
   {
-    return string.Format("[BaseShop: Id={0}, FamePoints={1}, InventorySize={2}, EmployeeSlots={3}, CustomerSlots={4}, District={5}, RentCost={6}, WeeklyCost={7}, SpriteName={8}]", (object) this.id, (object) this.famePoints, (object) this.inventorySlots, (object) this.employeeSlots, (object) this.customerSlots, (object) this.district.ToString(), (object) this.rentCost, (object) this.weeklyCost, (object) this.spriteName);
+    return string.Format("[BaseShop: Id={0}, FamePoints={1}, InventorySize={2}, EmployeeSlots={3}, CustomerSlots={4}, District={5}, RentCost={6}, WeeklyCost={7}, SpriteName={8}]", this.id, this.famePoints, this.inventorySlots, this.employeeSlots, this.customerSlots, this.district.ToString(), this.rentCost, this.weeklyCost, this.spriteName);
   }
 }

@@ -43,7 +43,7 @@ public class CloudSaveData
 
   public override string ToString()
   {
-    return "[CloudSaveData: \nSaveGameSlotOne: " + (object) this.saveGameSlotOne + ",\nSaveGameSlotTwo: " + (object) this.saveGameSlotTwo + ",\nSaveGameSlotThree: " + (object) this.saveGameSlotThree + ",\nLifetimeStats: " + (object) this.lifetimeStats + "]";
+    return "[CloudSaveData: \nSaveGameSlotOne: " + this.saveGameSlotOne + ",\nSaveGameSlotTwo: " + this.saveGameSlotTwo + ",\nSaveGameSlotThree: " + this.saveGameSlotThree + ",\nLifetimeStats: " + this.lifetimeStats + "]";
   }
 
   /// <summary>
@@ -53,13 +53,13 @@ public class CloudSaveData
   {
     try
     {
-      return JsonUtility.ToJson((object) this);
+      return JsonUtility.ToJson(this);
     }
     catch (Exception ex)
     {
       Debug.LogException(ex);
     }
-    return (string) null;
+    return null;
   }
 
   public byte[] ToJsonBytes()
@@ -74,6 +74,6 @@ public class CloudSaveData
     {
       Debug.LogException(ex);
     }
-    return (byte[]) null;
+    return null;
   }
 }
