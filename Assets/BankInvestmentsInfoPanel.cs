@@ -108,11 +108,11 @@ public class BankInvestmentsInfoPanel : MonoBehaviour, IBankSectionInfoPanel
     // Math Methods
     private void SetupStartingValues()
     {
-        _minInvestmentValue = 10000L;
+        _minInvestmentValue = GlobalConstants.INVESTMENT_MINIMUM_VALUE;
         _maxInvestmentValue = GameManager.Instance.Game.Cash < _minInvestmentValue
             ? _minInvestmentValue
-            : GameManager.Instance.Game.Cash > 1000000000L
-                ? 1000000000L
+            : GameManager.Instance.Game.Cash > GlobalConstants.INVESTMENT_MAXIMUM_VALUE
+                ? GlobalConstants.INVESTMENT_MAXIMUM_VALUE
                 : GameManager.Instance.Game.Cash;
         _presentInvestmentValue = Utils.GetPriceRoundedByIncrement((_maxInvestmentValue + _minInvestmentValue)/2, true);
         _sliderStep = Utils.GetIncrementToIncreasePrice(_presentInvestmentValue);
@@ -151,7 +151,7 @@ public class BankInvestmentsInfoPanel : MonoBehaviour, IBankSectionInfoPanel
         // The first failing rule sets the status, in this priority order.
         if (GameManager.Instance.Game.GamePhase != GamePhase.StartDay) applyButtonStatus = ApplyButtonStatus.AVAILABLEATMORNING;
         else if (GameManager.Instance.Game.Loans.Count > 0) applyButtonStatus = ApplyButtonStatus.ONGOINGLOANS;
-        else if (GameManager.Instance.Game.Investments.Count >= 5) applyButtonStatus = ApplyButtonStatus.MAXREACHED;
+        else if (GameManager.Instance.Game.Investments.Count >= GlobalConstants.INVESTMENTS_MAX_QUANTITY) applyButtonStatus = ApplyButtonStatus.MAXREACHED;
         else if (GameManager.Instance.Game.Cash < _offerSlider.minValue) applyButtonStatus = ApplyButtonStatus.INSUFFICIENTCASH;
         else applyButtonStatus = ApplyButtonStatus.APPLY;
 

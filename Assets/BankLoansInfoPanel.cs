@@ -109,7 +109,7 @@ public class BankLoansInfoPanel : MonoBehaviour, IBankSectionInfoPanel
     private void SetupStartingValues()
     {
         // The minimum loan available is 5000 or the slider step, whichever is larger
-        _minLoanValue = 5000L;
+        _minLoanValue = GlobalConstants.LOAN_MINIMUM_VALUE;
         _maxLoanValue = GameManager.Instance.Game.MaximumLoanAvailable;
         // The start value is the midpoint, with integer division, rounded by the price increment.
         // With a maximum of 45000 the midpoint is (45000 + 5000) / 2 = 25000.
@@ -172,7 +172,7 @@ public class BankLoansInfoPanel : MonoBehaviour, IBankSectionInfoPanel
         {
             applyButtonStatus = ApplyButtonStatus.ONGOINGINVESTMENTS;
         }
-        else if (maxLoanValueIsLessThanMinLoanValue || GameManager.Instance.Game.Loans.Count >= 5)
+        else if (maxLoanValueIsLessThanMinLoanValue || GameManager.Instance.Game.Loans.Count >= GlobalConstants.LOANS_MAX_QUANTITY)
         {
             applyButtonStatus = ApplyButtonStatus.MAXREACHED;
         }

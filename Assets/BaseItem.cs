@@ -60,7 +60,7 @@ public class BaseItem
       // 3000 is a placeholder for "up to now". It is replaced by the current year on first read,
       // except while the database is being generated, so the placeholder survives in the generated
       // data. Note that the getter itself changes the field.
-      if (this.yearMax == 3000 && !DatabaseManager.Instance.GetIsGenerateDatabase())
+      if (this.yearMax == CSVLoader.MAX_YEAR_USE_CURRENT_YEAR && !DatabaseManager.Instance.GetIsGenerateDatabase())
         this.yearMax = DateTime.Now.Year;
       return this.yearMax;
     }
