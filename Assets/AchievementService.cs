@@ -70,11 +70,11 @@ public static class AchievementService {
 		if (gameManager.LifetimeStats.IsAchievementUnlocked(achievementType)) {
 			return;
 		}
-		bool checkSteamworksStats;
-		SteamUserStats.GetAchievement(achievementType.ToString(), out checkSteamworksStats);
+		bool unlockedOnSteam;
+		SteamUserStats.GetAchievement(achievementType.ToString(), out unlockedOnSteam);
 		// Recorded locally only once Steam reports it unlocked, so a newly set achievement is
 		// recorded on a later check.
-		if (checkSteamworksStats) {
+		if (unlockedOnSteam) {
 			gameManager.LifetimeStats.AddUnlockedAchievement(achievementType);
 		} else {
 			SteamUserStats.SetAchievement(achievementType.ToString());

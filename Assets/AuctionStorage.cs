@@ -89,21 +89,21 @@ public class AuctionStorage : Auction
         if (isPgWinning)
         {
             long totalPrice = 0L;
-            foreach (Customer b in itemsInStorageList)
-                totalPrice += b.InventoryItem.Item.FinalPrice;
+            foreach (Customer seller in itemsInStorageList)
+                totalPrice += seller.InventoryItem.Item.FinalPrice;
 
             // The winning bid is split among the items in proportion to their prices. For example,
             // a bid of 300 over prices 100 and 200 gives 100 and 200, and a bid of 150 gives 50
             // and 100.
             float factor = (float)currentBid.Value / totalPrice;
             long remainingBid = currentBid.Value;
-            foreach (Customer b in itemsInStorageList)
+            foreach (Customer seller in itemsInStorageList)
             {
                 // Each share is rounded down and the last item takes what is left, so the shares
                 // add up to the bid.
-                long itemPricePaid = b == itemsInStorageList[itemsInStorageList.Count - 1] ? remainingBid : (long)(factor * b.InventoryItem.Item.FinalPrice);
+                long itemPricePaid = seller == itemsInStorageList[itemsInStorageList.Count - 1] ? remainingBid : (long)(factor * seller.InventoryItem.Item.FinalPrice);
                 remainingBid -= itemPricePaid;
-                GameManager.Instance.Game.Buy(b.InventoryItem, itemPricePaid);
+                GameManager.Instance.Game.Buy(seller.InventoryItem, itemPricePaid);
             }
 
             GameManager.Instance.Game.GameStats.AuctionCompleted(AuctionType.STORAGE);

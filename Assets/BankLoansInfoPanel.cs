@@ -189,8 +189,8 @@ public class BankLoansInfoPanel : MonoBehaviour, IBankSectionInfoPanel
         _offerSlider.value = (applyButtonStatus == ApplyButtonStatus.APPLY) ? _offerSlider.value : _offerSlider.minValue;
 
         // Buttons Interactability
-        bool leftArrowPotentiallyInteractable = _offerSlider.value < _offerSlider.maxValue;
-        bool rightArrowPotentiallyInteractable = _offerSlider.value > _offerSlider.minValue;
+        bool rightArrowPotentiallyInteractable = _offerSlider.value < _offerSlider.maxValue;
+        bool leftArrowPotentiallyInteractable = _offerSlider.value > _offerSlider.minValue;
         // ChangeButtonText is the first operand, so it runs on every refresh. The arrows also need
         // a range wider than one step and no ongoing investment.
         bool sliderCanBeUsed = _applyButton.ChangeButtonText(applyButtonStatus)     && 
@@ -201,8 +201,8 @@ public class BankLoansInfoPanel : MonoBehaviour, IBankSectionInfoPanel
         // button's own side.
         for (int i = 0; i < _bankOfferButtons.Length; i++)
         {
-            _bankOfferButtons[i].SetButtonInteractivity(true, leftArrowPotentiallyInteractable && sliderCanBeUsed);
-            _bankOfferButtons[i].SetButtonInteractivity(false, rightArrowPotentiallyInteractable && sliderCanBeUsed);
+            _bankOfferButtons[i].SetButtonInteractivity(true, rightArrowPotentiallyInteractable && sliderCanBeUsed);
+            _bankOfferButtons[i].SetButtonInteractivity(false, leftArrowPotentiallyInteractable && sliderCanBeUsed);
         }
     }
 

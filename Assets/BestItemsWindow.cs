@@ -40,14 +40,14 @@ public class BestItemsWindow : MonoBehaviour
 	/// </summary>
 	private void PopulateItems(List<InventoryItem> bestItems)
 	{
-		long num = 0L;
+		long totalValue = 0L;
 		for (int i = 0; i < bestItems.Count; i++)
 		{
 			_items[i].Initialize(bestItems[i]);
 			switch (_bestItemsTab)
 			{
 			case TrophyHallBestItemsTab.BEST_SOLD:
-				num += bestItems[i].Earned;
+				totalValue += bestItems[i].Earned;
 				break;
 			default:
 				throw new System.Exception("Unknown type of Trophy Hall Tab");
@@ -55,6 +55,6 @@ public class BestItemsWindow : MonoBehaviour
 				break;
 			}
 		}
-		_totalValueTMP.text = MonoSingleton<LocalizationManager>.Instance.GetLocalizedStringForCurrency(num);
+		_totalValueTMP.text = MonoSingleton<LocalizationManager>.Instance.GetLocalizedStringForCurrency(totalValue);
 	}
 }
