@@ -249,7 +249,7 @@ public class DialogueManager : MonoBehaviour
     private void DM_EndTradeByFakeRecognized()
     {
         // Being caught with a fake costs 10 reputation. Calling out a fake seller gains 10.
-        string eventDescription = GameManager.Instance.Game.ResolveEffect(Effect.REPUTATION, (-10).ToString(), 0);
+        string eventDescription = GameManager.Instance.Game.ResolveEffect(Effect.REPUTATION, ReputationLevelMethods.REP_CHANGE_SELL_FAKE_RECOGNIZED_BY_CUSTOMER.ToString(), 0);
         AllWindowsCanvas.Instance.ShowResolveEffectWindow(this, eventDescription, true, -1);
         SoundManager.Instance.PlayEndTradeFailureSound();
     }
@@ -271,7 +271,7 @@ public class DialogueManager : MonoBehaviour
 
     private void DM_EndTradeByFakeRecognizedByPlayer()
     {
-        string eventDescription = GameManager.Instance.Game.ResolveEffect(Effect.REPUTATION, 10.ToString(), 0);
+        string eventDescription = GameManager.Instance.Game.ResolveEffect(Effect.REPUTATION, ReputationLevelMethods.REP_CHANGE_BUY_FAKE_CALL_POLICE.ToString(), 0);
         AllWindowsCanvas.Instance.ShowResolveEffectWindow(this, eventDescription, true, -1);
         SoundManager.Instance.PlayCallPoliceSound();
     }

@@ -82,9 +82,9 @@ public class EndGameCanvas : MonoBehaviour
         switch (endGameType)
         {
             case EndGameType.WIN_CASH:
-                return 5000000000L;
+                return GameManager.CASH_TO_WIN;
             case EndGameType.WIN_DAYS:
-                return 5040L;
+                return GameManager.DAYS_TO_WIN;
             default:
                 return 0;
         }

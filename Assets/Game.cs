@@ -428,7 +428,7 @@ public class Game
             // takes one slot, and random articles fill what is left. For example, 3 employees, 1
             // auction and 1 tip leave 5 articles. If the other items take more than ten slots, the
             // count passed on is zero or negative.
-            int articleQuantityWanted = 10;
+            int articleQuantityWanted = NewspaperAdList.TOTAL_NEWSPAPER_SLOTS;
 
             this.employeesForNewspaper = NewspaperGeneratorService.GetEmployeesForNewspaperArticles(this.FameLevel);
             articleQuantityWanted -= this.employeesForNewspaper.Count;
@@ -589,12 +589,12 @@ public class Game
         {
             // The asset win needs both the asset total and the completed encounter that
             // IsFinalChallengeActive checks.
-            if (GetAllAssetsTotalValue() >= 5000000000 && IsFinalChallengeActive())
+            if (GetAllAssetsTotalValue() >= GameManager.CASH_TO_WIN && IsFinalChallengeActive())
             {
                 SetGameEnding(EndGameType.WIN_CASH);
                 return;
             }
-            if (day >= 5040)
+            if (day >= GameManager.DAYS_TO_WIN)
             {
                 SetGameEnding(EndGameType.WIN_DAYS);
                 return;
@@ -1580,7 +1580,7 @@ public class Game
 
     private bool IsFinalChallengeActive()
     {
-        return completedEncounters.Contains(1007);
+        return completedEncounters.Contains(EncounterGeneratorService.FINAL_CHALLENGE_ENCOUNTER_ID);
     }
 
     /// <summary>
