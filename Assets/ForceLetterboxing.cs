@@ -24,7 +24,7 @@ public class ForceLetterboxing : MonoBehaviour
         // (1.78) on a 4:3 screen (1.33) gives 0.75, so the size becomes 5.4 / 0.75 = 7.2, widening
         // the view to fit the target width.
         float targetRatio = (targetWidth / targetHeight);
-        float ratio = ((float)width / (float)height) / targetRatio;
+        float ratio = ((float)width / height) / targetRatio;
         // Expects a Camera on this GameObject; wider screens keep the current size.
         Camera cam = GetComponent<Camera>();
 
