@@ -822,13 +822,13 @@ public class Game
     }
 
     /// <summary>
-    /// Fires up to num employees chosen at random, stopping early when none are left. Returns the
+    /// Fires up to numberOfEmployees employees chosen at random, stopping early when none are left. Returns the
     /// fired names joined by commas, or an empty string.
     /// </summary>
-    public string FireRandomEmployee(int num)
+    public string FireRandomEmployee(int numberOfEmployees)
     {
         List<string> names = new List<string>();
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < numberOfEmployees; i++)
         {
             if (!this.shop.HasEmployee)
             {
@@ -1248,21 +1248,21 @@ public class Game
                 }
                 case Effect.EMPLOYEE_FIRE:
                 {
-                    int num = Int32.Parse(encounterEffect.Value);
-                    string descriptions = FireRandomEmployee(num);
-                    return EffectMethods.GetDescription(encounterEffect.Key, -num, 0, descriptions);
+                    int numberOfEmployees = Int32.Parse(encounterEffect.Value);
+                    string descriptions = FireRandomEmployee(numberOfEmployees);
+                    return EffectMethods.GetDescription(encounterEffect.Key, -numberOfEmployees, 0, descriptions);
                 }
                 case Effect.CONSUME_CHARGE_BRAINWASHER:
                 {
-                    int num = Int32.Parse(encounterEffect.Value);
-                    ConsumeBrainwashCharge(num);
-                    return EffectMethods.GetDescription(encounterEffect.Key, -num, 0, "");
+                    int numberOfCharges = Int32.Parse(encounterEffect.Value);
+                    ConsumeBrainwashCharge(numberOfCharges);
+                    return EffectMethods.GetDescription(encounterEffect.Key, -numberOfCharges, 0, "");
                 }
                 case Effect.CONSUME_CHARGE_EXPERT:
                 {
-                    int num = Int32.Parse(encounterEffect.Value);
-                    ConsumeExpertCharge(num);
-                    return EffectMethods.GetDescription(encounterEffect.Key, -num, 0, "");
+                    int numberOfCharges = Int32.Parse(encounterEffect.Value);
+                    ConsumeExpertCharge(numberOfCharges);
+                    return EffectMethods.GetDescription(encounterEffect.Key, -numberOfCharges, 0, "");
                 }
                 case Effect.FLAVOR_TEXT:
                 {
