@@ -241,7 +241,7 @@ public class GameStats {
 	/// Adds the given count rather than 1, so a group of people is recorded in one call.
 	/// </summary>
 	public void IncrementPeople(int value) {
-		this.Increase(GameStatType.TOTAL_PEOPLE, (long)value);
+		this.Increase(GameStatType.TOTAL_PEOPLE, value);
 	}
 
 	public void IncrementDeals() {
@@ -283,14 +283,14 @@ public class GameStats {
 	/// Adds the number of charges used, not 1. A three-charge use raises the stat by 3.
 	/// </summary>
 	public void IncrementExpertQuickEstimate(int numberOfCharges) {
-		this.Increase(GameStatType.EXPERT_QUICK_TASKS_COMPLETED, (long)numberOfCharges);
+		this.Increase(GameStatType.EXPERT_QUICK_TASKS_COMPLETED, numberOfCharges);
 	}
 
 	/// <summary>
 	/// Also adds the number of charges used, not 1.
 	/// </summary>
 	public void IncrementBrainwasherBrainwash(int numberOfCharges) {
-		this.Increase(GameStatType.BRAINWASHER_TASKS_COMPLETED, (long)numberOfCharges);
+		this.Increase(GameStatType.BRAINWASHER_TASKS_COMPLETED, numberOfCharges);
 	}
 
 	public void IncrementTreasureHuntCompleted() {
@@ -345,10 +345,9 @@ public class GameStats {
 	/// </summary>
 	public string DailyStatsText() {
 		string text = TextService.GetLabelAndValue(GameStatTypeMethods.GetName(GameStatType.BALANCE), TextService.ColoredValue(this.GetStats(GameStatType.BALANCE).DailyTotal, true, false, true), false, true) + "\n\n";
-		string text2 = text;
 		text = string.Concat(new string[]
 		{
-			text2,
+			text,
 			TextService.GetLabelAndValue(GameStatTypeMethods.GetName(GameStatType.EARNINGS_ITEM), MonoSingleton<Localization.LocalizationManager>.Instance.GetLocalizedStringForCurrency(this.GetStats(GameStatType.EARNINGS_ITEM).DailyTotal), false, true),
 			"\n",
 			TextService.GetLabelAndValue(GameStatTypeMethods.GetName(GameStatType.EARNINGS_MYHOME), MonoSingleton<Localization.LocalizationManager>.Instance.GetLocalizedStringForCurrency(this.GetStats(GameStatType.EARNINGS_MYHOME).DailyTotal), false, true),
@@ -383,10 +382,9 @@ public class GameStats {
 	/// </summary>
 	public string WeeklyStatsText() {
 		string text = TextService.GetLabelAndValue(GameStatTypeMethods.GetName(GameStatType.BALANCE), TextService.ColoredValue(this.GetStats(GameStatType.BALANCE).WeeklyTotal, true, false, true), false, true) + "\n\n";
-		string text2 = text;
 		text = string.Concat(new string[]
 		{
-			text2,
+			text,
 			TextService.GetLabelAndValue(GameStatTypeMethods.GetName(GameStatType.EARNINGS_ITEM), MonoSingleton<Localization.LocalizationManager>.Instance.GetLocalizedStringForCurrency(this.GetStats(GameStatType.EARNINGS_ITEM).WeeklyTotal), false, true),
 			"\n",
 			TextService.GetLabelAndValue(GameStatTypeMethods.GetName(GameStatType.EARNINGS_MYHOME), MonoSingleton<Localization.LocalizationManager>.Instance.GetLocalizedStringForCurrency(this.GetStats(GameStatType.EARNINGS_MYHOME).WeeklyTotal), false, true),
@@ -421,10 +419,9 @@ public class GameStats {
 	/// </summary>
 	public string MonthlyStatsText() {
 		string text = TextService.GetLabelAndValue(GameStatTypeMethods.GetName(GameStatType.BALANCE), TextService.ColoredValue(this.GetStats(GameStatType.BALANCE).MonthlyTotal, true, false, true), false, true) + "\n\n";
-		string text2 = text;
 		text = string.Concat(new string[]
 		{
-			text2,
+			text,
 			TextService.GetLabelAndValue(GameStatTypeMethods.GetName(GameStatType.EARNINGS_ITEM), MonoSingleton<Localization.LocalizationManager>.Instance.GetLocalizedStringForCurrency(this.GetStats(GameStatType.EARNINGS_ITEM).MonthlyTotal), false, true),
 			"\n",
 			TextService.GetLabelAndValue(GameStatTypeMethods.GetName(GameStatType.EARNINGS_MYHOME), MonoSingleton<Localization.LocalizationManager>.Instance.GetLocalizedStringForCurrency(this.GetStats(GameStatType.EARNINGS_MYHOME).MonthlyTotal), false, true),
@@ -460,10 +457,9 @@ public class GameStats {
 	/// </summary>
 	public string GameStatsText() {
 		string text = TextService.GetLabelAndValue(GameStatTypeMethods.GetName(GameStatType.BALANCE), TextService.ColoredValue(this.GetStats(GameStatType.BALANCE).GameTotal, true, false, true), false, true) + "\n\n";
-		string text2 = text;
 		text = string.Concat(new string[]
 		{
-			text2,
+			text,
 			TextService.GetLabelAndValue(GameStatTypeMethods.GetName(GameStatType.EARNINGS_ITEM), MonoSingleton<Localization.LocalizationManager>.Instance.GetLocalizedStringForCurrency(this.GetStats(GameStatType.EARNINGS_ITEM).GameTotal), false, true),
 			"\n",
 			TextService.GetLabelAndValue(GameStatTypeMethods.GetName(GameStatType.EARNINGS_MYHOME), MonoSingleton<Localization.LocalizationManager>.Instance.GetLocalizedStringForCurrency(this.GetStats(GameStatType.EARNINGS_MYHOME).GameTotal), false, true),
