@@ -57,9 +57,9 @@ public class GameServicesOperationWindow : GenericWindow
 	private void InitializeEndOperationWindow(bool success)
 	{
 		windowCanBeClosed = true;
-		string empty = (success ? "" : TextService.ColoredText(TextService.RED_TEXT_COLOR, TextService.Warning()));
+		string title = (success ? "" : TextService.ColoredText(TextService.RED_TEXT_COLOR, TextService.Warning()));
 		string description = (success ? MonoSingleton<LocalizationManager>.Instance.GetTextByKey("operationCompleted") : MonoSingleton<LocalizationManager>.Instance.GetTextByKey("operationFailed"));
-		InitializeOkWindow(empty, description, "ServiceOperationCloseButton");
+		InitializeOkWindow(title, description, "ServiceOperationCloseButton");
 		base.gameObject.SetActive(true);
 		if (success)
 		{

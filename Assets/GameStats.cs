@@ -37,13 +37,13 @@ public class GameStats {
 		// Weekly and monthly resets run after the daily reset and are independent of each other. A
 		// day that ends both a week and a month clears all three period totals.
 		if (Utils.IsLastDayOfWeek(day)) {
-			foreach (GameStatType statType2 in this.stats.Keys) {
-				this.GetStats(statType2).ResetWeekly();
+			foreach (GameStatType statType in this.stats.Keys) {
+				this.GetStats(statType).ResetWeekly();
 			}
 		}
 		if (Utils.IsLastDayOfMonth(day)) {
-			foreach (GameStatType statType3 in this.stats.Keys) {
-				this.GetStats(statType3).ResetMonthly();
+			foreach (GameStatType statType in this.stats.Keys) {
+				this.GetStats(statType).ResetMonthly();
 			}
 		}
 	}

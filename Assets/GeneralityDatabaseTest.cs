@@ -17,14 +17,14 @@ public class GeneralityDatabaseTest : MonoBehaviour
 
         int mil = Environment.TickCount;
 
-        List<Generality> list = DatabaseManager.Instance.DataService.FindAllGenerality();
+        List<Generality> generalities = DatabaseManager.Instance.DataService.FindAllGenerality();
 
         Dictionary<string, int> maleNames = new Dictionary<string, int>();
         Dictionary<string, int> femaleNames = new Dictionary<string, int>();
         Dictionary<string, int> surnames = new Dictionary<string, int>();
         List<string> unisexNames = new List<string>();
 
-        foreach (Generality generality in list)
+        foreach (Generality generality in generalities)
         {
             string name = generality.Name;
             if (name != name.Trim())
