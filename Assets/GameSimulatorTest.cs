@@ -199,10 +199,10 @@ public class GameSimulatorTest : MonoBehaviour
 
                 // Reaching shop 20 marks encounter 1007 as completed so the game can reach its
                 // ending.
-                if (game.Shop.BaseShop.Id == 20 && !game.CompletedEncounters.Contains(1007))
+                if (game.Shop.BaseShop.Id == 20 && !game.CompletedEncounters.Contains(EncounterGeneratorService.FINAL_CHALLENGE_ENCOUNTER_ID))
                 {
-                    game.CompletedEncounters.Add(1007);
-                    Debug.Log("Added final encounter " + 1007);
+                    game.CompletedEncounters.Add(EncounterGeneratorService.FINAL_CHALLENGE_ENCOUNTER_ID);
+                    Debug.Log("Added final encounter " + EncounterGeneratorService.FINAL_CHALLENGE_ENCOUNTER_ID);
                 }
 
                 game.ShowEndDay();

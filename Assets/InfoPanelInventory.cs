@@ -155,7 +155,7 @@ public class InfoPanelInventory : ItemInfoPanel
     {
         // The personal collection holds at most 15 items. It is checked before asking for
         // confirmation.
-        if (GameManager.Instance.LifetimeStats.TrophyHallPersonalCollection.Count >= 15)
+        if (GameManager.Instance.LifetimeStats.TrophyHallPersonalCollection.Count >= GlobalConstants.TROPHY_HALL_PERSONAL_COLLECTION_SLOTS)
         {
             AllWindowsCanvas.Instance.ShowGenericWindow(
                 TextService.ColoredText(TextService.RED_TEXT_COLOR, TextService.Warning()), 
