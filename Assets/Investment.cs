@@ -15,7 +15,7 @@ public class Investment
     /// </summary>
     public Investment(long value, InvestmentRisk risk, int startDay)
     {
-        if(value<10000)
+        if(value<GlobalConstants.INVESTMENT_MINIMUM_VALUE)
         {
             Debug.LogError("Investment value is less than LOAN_MINIMUM_VALUE!");
             throw new ArgumentException("Investment value is less than LOAN_MINIMUM_VALUE!");
@@ -25,7 +25,7 @@ public class Investment
         this.value = value;
         this.risk = risk;
         this.startDay = startDay;
-        durationInWeeks = 2;
+        durationInWeeks = GlobalConstants.INVESTMENT_DURATION_IN_WEEKS;
     }
 
     public string Id

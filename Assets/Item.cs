@@ -44,10 +44,10 @@ public class Item {
 	/// restores this sentinel.
 	/// </summary>
 	[SerializeField]
-	private long forcedPrice = -1;
+	private long forcedPrice = ItemGeneratorService.DEFAULT_FORCED_PRICE_VALUE;
 	public long ForcedPrice { set { forcedPrice = value; } }
-	public bool HasForcedPrice { get { return forcedPrice != -1; } }
-	public void ResetForcedPrice() { forcedPrice = -1; }
+	public bool HasForcedPrice { get { return forcedPrice != ItemGeneratorService.DEFAULT_FORCED_PRICE_VALUE; } }
+	public void ResetForcedPrice() { forcedPrice = ItemGeneratorService.DEFAULT_FORCED_PRICE_VALUE; }
 
 	/// <summary>
 	/// Takes the highest of the base rarity, the production-year rarity and any context or
@@ -112,7 +112,7 @@ public class Item {
 			float replicaPriceModifier = 1;
 			// Replicas keep a quarter of the computed price.
 			if (replica)
-				replicaPriceModifier = 0.25f;
+				replicaPriceModifier = ItemGeneratorService.REPLICA_PRICE_MODIFIER;
             // Multiplies base price by year, condition, context, personality and replica
             // modifiers, then rounds to long and to a price increment. Example: 1000 in BAD
             // condition (0.6) with a 1.5 context gives 900 before increment rounding. An unknown

@@ -93,7 +93,7 @@ public class LifetimeStats
 		bool enlistNeeded = false;
 		bool removeLast = false;
 
-		if (trophyHallPurchased.Count < 5)
+		if (trophyHallPurchased.Count < GlobalConstants.TROPHY_HALL_SLOTS)
 		{
 			enlistNeeded = true;
 		}
@@ -135,7 +135,7 @@ public class LifetimeStats
 		bool enlistNeeded = false;
 		bool removeLast = false;
 
-		if (trophyHallSold.Count < 5)
+		if (trophyHallSold.Count < GlobalConstants.TROPHY_HALL_SLOTS)
 		{
 			enlistNeeded = true;
 		}
@@ -180,7 +180,7 @@ public class LifetimeStats
 	/// </summary>
 	public bool AddTrophyHallPersonalCollectionInventoryItem(InventoryItem inventoryItem)
 	{
-		if (trophyHallPersonalCollection.Count >= 15)
+		if (trophyHallPersonalCollection.Count >= GlobalConstants.TROPHY_HALL_PERSONAL_COLLECTION_SLOTS)
 		{
 			Debug.LogError("Trying to add an InventoryItem in Trophy Hall Personal Collection but it's already full!");
 			return false;

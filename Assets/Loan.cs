@@ -28,15 +28,15 @@ public class Loan
     /// </summary>
     public Loan(long value, int startDay)
     {
-        if (value < 5000)
+        if (value < GlobalConstants.LOAN_MINIMUM_VALUE)
         {
             Debug.LogError("Loan value is less than LOAN_MINIMUM_VALUE!");
             throw new ArgumentException("Loan value is less than LOAN_MINIMUM_VALUE!");
         }
         this.value = value;
-        this.interests = Utils.RoundToLong(value * 0.25f);
+        this.interests = Utils.RoundToLong(value * GlobalConstants.LOAN_INTERESTS);
         this.startDay = startDay;
-        this.durationInWeeks = 5;
+        this.durationInWeeks = GlobalConstants.LOAN_DURATION_IN_WEEKS;
     }
 
 	public long TotalAmount { get { return value + interests; } }
