@@ -42,7 +42,7 @@ public class ItemAppearanceTest : MonoBehaviour
     {
         // Conditions are stepped by their integer values 0 to 3; stepping down past 0 wraps to
         // VERY_GOOD and up past 3 to TERRIBLE.
-        currentItemCondition = (ItemCondition)(increment ? (int)++currentItemCondition : (int)--currentItemCondition);
+        currentItemCondition = increment ? ++currentItemCondition : --currentItemCondition;
         if ((int)currentItemCondition < 0)
         {
             currentItemCondition = ItemCondition.VERY_GOOD;

@@ -511,8 +511,7 @@ public static class ItemGeneratorService
     }
     else if (numberOfSpecialFeature == 1)
     {
-      bool coinChoice = Utils.CoinToss();
-      if(coinChoice)
+      if(Utils.CoinToss())
       {
         hasContextSpecialFeature = true;
       }
