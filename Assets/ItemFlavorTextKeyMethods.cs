@@ -24,9 +24,9 @@ public static class ItemFlavorTextKeyMethods
 		return ItemFlavorTextKey.NONE;
 	}
 
-	public static string GetFlavorText(this ItemFlavorTextKey itemFlavorTextKeyString)
+	public static string GetFlavorText(this ItemFlavorTextKey itemFlavorTextKey)
 	{
 		// Key is "itemFlavorText" plus the name lowercased and capitalized.
-		return LocalizationManager.Instance.GetTextByKey("itemFlavorText" + TextService.Capitalize(itemFlavorTextKeyString.ToString().ToLower()));
+		return LocalizationManager.Instance.GetTextByKey("itemFlavorText" + TextService.Capitalize(itemFlavorTextKey.ToString().ToLower()));
 	}
 }

@@ -58,9 +58,9 @@ public class MassiveAuctionBuyTest : MonoBehaviour
                 }
 
                 Dictionary<PriceRange, int> pricePaidResume = new Dictionary<PriceRange, int>();
-                foreach (PriceRange rarity in Enum.GetValues(typeof(PriceRange)))
+                foreach (PriceRange priceRange in Enum.GetValues(typeof(PriceRange)))
                 {
-                    pricePaidResume[rarity] = 0;
+                    pricePaidResume[priceRange] = 0;
                 }
 
                 // With zero iterations this stays long.MaxValue and is logged as such.

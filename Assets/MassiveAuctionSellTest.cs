@@ -49,9 +49,9 @@ public class MassiveAuctionSellTest : MonoBehaviour
                 }
 
                 Dictionary<PriceRange, int> pricePaidResume = new Dictionary<PriceRange, int>();
-                foreach (PriceRange rarity in Enum.GetValues(typeof(PriceRange)))
+                foreach (PriceRange priceRange in Enum.GetValues(typeof(PriceRange)))
                 {
-                    pricePaidResume[rarity] = 0;
+                    pricePaidResume[priceRange] = 0;
                 }
 
                 long totalPricePaid = 0;

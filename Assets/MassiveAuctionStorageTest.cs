@@ -51,9 +51,9 @@ public class MassiveAuctionStorageTest : MonoBehaviour
                 }
 
                 Dictionary<PriceRange, int> pricePaidResume = new Dictionary<PriceRange, int>();
-                foreach (PriceRange rarity in Enum.GetValues(typeof(PriceRange)))
+                foreach (PriceRange priceRange in Enum.GetValues(typeof(PriceRange)))
                 {
-                    pricePaidResume[rarity] = 0;
+                    pricePaidResume[priceRange] = 0;
                 }
 
                 long minimumPricePaid = long.MaxValue;
