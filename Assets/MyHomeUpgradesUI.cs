@@ -102,7 +102,7 @@ public class MyHomeUpgradesUI : MonoBehaviour
 
     public void InfoButton()
     {
-        AllWindowsCanvas.Instance.ShowGenericWindow(MyHomeAssetSlotMethods.GetEnumName(), TextService.GetMyHomeAsstesInfoText(0.5f), true);
+        AllWindowsCanvas.Instance.ShowGenericWindow(MyHomeAssetSlotMethods.GetEnumName(), TextService.GetMyHomeAsstesInfoText(MyHomeAssetSlotMethods.DEVALUATION_DISCOUNT), true);
     }
 
     /// <summary>

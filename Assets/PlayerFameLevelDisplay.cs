@@ -22,7 +22,7 @@ public class PlayerFameLevelDisplay : MonoBehaviour
         else
         {
             // The top level has no next level, so a fixed ceiling of 55 is used for the bar.
-            maxValue = 55;
+            maxValue = FameLevelMethods.MAXIMUM_FAME_POINTS;
         }
 
         fameLevelSlider.minValue = FameLevelMethods.GetMinimumPointsForLevel(GameManager.Instance.Game.FameLevel);

@@ -17,8 +17,8 @@ public class PlayerReputationDisplay : MonoBehaviour
         // Both labels show the same text.
         reputationLevelName2.text = reputationLevelName1.text;
 
-        reputationLevelSlider.minValue = 1;
-        reputationLevelSlider.maxValue = 100;
+        reputationLevelSlider.minValue = ReputationLevelMethods.MINIMUM_REPUTATION_POINTS;
+        reputationLevelSlider.maxValue = ReputationLevelMethods.MAXIMUM_REPUTATION_POINTS;
         reputationLevelSlider.value = reputationPoints;
     }
 

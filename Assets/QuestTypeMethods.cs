@@ -29,7 +29,7 @@ public static class QuestTypeMethods {
 		if (questType == QuestType.RAPPER_REACH_BILLIONS) {
 			// These types build their description from a parameter, such as a target amount or
 			// category, instead of a fixed key.
-			return TextService.QuestTypeRapperReachBillionsDescription(5000000000L);
+			return TextService.QuestTypeRapperReachBillionsDescription(GameManager.CASH_TO_WIN);
 		} else if (questType == QuestType.GRANDMA_NEED_HOME) {
 			return TextService.QuestTypeGrandmaNeedGiftDescription(ItemCategory.HOME);
 		} else if (questType == QuestType.GRANDMA_NEED_APPAREL) {
