@@ -25,8 +25,8 @@ public class MassiveCustomerQueueTest : MonoBehaviour
   if (!go) return;
   
   var startTime = Environment.TickCount;
-  var totalQueueSize = 0;
-  long counter = 0;
+  var numberOfDays = 0;
+  long totalCustomers = 0;
   var inventoryItems = new List<InventoryItem>();
   
   for (int i = 0; i < numberOfRareItemsInInventory; i++)
@@ -65,9 +65,9 @@ public class MassiveCustomerQueueTest : MonoBehaviour
   for (var day = 1; day <= numberOfIterations; day++)
   {
    var length = CustomerGeneratorService.GenerateCustomersQueueLength(maxQueueSize, inventoryItems, luckPoints, advertiserCustomerBonus, activeEncounterEffectQueueModifier);
-   counter += length;
+   totalCustomers += length;
    // This counts days, not customers; the average below is customers per day.
-   totalQueueSize ++;
+   numberOfDays ++;
    logQueueLength += length + ",";
    for (var queueIndex = 0; queueIndex < length; queueIndex++)
    {
@@ -91,7 +91,7 @@ public class MassiveCustomerQueueTest : MonoBehaviour
    } 
   }
 
-  Debug.Log($"Generated {numberOfIterations} days with average {TestUtils.GetAverageString(counter, totalQueueSize, false)} customers per day!");
+  Debug.Log($"Generated {numberOfIterations} days with average {TestUtils.GetAverageString(totalCustomers, numberOfDays, false)} customers per day!");
   Debug.Log(logQueueLength);
   Debug.Log(logDaysBetweenDuplicateDresses);
   Debug.Log("All dress occurrencies: " + Utils.DictionaryToString(occurrenciesByDress));

@@ -67,7 +67,7 @@ public class MassiveItemTest : MonoBehaviour
             string minimumPriceItemDescription = "";
             long maximumPrice = 0;
             string maximumPriceItemDescription = "";
-            long averagePrice = 0;
+            long sumOfPrices = 0;
 
             // Keys are the number of special features an item has (personality, context, or both),
             // so only 0, 1 and 2 can occur.
@@ -108,7 +108,7 @@ public class MassiveItemTest : MonoBehaviour
 
             long minimumEstimatedPrice = 0;
             long maximumEstimatedPrice = 0;
-            long averageEstimatedPrice = 0;
+            long sumOfEstimatedPrices = 0;
 
             // counter only advances after a non-null item, and a null item throws, so the loop
             // always ends with counter == numberOfIterations.
@@ -178,7 +178,7 @@ public class MassiveItemTest : MonoBehaviour
                 moneyTierCount[moneyTierId] = moneyTierCount[moneyTierId] + 1;
 
                 // average price
-                averagePrice += item.FinalPrice;
+                sumOfPrices += item.FinalPrice;
 
                 // Strict comparisons keep the first item found at a tied minimum or maximum price
                 // as the one described.
@@ -202,7 +202,7 @@ public class MassiveItemTest : MonoBehaviour
                 customerSeller.InventoryItem = new InventoryItem(item, 0, 0, false, false, false);
                 CustomerGeneratorService.AssignEstimatedPriceOnCustomer(customerSeller, DIFFICULTY_LEVEL, 0);
 
-                averageEstimatedPrice += customerSeller.EstimatedPrice;
+                sumOfEstimatedPrices += customerSeller.EstimatedPrice;
 
                 // Same zero-as-unset rule as minimumPrice.
                 if (minimumEstimatedPrice == 0 || customerSeller.EstimatedPrice < minimumEstimatedPrice)
@@ -275,18 +275,18 @@ public class MassiveItemTest : MonoBehaviour
             output += "minimumPriceItemDescription " + minimumPriceItemDescription + "\n";
             output += "maximumPrice " + maximumPrice + "\n";
             output += "maximumPriceItemDescription " + maximumPriceItemDescription + "\n";
-            output += "averagePrice " + TestUtils.GetAverage(averagePrice, counter, true) + "\n";
+            output += "averagePrice " + TestUtils.GetAverage(sumOfPrices, counter, true) + "\n";
             output += "levelCash " + FameLevelMethods.GetLevelCash(fameLevel, 100).ToString() + "\n";
             // The average item price is rounded to a long and shown as a percentage of the level
             // cash for this fame level.
-            output += "levelCashVariation " + TestUtils.GetPercentageString(Utils.RoundToLong(TestUtils.GetAverage(averagePrice, counter, true)), FameLevelMethods.GetLevelCash(fameLevel, 100)) + "\n";
+            output += "levelCashVariation " + TestUtils.GetPercentageString(Utils.RoundToLong(TestUtils.GetAverage(sumOfPrices, counter, true)), FameLevelMethods.GetLevelCash(fameLevel, 100)) + "\n";
             output += "customerMinimumEstimatedPrice " + minimumEstimatedPrice + "\n";
             output += "customerMaximumEstimatedPrice " + maximumEstimatedPrice + "\n";
-            output += "customerAverageEstimatedPrice " + TestUtils.GetAverage(averageEstimatedPrice, counter, true) + "\n";
+            output += "customerAverageEstimatedPrice " + TestUtils.GetAverage(sumOfEstimatedPrices, counter, true) + "\n";
 
             // Ratio of the summed estimates to the summed real prices; since both sums cover the
             // same items, this equals the ratio of the two averages.
-            output += "averageDifference " + TestUtils.GetPercentageString(averageEstimatedPrice, averagePrice) + "\n";
+            output += "averageDifference " + TestUtils.GetPercentageString(sumOfEstimatedPrices, sumOfPrices) + "\n";
 
             // ToDictionary keeps the descending order in practice, so First() returns the most
             // frequent base item; on ties the winner is whichever came first in itemCount.
@@ -341,14 +341,14 @@ public class MassiveItemTest : MonoBehaviour
 
             output += minimumPrice.ToString("N0") + "\n";
             output += maximumPrice.ToString("N0") + "\n";
-            output += TestUtils.GetAverageString(averagePrice, counter) + "\n";
+            output += TestUtils.GetAverageString(sumOfPrices, counter) + "\n";
             output += FameLevelMethods.GetLevelCash(fameLevel, 100).ToString() + "\n";
-            output += TestUtils.GetPercentageString(Utils.RoundToLong(TestUtils.GetAverage(averagePrice, counter, true)), FameLevelMethods.GetLevelCash(fameLevel, 100)) + "\n";
+            output += TestUtils.GetPercentageString(Utils.RoundToLong(TestUtils.GetAverage(sumOfPrices, counter, true)), FameLevelMethods.GetLevelCash(fameLevel, 100)) + "\n";
 
             output += minimumEstimatedPrice.ToString("N0") + "\n";
             output += maximumEstimatedPrice.ToString("N0") + "\n";
-            output += TestUtils.GetAverageString(averageEstimatedPrice, counter) + "\n";
-            output += TestUtils.GetPercentageString(averageEstimatedPrice, averagePrice) + "\n";
+            output += TestUtils.GetAverageString(sumOfEstimatedPrices, counter) + "\n";
+            output += TestUtils.GetPercentageString(sumOfEstimatedPrices, sumOfPrices) + "\n";
             output += sortedDictionaryByOccurrency.First().Key + "\n";
             output += sortedDictionaryByOccurrency.First().Value + "\n";
 

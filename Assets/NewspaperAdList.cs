@@ -88,11 +88,11 @@ public class NewspaperAdList : MonoBehaviour
 
         int listPosition = Utils.GetRandomIndexForList(availableAdPositionsList.Count);
 
-        int article = availableAdPositionsList[listPosition];
+        int adPosition = availableAdPositionsList[listPosition];
         // Removing the chosen position means the same slot is never handed out twice.
         availableAdPositionsList.RemoveAt(listPosition);
 
-        return article;
+        return adPosition;
     }
 
 }

@@ -99,19 +99,19 @@ public class OptionsWindow : MonoBehaviour
 
 	public void ChangeCurrencyButton(bool next)
 	{
-		int num = OptionsService.CurrencyId;
+		int currencyId = OptionsService.CurrencyId;
 		// Steps through the currencies and wraps at both ends: with 4 entries, back from 0 gives
 		// 3, and forward from 3 gives 0.
-		num = ((!next) ? (num - 1) : (num + 1));
-		if (num < 0)
+		currencyId = ((!next) ? (currencyId - 1) : (currencyId + 1));
+		if (currencyId < 0)
 		{
-			num = TextService.CURRENCY_LIST.Length - 1;
+			currencyId = TextService.CURRENCY_LIST.Length - 1;
 		}
-		else if (num >= TextService.CURRENCY_LIST.Length)
+		else if (currencyId >= TextService.CURRENCY_LIST.Length)
 		{
-			num = 0;
+			currencyId = 0;
 		}
-		OptionsService.CurrencyId = num;
+		OptionsService.CurrencyId = currencyId;
 		currencySelector.GetComponentInChildren<TextMeshProUGUI>().text = TextService.GetCurrencyCharacter();
 		SoundManager.Instance.PlayChoiceButtonSound();
 	}

@@ -36,18 +36,18 @@ public class PersonalCollectionWindow : MonoBehaviour
 	/// </summary>
 	private void PopulateItems(List<InventoryItem> bestItems)
 	{
-		long num = 0L;
+		long totalValue = 0L;
 		for (int i = 0; i < bestItems.Count; i++)
 		{
 			_itemsAssets[i].Initialize(bestItems[i]);
-			num += bestItems[i].EstimatedPrice;
+			totalValue += bestItems[i].EstimatedPrice;
 			_itemsAssets[i].gameObject.SetActive(value: true);
 		}
 		for (int j = bestItems.Count; j < _itemsAssets.Count; j++)
 		{
 			_itemsAssets[j].gameObject.SetActive(value: false);
 		}
-		_totalValueTMP.text = MonoSingleton<LocalizationManager>.Instance.GetLocalizedStringForCurrency(num);
+		_totalValueTMP.text = MonoSingleton<LocalizationManager>.Instance.GetLocalizedStringForCurrency(totalValue);
 	}
 
 	private void OnPersonalCollectionItemDeleted()
