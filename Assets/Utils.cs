@@ -419,7 +419,7 @@ public static class Utils {
     }
 
     public static string FloatToPercentageString(float value) {
-        return ((int)Mathf.RoundToInt(value * 100)).ToString() + "%";
+        return Mathf.RoundToInt(value * 100).ToString() + "%";
     }
 
     public static float PercentageToFloat(int value) {
