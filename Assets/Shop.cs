@@ -249,7 +249,7 @@ public class Shop
         int numberOfEmployeesOfSameType = GetEmployeeListByType(employeeType).Count;
 
         // Active types may be hired up to 3 times and passive types only once.
-        int maxNumberByTypeOfEmployeeAllowed = employeeType.IsActive() ? 3 : 1;
+        int maxNumberByTypeOfEmployeeAllowed = employeeType.IsActive() ? GlobalConstants.MAXIMUM_ACTIVE_EMPLOYEES : GlobalConstants.MAXIMUM_PASSIVE_EMPLOYEES;
 
         return numberOfEmployeesOfSameType < maxNumberByTypeOfEmployeeAllowed;
     }

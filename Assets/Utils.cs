@@ -213,10 +213,10 @@ public static class Utils {
     private static bool EstimatePriceCheck(Rarity itemRarity, int competence, bool isAuction) {
         // Example: competence 2, rarity value 1, no auction gives 0.85 + 0.10 - 0.15 = 0.80
         // chance. Results above 0.9999 always pass and results at or below 0.0001 always fail.
-        return ProbabilityCheck(0.85f +
-                0.05f * competence -
-                0.15f * (int)itemRarity -
-                (isAuction ? 0.15f : 0f));
+        return ProbabilityCheck(PlayerSkillMethods.ESTIMATE_PRICE_CHECK_BASE_PROBABILITY +
+                PlayerSkillMethods.ESTIMATE_PRICE_CHECK_COMPETENCE_MODIFIER * competence -
+                PlayerSkillMethods.ESTIMATE_PRICE_CHECK_RARITY_MODIFIER * (int)itemRarity -
+                (isAuction ? PlayerSkillMethods.ESTIMATE_PRICE_CHECK_AUCTION_MODIFIER : 0f));
     }
 
     /// <summary>
@@ -224,8 +224,8 @@ public static class Utils {
     /// so a higher competence narrows the range.
     /// </summary>
     private static float EstimatedPriceMinDeviation(int competence) {
-        return 0.62f +
-               0.03f * competence;
+        return PlayerSkillMethods.ESTIMATE_PRICE_MIN_DEVIATION_BASE +
+               PlayerSkillMethods.ESTIMATE_PRICE_MIN_DEVIATION_COMPETENCE_MODIFIER * competence;
     }
 
     /// <summary>
@@ -233,8 +233,8 @@ public static class Utils {
     /// competence 12.
     /// </summary>
     private static float EstimatedPriceMaxDeviation(int competence) {
-        return 1.38f -
-               0.03f * competence;
+        return PlayerSkillMethods.ESTIMATE_PRICE_MAX_DEVIATION_BASE +
+               PlayerSkillMethods.ESTIMATE_PRICE_MAX_DEVIATION_COMPETENCE_MODIFIER * competence;
     }
 
     /// <summary>
@@ -295,7 +295,7 @@ public static class Utils {
     /// success check.
     /// </summary>
     public static long EstimatePriceForItemByExpert(long itemFinalPrice) {
-        return EstimatePrice(itemFinalPrice, 12);
+        return EstimatePrice(itemFinalPrice, PlayerSkillMethods.SKILL_MAXIMUM_VALUE);
     }
 
     // ------------------------------------ Float, Long and Int management -----------------------------------
