@@ -15,12 +15,12 @@ public class TESTScroller : MonoBehaviour
     [SerializeField]
     private bool useShortText = true;
 
-    private string text1 = "dsadajd dajsdajsd asdjda dasd asdias dsaikd asdias ";
-    private string text2 = "dsadajd dajsdajsd asdjda dasd asdias dsaikd asdias dsadajd dajsdajsd asdjda dasd asdias dsaikd asdias";
+    private string shortText = "dsadajd dajsdajsd asdjda dasd asdias dsaikd asdias ";
+    private string longText = "dsadajd dajsdajsd asdjda dasd asdias dsaikd asdias dsadajd dajsdajsd asdjda dasd asdias dsaikd asdias";
 
     void Start()
     {
-        text.text = useShortText ? text1 : text2;
+        text.text = useShortText ? shortText : longText;
         scrollbar.value = 0;
         Debug.Log("this.scrollbar.size: " + scrollbar.size);
         // Scrollbar size is the visible fraction of the content, so a value below 1 means the text

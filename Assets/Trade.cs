@@ -59,9 +59,9 @@ public class Trade {
 		this.thresholdPrice = CalculateThresholdPrice(this.customer, this.difficultyLevel, this.playerCharisma);
 
 		if (this.customer.Type != CustomerType.BUYER && this.customer.Type != CustomerType.SELLER && this.customer.Type != CustomerType.PAWNER) {
-			string updateText = "Customer is neither seller nor buyer nor pawner";
-			Debug.LogError(updateText);
-			throw new UnityException(updateText);
+			string errorText = "Customer is neither seller nor buyer nor pawner";
+			Debug.LogError(errorText);
+			throw new UnityException(errorText);
 		}
 
 		if (CheckIfCustomerStartsWithOffer(this.customer.Impatient, this.customer.InventoryItem.IsPriceEstimated, this.difficultyLevel)) {

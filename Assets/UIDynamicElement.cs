@@ -11,26 +11,26 @@ public class UIDynamicElement : MonoBehaviour
 	/// </summary>
 	private void Start()
 	{
-		RectTransform component = GetComponent<RectTransform>();
-		Vector2 anchorMin = component.anchorMin;
-		Vector2 anchorMax = component.anchorMax;
-		Vector2 anchoredPosition = component.anchoredPosition;
+		RectTransform rectTransform = GetComponent<RectTransform>();
+		Vector2 anchorMin = rectTransform.anchorMin;
+		Vector2 anchorMax = rectTransform.anchorMax;
+		Vector2 anchoredPosition = rectTransform.anchoredPosition;
 		// Compares magnitudes, so an element past the limit on either side of the origin is pulled
 		// back to the same maxPosition value.
-		if (Mathf.Abs(component.localPosition.x) > Mathf.Abs(maxPosition.localPosition.x))
+		if (Mathf.Abs(rectTransform.localPosition.x) > Mathf.Abs(maxPosition.localPosition.x))
 		{
 			anchorMin.x = maxPosition.anchorMin.x;
 			anchorMax.x = maxPosition.anchorMax.x;
 			anchoredPosition.x = maxPosition.anchoredPosition.x;
 		}
-		if (Mathf.Abs(component.localPosition.y) > Mathf.Abs(maxPosition.localPosition.y))
+		if (Mathf.Abs(rectTransform.localPosition.y) > Mathf.Abs(maxPosition.localPosition.y))
 		{
 			anchorMin.y = maxPosition.anchorMin.y;
 			anchorMax.y = maxPosition.anchorMax.y;
 			anchoredPosition.y = maxPosition.anchoredPosition.y;
 		}
-		component.anchorMin = anchorMin;
-		component.anchorMax = anchorMax;
-		component.anchoredPosition = anchoredPosition;
+		rectTransform.anchorMin = anchorMin;
+		rectTransform.anchorMax = anchorMax;
+		rectTransform.anchoredPosition = anchoredPosition;
 	}
 }
