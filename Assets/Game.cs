@@ -822,8 +822,8 @@ public class Game
     }
 
     /// <summary>
-    /// Fires up to numberOfEmployees employees chosen at random, stopping early when none are left. Returns the
-    /// fired names joined by commas, or an empty string.
+    /// Fires up to numberOfEmployees employees chosen at random, stopping early when none are
+    /// left. Returns the fired names joined by commas, or an empty string.
     /// </summary>
     public string FireRandomEmployee(int numberOfEmployees)
     {

@@ -28,7 +28,7 @@ public class ItemContext
             // 3000 marks an open-ended range. Outside database generation the first read replaces
             // it with the current year and keeps that value, so the 3000 marker is lost for this
             // instance.
-            if (yearMax == 3000 && !DatabaseManager.Instance.GetIsGenerateDatabase())
+            if (yearMax == CSVLoader.MAX_YEAR_USE_CURRENT_YEAR && !DatabaseManager.Instance.GetIsGenerateDatabase())
             {
                 yearMax = DateTime.Now.Year;
             }

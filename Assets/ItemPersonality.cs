@@ -27,7 +27,7 @@ public class ItemPersonality
     public int YearMax { get {
 			// 3000 marks an open-ended range and is overwritten with the current year on first
 			// read outside database generation.
-			if (yearMax == 3000 && !DatabaseManager.Instance.GetIsGenerateDatabase())
+			if (yearMax == CSVLoader.MAX_YEAR_USE_CURRENT_YEAR && !DatabaseManager.Instance.GetIsGenerateDatabase())
 			{
 				yearMax = DateTime.Now.Year;
 			}

@@ -369,7 +369,7 @@ public class MainGameCanvas : MonoBehaviour
                 // Buying or pawning an item already identified as fake costs 10 reputation.
                 if (CurrentCustomer.InventoryItem.IdentifiedAsFake)
                 {
-                    GameManager.Instance.Game.Player.ChangeReputation(-10);
+                    GameManager.Instance.Game.Player.ChangeReputation(ReputationLevelMethods.REP_CHANGE_BUY_FAKE_RECOGNIZED);
                 }
 
                 if (CurrentCustomer.Type == CustomerType.PAWNER)
@@ -387,7 +387,7 @@ public class MainGameCanvas : MonoBehaviour
                 {
                     // Selling a fake costs 5 reputation if the fake was known, and 2 if it was
                     // not.
-                    GameManager.Instance.Game.Player.ChangeReputation(CurrentCustomer.InventoryItem.IdentifiedAsFake ? -5 : -2);
+                    GameManager.Instance.Game.Player.ChangeReputation(CurrentCustomer.InventoryItem.IdentifiedAsFake ? ReputationLevelMethods.REP_CHANGE_SELL_FAKE_NOT_RECOGNIZED_BY_CUSTOMER : ReputationLevelMethods.REP_CHANGE_SELL_FAKE_NOT_RECOGNIZED);
                 }
 
                 GameManager.Instance.Game.Sell(CurrentCustomer.InventoryItem, trade.CustomerOffer);
